@@ -1,0 +1,20 @@
+using System;
+
+namespace KDS_Android
+{
+    public class HistoriaWykonanaOperacja
+    {
+        public EnumRodzajOperacjiHistorycznej Rodzaj { get; set; }
+        public long DSLID { get; set; }
+		public decimal StaraWaga { get; set; }
+		public Byte StareDLSID { get; set; }
+
+		public HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej rodzaj, long listaDSLID, decimal staraWaga, Byte stareDLSID)
+		{
+			this.Rodzaj = rodzaj;
+			DSLID = listaDSLID;
+			StaraWaga = staraWaga;
+			StareDLSID = stareDLSID;
+		}
+    }
+}

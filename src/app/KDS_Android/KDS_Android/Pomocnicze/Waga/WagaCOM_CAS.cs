@@ -1,0 +1,129 @@
+namespace KDS_Android.Waga
+{
+    using KDS_Android.Pomocnicze;
+    using System;
+    using System.Linq;
+    using System.Text;
+    using System.Threading;
+
+    public class WagaCOM_CAS : WagaBazowa
+    {
+        Hoho.Android.UsbSerial.Driver.UsbSerialPort Port;
+
+        private decimal OdczytWagi(byte[] Dane, int IloscBytow)
+        {
+            if (IloscBytow <= 10)
+                return decimal.MinusOne;
+
+            decimal m_decimal = 0;
+
+            string odczyt = Encoding.ASCII.GetString(Dane, 0, IloscBytow).Substring(3, 7).Trim().Replace(".", Kropka).Replace(",", Kropka).Replace(" ", string.Empty);
+            if (Dane[2] == 83 && decimal.TryParse(odczyt, out m_decimal))
+                return m_decimal;
+            else
+                return -2;
+        }
+        
+        public override DataFromScaleStruct ReadScale()
+        {
+            DeviceConnectionStruct m_struct = FindDevice();
+            DataFromScaleStruct m_stringStruct = new DataFromScaleStruct(string.Empty, string.Empty, 0);
+
+            if ( m_struct.Connection == null || m_struct.Driver == null )
+            {
+                m_stringStruct.ErrorMessage += m_struct.ErrorMessage + "\n";
+                return m_stringStruct;
+            }
+            var driver = m_struct.Driver;
+            var connection = m_struct.Connection;
+            byte[] wyslijTa = new byte[] { 0x05 };
+            byte[] wyslijRCD = Encoding.ASCII.GetBytes(Convert.ToString(Convert.ToChar(0x11)));
+            byte[] m_BufferToRead1 = new byte[512];
+            int ReadLen = 0;
+            try
+            {
+                int loopCounter = 10;
+                decimal m_wartosc = 0;
+                Port = driver.Ports.ElementAt(0);
+                Port.Open( connection );
+                Port.SetParameters( 9600, 8, Hoho.Android.UsbSerial.Driver.StopBits.One, Hoho.Android.UsbSerial.Driver.Parity.None );
+                do
+                {
+                    m_BufferToRead1 = new byte[512];
+
+                    Thread.Sleep(Waga.WagaBazowa.Timeout25);
+                    Port.Write(wyslijTa, Waga.WagaBazowa.Timeout400);
+                    Thread.Sleep(50);
+                    ReadLen = Port.Read(m_BufferToRead1, 600);
+                    Port.PurgeHwBuffers(true, true);
+                    if (ReadLen > 0)
+                    {
+                        if (m_BufferToRead1[0] == 6)
+                        {
+                            m_BufferToRead1 = new byte[512];
+                            m_stringStruct.InfoMessage += "RecivedDataString [6]" + Environment.NewLine;
+
+                            byte[] m_tempBufor = new byte[m_BufferToRead1.Length];
+                            Thread.Sleep( Waga.WagaBazowa.Timeout25 );
+                            Port.Write( wyslijRCD, Waga.WagaBazowa.Timeout400 );
+                            Thread.Sleep( 500 );
+                            ReadLen = Port.Read( m_tempBufor, 600 );
+
+                            if ( ReadLen > 10 )
+                            {
+                                Array.Copy(m_tempBufor, 0, m_BufferToRead1, 0, ReadLen);
+                            }
+                            Port.PurgeHwBuffers( true, true );
+
+                            if (ReadLen >= 10 && m_BufferToRead1[2] == 83)
+                            {
+                                m_wartosc = OdczytWagi(m_BufferToRead1, ReadLen);
+                                if (m_wartosc > 0)
+                                {
+                                    m_stringStruct.Result = m_wartosc;
+                                    m_stringStruct.InfoMessage += "Returned = " + m_stringStruct.Result.ToString() + "\n";
+                                    loopCounter = -1;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            m_wartosc = OdczytWagi(m_BufferToRead1, ReadLen);
+                            if (m_wartosc > 0)
+                            {
+                                m_stringStruct.Result = m_wartosc;
+                                m_stringStruct.InfoMessage += "Returned = " + m_stringStruct.Result.ToString() + "\n";
+                                loopCounter = -1;
+                            }
+                        }
+                    }
+                    loopCounter--;
+                } while (loopCounter > 0);
+
+            }
+            catch (Exception ex)
+            {
+                m_stringStruct.ErrorMessage += "Error = " + ex.Message + "\n";
+            }
+            finally
+            {
+                try
+                {
+                    if ( Port != null)
+                        Port.Close();
+                }
+                catch (Exception ex)
+                {
+                    ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG()
+                    {
+                        Czas = System.DateTime.Now,
+                        Kontent = "Error while closing port" + ex.Message,
+                        Typ = EnumTypLog.Exception
+                    }, null, "WagaCOM_CAS ReadScale");
+                }
+            }
+
+            return m_stringStruct;
+        }
+    }
+}
