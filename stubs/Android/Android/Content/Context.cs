@@ -1,0 +1,7 @@
+// Stand-in of Android.Content.Context (Xamarin.Android).
+namespace Android.Content
+{
+    public abstract class Context : Java.Lang.Object
+    {
+    }
+}
