@@ -1,0 +1,11 @@
+namespace KDS_Android.Enumeratory
+{
+    /// <summary>
+    /// Operacja wykonywana na zaznaczonych linijkach.
+    /// </summary>
+    public enum EnumOperacjeNaLinijce
+    {
+        ZmienStatus,
+        WpiszWage
+    }
+}

@@ -1,0 +1,8 @@
+namespace KDS_Android
+{
+    public enum EnumTypLog
+    {
+        Information,
+        Exception
+    }
+}
