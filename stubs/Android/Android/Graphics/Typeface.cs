@@ -1,0 +1,37 @@
+// Stand-in of Android.Graphics.Typeface, TypefaceStyle and PaintFlags (Xamarin.Android): looks only.
+using Android.Content.Res;
+
+namespace Android.Graphics
+{
+    public class Typeface : Java.Lang.Object
+    {
+        Typeface(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public static Typeface Default { get; } = new Typeface("default");
+
+        public static Typeface CreateFromAsset(AssetManager mgr, string path) => new Typeface(path);
+
+        public static Typeface Create(Typeface family, TypefaceStyle style) => family ?? Default;
+    }
+
+    public enum TypefaceStyle
+    {
+        Normal = 0,
+        Bold = 1,
+        Italic = 2,
+        BoldItalic = 3
+    }
+
+    [System.Flags]
+    public enum PaintFlags
+    {
+        AntiAlias = 1,
+        UnderlineText = 8,
+        StrikeThruText = 16
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in of Android.Runtime.JniHandleOwnership and IJavaObject (Xamarin.Android).
+using System;
+
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership
+    {
+        DoNotTransfer = 0,
+        TransferLocalRef = 1,
+        TransferGlobalRef = 2
+    }
+
+    public interface IJavaObject : IDisposable
+    {
+        IntPtr Handle { get; }
+    }
+}

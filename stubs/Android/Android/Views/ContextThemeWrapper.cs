@@ -1,0 +1,16 @@
+// Stand-in of Android.Views.ContextThemeWrapper (Xamarin.Android): base of Activity.
+using Android.Content;
+
+namespace Android.Views
+{
+    public class ContextThemeWrapper : ContextWrapper
+    {
+        public ContextThemeWrapper()
+        {
+        }
+
+        public ContextThemeWrapper(Context baseContext) : base(baseContext)
+        {
+        }
+    }
+}

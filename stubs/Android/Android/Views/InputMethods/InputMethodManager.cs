@@ -1,0 +1,17 @@
+// Stand-in of Android.Views.InputMethods.InputMethodManager (Xamarin.Android): there is no soft keyboard.
+namespace Android.Views.InputMethods
+{
+    public class InputMethodManager : Java.Lang.Object
+    {
+        InputMethodManager()
+        {
+        }
+
+        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
+    }
+
+    public enum HideSoftInputFlags
+    {
+        None = 0
+    }
+}

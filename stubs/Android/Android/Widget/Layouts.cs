@@ -1,0 +1,43 @@
+// Stand-in of Android.Widget.FrameLayout, LinearLayout, RelativeLayout and ScrollView (Xamarin.Android): view
+// groups whose placement is not modelled.
+using Android.Content;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public class FrameLayout : ViewGroup
+    {
+        public FrameLayout(Context context) : base(context)
+        {
+        }
+    }
+
+    public class LinearLayout : ViewGroup
+    {
+        public LinearLayout(Context context) : base(context)
+        {
+        }
+
+        public Orientation Orientation { get; set; }
+    }
+
+    public class RelativeLayout : ViewGroup
+    {
+        public RelativeLayout(Context context) : base(context)
+        {
+        }
+    }
+
+    public class ScrollView : FrameLayout
+    {
+        public ScrollView(Context context) : base(context)
+        {
+        }
+    }
+
+    public enum Orientation
+    {
+        Horizontal = 0,
+        Vertical = 1
+    }
+}
