@@ -1,0 +1,13 @@
+// Stand-in of Java.IO.File (Xamarin.Android): a path on this machine.
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public File(string path)
+        {
+            AbsolutePath = System.IO.Path.GetFullPath(path);
+        }
+
+        public string AbsolutePath { get; }
+    }
+}
