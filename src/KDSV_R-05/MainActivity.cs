@@ -24,7 +24,6 @@ using KDS_Android.Pomocnicze;
 using Plugin.Connectivity;
 using AndroidX.Fragment.App;
 using Android.Hardware.Usb;
-using Java.Interop;
 using Hoho.Android.UsbSerial.Driver;
 using KDS_Android.Waga;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;

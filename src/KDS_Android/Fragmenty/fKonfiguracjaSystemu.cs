@@ -26,15 +26,12 @@ using System.IO.Ports;
 using Microcharts;
 using SkiaSharp;
 using Entry = Microcharts.ChartEntry;
-using Android.Telephony;
-using Android.Support.V4.Telephony;
 using KDS_Android.Views;
 using Android.Media.Session;
 using KDS_Android.MyViews;
 
 using AndroidX.ViewPager.Widget;
 using Google.Android.Material.Tabs;
-using Android.Gms.Actions;
 using static Android.Views.ActionMode;
 using AndroidX.Collection;
 using System.Drawing;
