@@ -6,6 +6,7 @@ using Android.OS;
 using Java.IO;
 using Java.Util;
 using KDS_Android.Printer;
+using BluetoothOps = KDS_Android.Services.BluetoothService;
 
 
 
@@ -19,7 +20,7 @@ namespace KDS_Android.Services
         public const string NOTIFICATION_ID = "BluetoothAppID";
         public const string NOTIFICATION_NAME = "BluetoothAppName";
         const string TAG = "BluetoothService";
-        BluetoothSocket bluetoothSocket;
+        internal static BluetoothSocket _bluetoothSocket;
         BluetoothDevice mDevice;
         bool mIsConnected;
 

@@ -10,6 +10,7 @@ using Java.Util;
 using KDS_Android.Pomocnicze;
 using KDS_Android.Services;
 using BluetoothSocket = Android.Bluetooth.BluetoothSocket;
+using BluetoothOps = KDS_Android.Services.BluetoothService;
 
 namespace KDS_Android.Printer;
 

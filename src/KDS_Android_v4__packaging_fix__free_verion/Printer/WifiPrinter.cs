@@ -1,7 +1,6 @@
 using System.Net.Sockets;
 using System.Text;
 using Java.Net;
-using Java.Nio.Channels;
 using Java.Lang;
 
 namespace KDS_Android.Printer;
