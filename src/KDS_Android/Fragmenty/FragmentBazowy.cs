@@ -15,7 +15,6 @@ using KDS_Android.Pomocnicze;
 
 using System;
 
-using static Android.Provider.ContactsContract.CommonDataKinds;
 
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 using Fragment = AndroidX.Fragment.App.Fragment;

@@ -17,7 +17,6 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.AppCompat.Widget;
 using Android.Provider;
 using Android.Media;
-using Android.Media.Audiofx;
 using KDS_Android.Resources;
 using static AndroidX.Fragment.App.FragmentManager;
 using KDS_Android.Models;
@@ -27,7 +26,6 @@ using Microcharts;
 using SkiaSharp;
 using Entry = Microcharts.ChartEntry;
 using KDS_Android.Views;
-using Android.Media.Session;
 using KDS_Android.MyViews;
 
 using AndroidX.ViewPager.Widget;
