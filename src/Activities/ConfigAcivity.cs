@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using KDS_Android.Fragmenty;
 using KDS_Android.PomocniczeKlasy;
 using KDS_Android.Pomocnicze;
-using Google.Android.Material.FloatingActionButton;
 using Android.Views;
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 using Exception = System.Exception;

@@ -7,7 +7,6 @@ using Android.Views.InputMethods;
 using Android.Util;
 using Android.Content;
 using Android.Media;
-using Com.Google.Android.Flexbox;
 using Newtonsoft.Json;
 using KDS_Android.Klasy_KDS;
 

@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
-using AndroidX.Core.View;
 using AndroidX.Fragment.App;
 using Firebase.Crashlytics;
 using KDS_Android.Printer;

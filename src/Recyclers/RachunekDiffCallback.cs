@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AndroidX.RecyclerView.Widget;
 using KDS_Android.Pomocnicze;
-using Xamarin.Essentials;
 
 namespace KDS_Android.Recyclers
 {

@@ -10,7 +10,6 @@ using KDS_Android.Klasy;
 using KDS_Android.Pomocnicze;
 using KDS_Android.Widoki;
 using Newtonsoft.Json;
-using Xamarin.Essentials;
 
 namespace KDS_Android
 {

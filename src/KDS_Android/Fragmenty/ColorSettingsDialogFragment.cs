@@ -6,13 +6,11 @@ using Android.Graphics.Drawables;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using AndroidX.AppCompat.View.Menu;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using KDS_Android.Pomocnicze;
 using System;
 using System.Collections.Generic;
-using Xamarin.Essentials;
 using functions = Android.Content.Res.Resources;
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 

@@ -18,7 +18,6 @@ using System;
 
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 using Fragment = AndroidX.Fragment.App.Fragment;
-using Platform = Xamarin.Essentials.Platform;
 
 namespace KDS_Android.Fragmenty
 {

@@ -22,21 +22,12 @@ using static AndroidX.Fragment.App.FragmentManager;
 using KDS_Android.Models;
 using Server;
 using System.IO.Ports;
-using Microcharts;
-using SkiaSharp;
-using Entry = Microcharts.ChartEntry;
 using KDS_Android.Views;
 using KDS_Android.MyViews;
 
-using AndroidX.ViewPager.Widget;
-using Google.Android.Material.Tabs;
 using static Android.Views.ActionMode;
-using AndroidX.Collection;
 using System.Drawing;
 using Color = Android.Graphics.Color;
-using Xamarin.Essentials;
-using AndroidX.Preference;
-using Xamarin.Google.Crypto.Tink.Signature;
 using Android.Content.Res;
 
 
