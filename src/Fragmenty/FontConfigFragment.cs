@@ -8,7 +8,6 @@ using Android.Util;
 using Android.Content;
 using Android.Media;
 using Newtonsoft.Json;
-using KDS_Android.Klasy_KDS;
 
 using System;
 

@@ -43,7 +43,7 @@ namespace KDS_Android.Fragmenty
             p_FragmentManager = Activity.SupportFragmentManager;
             ZnajdzObiekty();
             WpiszNazwy();
-            Pokoloruj();
+            Pokoloruj(null);
             PodepnijZdarzenia();
             return widok;
         }

@@ -1,6 +1,5 @@
 using Android.Runtime;
 using Android.Widget;
-using static KDS_Android.Podstawowa_Klasa_Fragmentu;
 
 namespace KDS_Android
 {

@@ -1,5 +1,4 @@
 using System;
-using static KDS_Android.Podstawowa_Klasa_Fragmentu;
 
 namespace KDS_Android
 {

@@ -1,4 +1,3 @@
-using static KDS_Android.Podstawowa_Klasa_Fragmentu;
 
 namespace KDS_Android
 {

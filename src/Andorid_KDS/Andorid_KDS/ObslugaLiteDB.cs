@@ -8,7 +8,6 @@ using Android.Content;
 using Android.Util;
 using KDS_Android.Klasy;
 using KDS_Android.Pomocnicze;
-using KDS_Android.Widoki;
 using Newtonsoft.Json;
 
 namespace KDS_Android

@@ -9,7 +9,6 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 
 using KDS_Android;
-using KDS_Android.Adapters;
 using KDS_Android.Fragmenty;
 using KDS_Android.Pomocnicze;
 

@@ -17,13 +17,9 @@ using AndroidX.ConstraintLayout.Widget;
 using AndroidX.AppCompat.Widget;
 using Android.Provider;
 using Android.Media;
-using KDS_Android.Resources;
 using static AndroidX.Fragment.App.FragmentManager;
-using KDS_Android.Models;
-using Server;
 using System.IO.Ports;
 using KDS_Android.Views;
-using KDS_Android.MyViews;
 
 using static Android.Views.ActionMode;
 using System.Drawing;
@@ -2113,7 +2109,7 @@ namespace KDS_Android.Fragmenty
                     ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.Jezyk, selectedAnswer));
 
                     textView_KonfiguracjaJezykEdit.Text = selectedAnswer;
-                    Biezace.WybranyJezyk = EnumJezyk.PL;
+                    Biezace.WybranyJezyk = (EnumJezyk)Enum.Parse(typeof(EnumJezyk), selectedAnswer);
                     Activity.WpiszNazwy();
 
                     var menu = (fKonfiguracja)(this.Activity.SupportFragmentManager.FindFragmentByTag("MENU"));

@@ -37,7 +37,7 @@ public static class OperacjeKDS
 	public static void WyslijLogiMailem(string NumerWersji, out string ErrorMessage)
 	{
 		string text = "WERSJA KDS " + NumerWersji + Environment.NewLine + SQLDostep.PobierzInfoOS4H() + Environment.NewLine;
-		string[] array = SQLDostep.WersjaSQL();
+		var array = SQLDostep.WersjaSQL();
 		foreach (string text2 in array)
 		{
 			text = text + text2 + Environment.NewLine;

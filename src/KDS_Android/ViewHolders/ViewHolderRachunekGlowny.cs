@@ -11,7 +11,6 @@ using Android.Widget;
 using KDS_Android.PomocniczeKlasy;
 using KDS_Android.Recyclers;
 using KDS_Android.Listeners;
-using WebAPI.Pomocnicze;
 
 namespace KDS_Android.ViewHolders
 {

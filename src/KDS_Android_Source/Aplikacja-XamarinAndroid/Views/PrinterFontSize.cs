@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using System;
-using static KDS_Android.InterfejsPubliczny;
 
 namespace KDS_Android.Views
 {
