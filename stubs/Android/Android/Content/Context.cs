@@ -62,6 +62,17 @@ namespace Android.Content
 
         public virtual Resources Resources => Resources.Instance;
 
+        // files/ under the app's data folder.
+        public virtual Java.IO.File FilesDir
+        {
+            get
+            {
+                var katalog = Path.Combine(AppHost.DataDir, "files");
+                Directory.CreateDirectory(katalog);
+                return new Java.IO.File(katalog);
+            }
+        }
+
         public virtual Drawable GetDrawable(int id) => null;
 
         public virtual void StartActivity(Intent intent)

@@ -19,6 +19,10 @@ namespace Android.OS
 
         public string GetString(string key) => wartosci.TryGetValue(key, out var v) ? v as string : null;
 
+        public void PutStringArrayList(string key, IList<string> value) => wartosci[key] = value == null ? null : new List<string>(value);
+
+        public IList<string> GetStringArrayList(string key) => wartosci.TryGetValue(key, out var v) ? v as IList<string> : null;
+
         public void PutBoolean(string key, bool value) => wartosci[key] = value;
 
         public bool GetBoolean(string key) => wartosci.TryGetValue(key, out var v) && v is bool b && b;

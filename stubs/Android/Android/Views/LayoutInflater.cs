@@ -49,7 +49,11 @@ namespace Android.Views
         static XElement Wczytaj(int resource)
         {
             var nazwa = AppHost.ResourceName("Layout", resource) ?? throw new ArgumentException("Resource ID #0x" + resource.ToString("x") + " is not a layout");
-            var plik = Path.Combine(AppHost.AppDir, "Resources", "layout", nazwa + ".xml");
+            // a layout alias (values/layouts.xml) names its file in lower case
+            var katalog = Path.Combine(AppHost.AppDir, "Resources", "layout");
+            var plik = Path.Combine(katalog, nazwa + ".xml");
+            if (!File.Exists(plik))
+                plik = Path.Combine(katalog, nazwa.ToLowerInvariant() + ".xml");
             return XDocument.Load(plik).Root;
         }
 

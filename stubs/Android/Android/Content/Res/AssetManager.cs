@@ -34,6 +34,8 @@ namespace Android.Content.Res
         // The asset's file (the stand-in's way to the data behind FileDescriptor).
         public string Path { get; }
 
+        public Java.IO.FileDescriptor FileDescriptor => new Java.IO.FileDescriptor(Path);
+
         public long StartOffset => 0;
 
         public long Length { get; }
