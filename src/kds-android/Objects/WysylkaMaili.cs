@@ -44,7 +44,8 @@ namespace KDS_Android
                 // Dodanie adresu docelowego
                 Przesylka.To.Add(new MailAddress(AdresDocelowy));
 
-                using (SmtpClient smtpClient = new SmtpClient(SERWEREMAIL, PORTEMAIL))
+                string[] serwer = (Environment.GetEnvironmentVariable("KDS_SMTP") ?? SERWEREMAIL + ":" + PORTEMAIL).Split(':'); // KDS_SMTP "host:port" kieruje wysyłkę na inny serwer
+                using (SmtpClient smtpClient = new SmtpClient(serwer[0], int.Parse(serwer[1])))
                 {
                     smtpClient.EnableSsl = true;
                     smtpClient.Credentials = new NetworkCredential(ADRESATEMAILKONTO, ADRESATEMAILHASLO);
