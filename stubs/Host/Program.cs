@@ -10,6 +10,12 @@ namespace Host
         public static void Main()
         {
             AppHost.ToastShown += t => Console.WriteLine("[toast] " + t);
+            // an exception the app leaves unhandled on the UI thread stops it, as on Android
+            UiLoop.OnError = e =>
+            {
+                Console.WriteLine("the app has stopped: " + e);
+                Environment.Exit(1);
+            };
             var host = new HostLoop();
             host.Start();
             Console.Write(host.Screen());
@@ -17,7 +23,16 @@ namespace Host
             string linia;
             while ((linia = Console.ReadLine()) != null && linia.Trim() != "quit")
             {
-                var wynik = host.Execute(linia);
+                string wynik;
+                try
+                {
+                    wynik = host.Execute(linia);
+                }
+                catch (Exception e)
+                {
+                    UiLoop.OnError(e);
+                    return;
+                }
                 if (wynik != "")
                     Console.WriteLine(wynik.TrimEnd());
                 if (AppHost.Activities.Count == 0)

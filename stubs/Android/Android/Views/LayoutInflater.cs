@@ -148,6 +148,8 @@ namespace Android.Views
                 if (A("hint") is string h)
                     tekst.Hint = Napis(h);
             }
+            if (widok is AbsSpinner lista && A("entries") is string tablica)
+                lista.Adapter = ArrayAdapter.ZTablicy(widok.Context, tablica.Substring(tablica.IndexOf('/') + 1), 0);
             if (widok is CompoundButton przycisk && A("checked") == "true")
                 przycisk.Checked = true;
         }

@@ -49,9 +49,11 @@ namespace Android.Widget
         }
 
         // The string-array of Resource.Array from the app's Resources/values/*.xml next to its layouts.
-        public static ArrayAdapter CreateFromResource(Context context, int textArrayResId, int textViewResId)
+        public static ArrayAdapter CreateFromResource(Context context, int textArrayResId, int textViewResId) =>
+            ZTablicy(context, AppHost.ResourceName("Array", textArrayResId), textViewResId);
+
+        internal static ArrayAdapter ZTablicy(Context context, string nazwa, int textViewResId)
         {
-            var nazwa = AppHost.ResourceName("Array", textArrayResId);
             var katalog = Path.Combine(AppHost.AppDir, "Resources", "values");
             var tablica = Directory.Exists(katalog)
                 ? Directory.GetFiles(katalog, "*.xml").SelectMany(f => XDocument.Load(f).Root.Elements("string-array"))
