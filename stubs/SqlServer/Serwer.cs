@@ -83,7 +83,11 @@ namespace SqlServer
                 }
             }
             catch (IOException) { }
-            catch (ObjectDisposedException) { }
+            catch (Exception e) when (!koniec)
+            {
+                Console.Error.WriteLine("SqlServer: connection " + spid + " closed: " + e.Message);
+            }
+            catch (Exception) { }
             finally
             {
                 lock (klienci) klienci.Remove(klient);
