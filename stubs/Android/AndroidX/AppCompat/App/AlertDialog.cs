@@ -1,5 +1,5 @@
 // Stand-in of AndroidX.AppCompat.App.AppCompatDialog, AlertDialog and AlertDialog.Builder (Xamarin.AndroidX.AppCompat):
-// a Dialog whose content is the builder's title, message, view and buttons; a button runs its handler and dismisses.
+// a Dialog whose content is the builder's message, view and buttons; a button runs its handler and dismisses.
 using System;
 using System.Collections.Generic;
 using Android.App;
@@ -24,7 +24,7 @@ namespace AndroidX.AppCompat.App
         public class Builder : Java.Lang.Object
         {
             readonly Context kontekst;
-            string tytul, wiadomosc;
+            string wiadomosc;
             View widok;
             bool anulowalny = true;
             readonly List<(int, string, EventHandler<DialogClickEventArgs>)> przyciski = new List<(int, string, EventHandler<DialogClickEventArgs>)>();
@@ -32,12 +32,6 @@ namespace AndroidX.AppCompat.App
             public Builder(Context context)
             {
                 kontekst = context;
-            }
-
-            public Builder SetTitle(string title)
-            {
-                tytul = title;
-                return this;
             }
 
             public Builder SetMessage(string message)
@@ -70,16 +64,10 @@ namespace AndroidX.AppCompat.App
                 return this;
             }
 
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
-            {
-                przyciski.Add((Android.App.AlertDialog.ButtonNeutral, text, handler));
-                return this;
-            }
-
             public AlertDialog Create()
             {
                 var dialog = new AlertDialog(kontekst);
-                dialog.SetAlertContent(tytul, wiadomosc, widok, przyciski);
+                dialog.SetAlertContent(null, wiadomosc, widok, przyciski);
                 dialog.SetCancelable(anulowalny);
                 return dialog;
             }

@@ -1,16 +1,13 @@
 // Stand-in of AndroidX.Fragment.App.DialogFragment (Xamarin.AndroidX.Fragment): a fragment shown in a dialog.
 // Show adds it to the manager under its tag; its view (OnCreateView) becomes the content of the Dialog made by
-// OnCreateDialog, shown while the fragment is started (so it is in AppHost.Dialogs, which the host prints);
+// the stand-in, shown while the fragment is started (so it is in AppHost.Dialogs, which the host prints);
 // Dismiss, or the dialog being dismissed or cancelled, removes the fragment (or pops its back stack entry).
-using System;
 using Android.App;
-using Android.Content;
-using Android.OS;
 using Android.Views;
 
 namespace AndroidX.Fragment.App
 {
-    public class DialogFragment : Fragment, IDialogInterfaceOnCancelListener
+    public class DialogFragment : Fragment
     {
         int numerNaStosie = -1;
         bool zamkniety, widokZniszczony, ukrywa;
@@ -20,7 +17,7 @@ namespace AndroidX.Fragment.App
         {
         }
 
-        public Dialog Dialog { get; private set; }
+        internal Dialog Dialog { get; private set; }
 
         public bool Cancelable
         {
@@ -30,11 +27,6 @@ namespace AndroidX.Fragment.App
                 anulowalny = value;
                 Dialog?.SetCancelable(value);
             }
-        }
-
-        public virtual Dialog OnCreateDialog(Bundle savedInstanceState)
-        {
-            return new Dialog(Activity);
         }
 
         public void Show(FragmentManager manager, string tag)
@@ -71,34 +63,20 @@ namespace AndroidX.Fragment.App
                 FragmentManager.BeginTransaction().Remove(this).Commit();
         }
 
-        public virtual void OnCancel(IDialogInterface dialog)
-        {
-        }
-
-        public virtual void OnDismiss(IDialogInterface dialog)
-        {
-            if (!widokZniszczony)
-                Dismiss();
-        }
-
         internal override void UtworzWidok(ViewGroup kontener)
         {
             widokZniszczony = false;
-            Dialog = OnCreateDialog(null);
+            Dialog = new Dialog(Activity);
             View = OnCreateView(LayoutInflater.From(Activity), null, null);
             if (View != null)
-            {
                 Dialog.SetContentView(View);
-                OnViewCreated(View, null);
-            }
             Dialog.SetCancelable(anulowalny);
-            Dialog.SetOnCancelListener(this);
+            // Dismissed (or cancelled) by the user: the fragment goes too.
             Dialog.DismissEvent += (s, e) =>
             {
-                if (!ukrywa)
-                    OnDismiss((IDialogInterface)s);
+                if (!ukrywa && !widokZniszczony)
+                    Dismiss();
             };
-            OnActivityCreated(null);
         }
 
         internal override void PoStarcie()

@@ -1,6 +1,6 @@
 // Stand-in of AndroidX.Fragment.App.Fragment (Xamarin.AndroidX.Fragment): a part of an activity's screen with its
-// own lifecycle, driven by the FragmentManager it is added to (OnAttach, OnCreate, OnCreateView whose view goes into
-// the container, OnViewCreated, OnActivityCreated, OnStart, OnResume and back down to OnDetach).
+// own lifecycle, driven by the FragmentManager it is added to: OnAttach, OnCreate, OnCreateView whose view goes into
+// the container; back down OnDestroyView, OnDestroy (the steps between are the stand-in's: the app overrides none).
 using System;
 using Android.Content;
 using Android.OS;
@@ -11,7 +11,7 @@ namespace AndroidX.Fragment.App
 {
     public class Fragment : Java.Lang.Object
     {
-        // 0 not attached, 1 created, 2 view created, 3 started, 4 resumed (FragmentManager.Stan*).
+        // 0 not attached, 1 created, 2 view created, 3 started (FragmentManager.Stan*).
         internal int Stan;
         internal FragmentManager Menedzer;
         FragmentManager dzieci;
@@ -30,16 +30,12 @@ namespace AndroidX.Fragment.App
 
         public Context Context => Activity;
 
-        public View View { get; internal set; }
+        internal View View { get; set; }
 
-        public string Tag { get; internal set; }
+        internal string Tag { get; set; }
 
         // The id of the container the fragment was added to.
-        public int Id { get; internal set; }
-
-        public bool IsAdded => Menedzer != null && Menedzer.Dodane.Contains(this);
-
-        public bool IsResumed => Stan == FragmentManager.StanWznowiony;
+        internal int Id { get; set; }
 
         // The manager this fragment is added to.
         public FragmentManager FragmentManager => Menedzer;
@@ -67,39 +63,11 @@ namespace AndroidX.Fragment.App
             return null;
         }
 
-        public virtual void OnViewCreated(View view, Bundle savedInstanceState)
-        {
-        }
-
-        public virtual void OnActivityCreated(Bundle savedInstanceState)
-        {
-        }
-
-        public virtual void OnStart()
-        {
-        }
-
-        public virtual void OnResume()
-        {
-        }
-
-        public virtual void OnPause()
-        {
-        }
-
-        public virtual void OnStop()
-        {
-        }
-
         public virtual void OnDestroyView()
         {
         }
 
         public virtual void OnDestroy()
-        {
-        }
-
-        public virtual void OnDetach()
         {
         }
 
@@ -109,9 +77,6 @@ namespace AndroidX.Fragment.App
             View = OnCreateView(LayoutInflater.From(Activity), kontener, null);
             if (View != null && kontener != null && View.Parent == null)
                 kontener.AddView(View);
-            if (View != null)
-                OnViewCreated(View, null);
-            OnActivityCreated(null);
         }
 
         internal virtual void PoStarcie()

@@ -24,19 +24,6 @@ namespace AndroidX.Fragment.App
             SupportFragmentManager.UstawStan(FragmentManager.StanUruchomiony);
         }
 
-        protected override void OnResume()
-        {
-            base.OnResume();
-            SupportFragmentManager.WykonajOczekujace();
-            SupportFragmentManager.UstawStan(FragmentManager.StanWznowiony);
-        }
-
-        protected override void OnPause()
-        {
-            SupportFragmentManager.UstawStan(FragmentManager.StanUruchomiony);
-            base.OnPause();
-        }
-
         protected override void OnStop()
         {
             SupportFragmentManager.UstawStan(FragmentManager.StanWidok);

@@ -13,7 +13,7 @@ namespace AndroidX.Fragment.App
 {
     public class FragmentManager : Java.Lang.Object
     {
-        internal const int StanUtworzony = 1, StanWidok = 2, StanUruchomiony = 3, StanWznowiony = 4;
+        internal const int StanUtworzony = 1, StanWidok = 2, StanUruchomiony = 3;
 
         readonly FragmentActivity aktywnosc;
         internal readonly Fragment Rodzic;
@@ -103,18 +103,13 @@ namespace AndroidX.Fragment.App
                 Cofnij(stos[stos.Count - 1]);
         }
 
-        internal int Zatwierdz(FragmentTransaction t, bool teraz)
+        internal int Zatwierdz(FragmentTransaction t)
         {
             if (t.NaStos)
                 t.Numer = nastepnyNumer++;
-            if (teraz)
-                Wykonaj(t);
-            else
-            {
-                lock (oczekujace)
-                    oczekujace.Add(t);
-                UiLoop.Post(() => WykonajOczekujace());
-            }
+            lock (oczekujace)
+                oczekujace.Add(t);
+            UiLoop.Post(() => WykonajOczekujace());
             return t.NaStos ? t.Numer : -1;
         }
 
@@ -125,15 +120,7 @@ namespace AndroidX.Fragment.App
                 if (rodzaj == FragmentTransaction.Usun)
                     Usun(fragment, t.NaStos);
                 else
-                {
-                    if (rodzaj == FragmentTransaction.Zastap)
-                        foreach (var f in Dodane.Where(f => f.Id == kontener && f != fragment).ToList())
-                        {
-                            t.Zastapione.Add(f);
-                            Usun(f, t.NaStos);
-                        }
                     Dodaj(fragment, kontener, tag);
-                }
             }
             if (t.NaStos)
                 stos.Add(t);
@@ -147,12 +134,7 @@ namespace AndroidX.Fragment.App
                 if (rodzaj == FragmentTransaction.Usun)
                     Dodaj(fragment, fragment.Id, fragment.Tag);
                 else
-                {
                     Usun(fragment, false);
-                    if (rodzaj == FragmentTransaction.Zastap)
-                        foreach (var f in t.Zastapione)
-                            Dodaj(f, f.Id, f.Tag);
-                }
             }
         }
 
@@ -217,11 +199,7 @@ namespace AndroidX.Fragment.App
                         f.UtworzWidok(kontener);
                         break;
                     case StanWidok:
-                        f.OnStart();
                         f.PoStarcie();
-                        break;
-                    case StanUruchomiony:
-                        f.OnResume();
                         break;
                 }
                 f.Stan++;
@@ -232,19 +210,14 @@ namespace AndroidX.Fragment.App
                 f.DzieciJesliSa?.UstawStan(f.Stan - 1);
                 switch (f.Stan)
                 {
-                    case StanWznowiony:
-                        f.OnPause();
-                        break;
                     case StanUruchomiony:
                         f.PrzedZatrzymaniem();
-                        f.OnStop();
                         break;
                     case StanWidok:
                         f.ZniszczWidok();
                         break;
                     case StanUtworzony:
                         f.OnDestroy();
-                        f.OnDetach();
                         Powiadom(s => s.OnFragmentDetached(this, f));
                         f.Activity = null;
                         f.Menedzer = null;

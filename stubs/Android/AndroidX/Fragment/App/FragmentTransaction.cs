@@ -1,17 +1,15 @@
-// Stand-in of AndroidX.Fragment.App.FragmentTransaction (Xamarin.AndroidX.Fragment): a list of Add/Replace/Remove
-// operations that its FragmentManager runs on Commit (later, on the UI loop) or CommitNow (at once).
+// Stand-in of AndroidX.Fragment.App.FragmentTransaction (Xamarin.AndroidX.Fragment): a list of Add/Remove operations
+// that its FragmentManager runs after Commit (on the UI loop, as Android runs them after the committing code).
 using System.Collections.Generic;
 
 namespace AndroidX.Fragment.App
 {
     public class FragmentTransaction : Java.Lang.Object
     {
-        internal const int Dodaj = 0, Zastap = 1, Usun = 2;
+        internal const int Dodaj = 0, Usun = 1;
 
         readonly FragmentManager menedzer;
         internal readonly List<(int rodzaj, int kontener, Fragment fragment, string tag)> Operacje = new List<(int, int, Fragment, string)>();
-        // Fragments a Replace took out, put back when the transaction is popped.
-        internal readonly List<Fragment> Zastapione = new List<Fragment>();
         internal bool NaStos;
         internal int Numer = -1;
 
@@ -29,12 +27,6 @@ namespace AndroidX.Fragment.App
         // A fragment without a view in the activity (a DialogFragment).
         public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
 
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
-        {
-            Operacje.Add((Zastap, containerViewId, fragment, tag));
-            return this;
-        }
-
         public FragmentTransaction Remove(Fragment fragment)
         {
             Operacje.Add((Usun, 0, fragment, null));
@@ -48,10 +40,6 @@ namespace AndroidX.Fragment.App
         }
 
         // The back stack entry's number, or -1 when the transaction is not put on the back stack.
-        public int Commit() => menedzer.Zatwierdz(this, false);
-
-        public int CommitAllowingStateLoss() => menedzer.Zatwierdz(this, false);
-
-        public void CommitNow() => menedzer.Zatwierdz(this, true);
+        public int Commit() => menedzer.Zatwierdz(this);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in of AndroidX.RecyclerView.Widget.LinearLayoutManager and GridLayoutManager (Xamarin.AndroidX.RecyclerView):
-// how a RecyclerView places its items is only looks, so they keep what they are given.
+// how a RecyclerView places its items is only looks, so they do nothing.
 using Android.Content;
 
 namespace AndroidX.RecyclerView.Widget
@@ -15,9 +15,6 @@ namespace AndroidX.RecyclerView.Widget
     {
         public GridLayoutManager(Context context, int spanCount) : base(context)
         {
-            SpanCount = spanCount;
         }
-
-        public int SpanCount { get; set; }
     }
 }

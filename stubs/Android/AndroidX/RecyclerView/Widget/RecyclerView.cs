@@ -14,7 +14,7 @@ namespace AndroidX.RecyclerView.Widget
 {
     public class RecyclerView : ViewGroup
     {
-        public const int NoPosition = -1;
+        const int NoPosition = -1;
 
         Adapter adapter;
         LayoutManager menedzerUkladu;
@@ -214,13 +214,13 @@ namespace AndroidX.RecyclerView.Widget
                 ItemView = itemView ?? throw new ArgumentException("itemView may not be null");
             }
 
-            public View ItemView { get; }
+            internal View ItemView { get; }
 
-            public int LayoutPosition { get; internal set; } = NoPosition;
+            internal int LayoutPosition { get; set; } = NoPosition;
 
             public int AdapterPosition => LayoutPosition;
 
-            public int ItemViewType { get; internal set; }
+            internal int ItemViewType { get; set; }
         }
 
         public abstract class LayoutManager : Java.Lang.Object
