@@ -4,6 +4,7 @@ using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace KDS_Android.Fragmenty
 {
@@ -13,6 +14,7 @@ namespace KDS_Android.Fragmenty
     public class QuestionDialogFragment : DialogFragment
     {
         private const string ARG_Pytanie = "pytanie";
+        private const string ARG_Odpowiedzi = "odpowiedzi";
         private const string ARG_Wybrany = "wybrany";
         private int QuestionID;
         private List<string> ListaOdpowiedzi = new List<string>();
@@ -33,9 +35,9 @@ namespace KDS_Android.Fragmenty
         public static QuestionDialogFragment NewInstance(int QuestionID, List<string> ListaOdpowiedzi, string wybrany)
         {
             var fragment = new QuestionDialogFragment();
-            fragment.ListaOdpowiedzi = ListaOdpowiedzi;
             var args = new Bundle();
             args.PutInt(ARG_Pytanie, QuestionID);
+            args.PutStringArrayList(ARG_Odpowiedzi, ListaOdpowiedzi);
             args.PutString(ARG_Wybrany, wybrany);
             fragment.Arguments = args;
             return fragment;
@@ -47,6 +49,7 @@ namespace KDS_Android.Fragmenty
             if (Arguments != null)
             {
                 QuestionID = Arguments.GetInt(ARG_Pytanie);
+                ListaOdpowiedzi = Arguments.GetStringArrayList(ARG_Odpowiedzi)?.ToList() ?? new List<string>();
                 Wybrany = Arguments.GetString(ARG_Wybrany);
             }
         }
