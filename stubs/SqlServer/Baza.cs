@@ -95,7 +95,7 @@ SELECT L.DSL_ID, L.DSL_DSLIDPowiazana, L.DSL_DSRID, L.DSL_NrPozycji, L.DSL_Kolej
   A.ART_CzySprzedazNaMinuty, A.ART_JMZ AS JMZ, A.ART_JMS AS JMS, L.DSL_ARTID, A.ART_CzasWykonania, L.DSL_Opis, L.Rozmiar, L.DSL_Zawartosc,
   A.ART_Nazwa, L.DSL_InformacjeDoKuchni, L.DSL_Ilosc, L.DSL_CenaSprzedazyBrutto, L.DSL_IloscCzesciDzielona, L.DSL_IloscCzesciKrojona,
   L.DSL_IloscTalerzy, L.DSL_DataOperacji, L.DSL_DataZamowienia, L.DSL_DataStorna, L.DSL_DataPrzygotowania, L.DSL_IloscWydrukowanaNaZamowieniu,
-  P.PSZ_Nazwa, P.PSZ_ID, R.SSG_Nr, O.OPR_Nazwisko, O.OPR_Imie, L.DSL_DLSID, L.DSL_DLTID, G.Wybrany AS PSZ_Wybrany, L.DSL_OPRID
+  P.PSZ_Nazwa, P.PSZ_ID, R.SSG_Nr, O.OPR_Nazwisko, O.OPR_Imie, L.DSL_DLSID, L.DSL_DLTID, G.Wybrany AS PSZ_Wybrany
 FROM G JOIN DSL_DokumentySprzedazyLinijki L ON L.DSL_ID = G.DSL_ID OR L.DSL_DSLIDPowiazana = G.DSL_ID
 JOIN DSR_DokumentySprzedazyRachunki R ON R.DSR_ID = L.DSL_DSRID
 LEFT JOIN STA_Stanowiska ST ON ST.STA_ID = R.DSR_STAID
@@ -222,7 +222,8 @@ JOIN DSR_DokumentySprzedazyRachunki ON DSL_DSRID = DSR_ID JOIN TOR_TypyOtwarciaR
         /// <summary>Runs one SQL batch of the app; returns its result sets (Wynik) and row counts (long) in order.</summary>
         public List<object> Wykonaj(string sql)
         {
-            string tekst = Regex.Replace(sql, @"\s+", " ").Trim().TrimEnd(';').Trim();
+            // whitespace runs outside string literals become one space
+            string tekst = Regex.Replace(sql, @"('(?:[^']|'')*')|\s+", m => m.Groups[1].Success ? m.Value : " ").Trim().TrimEnd(';').Trim();
             foreach (var (wzor, wykonaj) in instrukcje)
             {
                 Match m = wzor.Match(tekst);
