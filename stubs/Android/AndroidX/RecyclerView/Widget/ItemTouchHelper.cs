@@ -1,6 +1,7 @@
 // Stand-in of AndroidX.RecyclerView.Widget.ItemTouchHelper and ItemTouchHelper.Callback
-// (Xamarin.AndroidX.RecyclerView): drag and swipe are touch gestures, which the stand-in host has none of; the
-// helper keeps its callback and list, and StartDrag keeps the holder being dragged.
+// (Xamarin.AndroidX.RecyclerView): attached to a list, it carries out the host's long press and drag of an item
+// (RecyclerView.DragItem) as on a device: while the item passes over its neighbours one by one, the callback's
+// OnMove is asked to move it there. Swiping is a gesture the host has not; StartDrag is never reached by the app.
 namespace AndroidX.RecyclerView.Widget
 {
     public class ItemTouchHelper : Java.Lang.Object
@@ -8,8 +9,6 @@ namespace AndroidX.RecyclerView.Widget
         public const int Up = 1, Down = 2, Left = 4, Right = 8;
 
         readonly Callback wywolania;
-        RecyclerView lista;
-        RecyclerView.ViewHolder przeciagany;
 
         public ItemTouchHelper(Callback callback)
         {
@@ -18,12 +17,27 @@ namespace AndroidX.RecyclerView.Widget
 
         public void AttachToRecyclerView(RecyclerView recyclerView)
         {
-            lista = recyclerView;
+            recyclerView.Dotyk = this;
+        }
+
+        internal bool Przeciagnij(RecyclerView lista, RecyclerView.ViewHolder h, int doPozycji)
+        {
+            if (!wywolania.IsLongPressDragEnabled || (wywolania.GetMovementFlags(lista, h) >> 16 & 0xff) == 0)
+                return false;
+            bool przesuniety = false;
+            while (h.AdapterPosition != doPozycji)
+            {
+                int z = h.AdapterPosition;
+                var cel = lista.FindViewHolderForLayoutPosition(z + (doPozycji > z ? 1 : -1));
+                if (cel == null || !wywolania.OnMove(lista, h, cel) || h.AdapterPosition == z)
+                    break;
+                przesuniety = true;
+            }
+            return przesuniety;
         }
 
         public void StartDrag(RecyclerView.ViewHolder viewHolder)
         {
-            przeciagany = viewHolder;
         }
 
         public abstract class Callback : Java.Lang.Object

@@ -17,13 +17,13 @@ namespace AndroidX.RecyclerView.Widget
         const int NoPosition = -1;
 
         Adapter adapter;
-        LayoutManager menedzerUkladu;
         // The holder of each position of the adapter.
         readonly List<ViewHolder> uchwyty = new List<ViewHolder>();
         readonly List<OnScrollListener> sluchaczePrzewijania = new List<OnScrollListener>();
         readonly HashSet<ViewHolder> nieaktualne = new HashSet<ViewHolder>();
         Dictionary<int, Queue<ViewHolder>> pula;
         internal int wstrzymane;
+        internal ItemTouchHelper Dotyk;
 
         public RecyclerView(Context context) : base(context)
         {
@@ -33,7 +33,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public void SetLayoutManager(LayoutManager layout)
         {
-            menedzerUkladu = layout;
         }
 
         public void SetAdapter(Adapter adapter)
@@ -62,6 +61,16 @@ namespace AndroidX.RecyclerView.Widget
         {
             foreach (var s in sluchaczePrzewijania.ToList())
                 s.OnScrolled(this, dx, dy);
+        }
+
+        // Not Android's: the host's long press on the item holding this view and its drag to the position given;
+        // false when nothing moved (no ItemTouchHelper attached, or the app's callback refused).
+        public bool DragItem(View view, int toPosition)
+        {
+            while (view != null && view.Parent != this)
+                view = view.Parent as View;
+            var h = uchwyty.FirstOrDefault(u => u != null && u.ItemView == view);
+            return h != null && Dotyk != null && Dotyk.Przeciagnij(this, h, toPosition);
         }
 
         void Zwiaz(ViewHolder h, int pozycja)
