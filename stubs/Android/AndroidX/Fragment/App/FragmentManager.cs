@@ -53,11 +53,10 @@ namespace AndroidX.Fragment.App
         }
 
         // Runs the committed transactions now.
-        internal bool WykonajOczekujace()
+        internal void WykonajOczekujace()
         {
             if (wykonuje)
-                return false;
-            bool cos = false;
+                return;
             wykonuje = true;
             try
             {
@@ -72,14 +71,12 @@ namespace AndroidX.Fragment.App
                         oczekujace.RemoveAt(0);
                     }
                     Wykonaj(t);
-                    cos = true;
                 }
             }
             finally
             {
                 wykonuje = false;
             }
-            return cos;
         }
 
         // Back: undoes the last transaction put on the back stack, if there is one.
