@@ -5,7 +5,6 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using Android.Widget;
 
 namespace Android.App
 {
@@ -23,25 +22,10 @@ namespace Android.App
 
         public Window Window { get; }
 
-        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
-
-        public bool IsFinishing { get; private set; }
-
-        public Application Application => Application.Instance;
-
-        // The resumed (front) activity.
-        public bool IsResumed => stan == 3;
-
         public virtual void SetContentView(int layoutResID)
         {
             Window.Content.RemoveAllViews();
-            LayoutInflater.Inflate(layoutResID, Window.Content, true);
-        }
-
-        public virtual void SetContentView(View view)
-        {
-            Window.Content.RemoveAllViews();
-            Window.Content.AddView(view);
+            LayoutInflater.From(this).Inflate(layoutResID, Window.Content, true);
         }
 
         public T FindViewById<T>(int id) where T : View => Window.Content.FindViewById<T>(id);
@@ -52,7 +36,6 @@ namespace Android.App
 
         public virtual void Finish()
         {
-            IsFinishing = true;
             UiLoop.Post(() => AppHost.Finish(this));
         }
 

@@ -23,7 +23,7 @@ namespace Android.App
 
         public Window Window { get; }
 
-        public bool IsShowing { get; private set; }
+        bool IsShowing { get; set; }
 
         public bool Cancelable { get; private set; } = true;
 
@@ -31,34 +31,17 @@ namespace Android.App
 
         public event EventHandler DismissEvent;
 
-        public event EventHandler CancelEvent;
-
         public void SetContentView(View view)
         {
             Window.Content.RemoveAllViews();
             Window.Content.AddView(view);
         }
 
-        public void SetContentView(int layoutResID)
-        {
-            Window.Content.RemoveAllViews();
-            LayoutInflater.From(Context).Inflate(layoutResID, Window.Content, true);
-        }
-
         public T FindViewById<T>(int id) where T : View => Window.Content.FindViewById<T>(id);
-
-        public void SetTitle(string title)
-        {
-            Title = title;
-        }
 
         public void SetCancelable(bool flag)
         {
             Cancelable = flag;
-        }
-
-        public void SetCanceledOnTouchOutside(bool cancel)
-        {
         }
 
         public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener)
@@ -86,10 +69,7 @@ namespace Android.App
         public virtual void Cancel()
         {
             if (IsShowing)
-            {
-                CancelEvent?.Invoke(this, EventArgs.Empty);
                 sluchaczAnulowania?.OnCancel(this);
-            }
             Dismiss();
         }
 
@@ -103,7 +83,7 @@ namespace Android.App
         protected void SetAlertContent(string title, string message, View view, IList<(int which, string text, EventHandler<DialogClickEventArgs> handler)> buttons)
         {
             Title = title;
-            var uklad = new LinearLayout(Context) { Orientation = Orientation.Vertical };
+            var uklad = new LinearLayout(Context);
             if (message != null)
                 uklad.AddView(new TextView(Context) { Text = message });
             if (view != null)

@@ -58,10 +58,6 @@ namespace Android.Content
 
         public virtual ContentResolver ContentResolver => ContentResolver.Instance;
 
-        public virtual Context ApplicationContext => Android.App.Application.Context;
-
-        public virtual Resources Resources => Resources.Instance;
-
         // files/ under the app's data folder.
         public virtual Java.IO.File FilesDir
         {
@@ -90,24 +86,12 @@ namespace Android.Content
                 var parametry = metoda.GetParameters();
                 metoda.Invoke(usluga, new object[] { intent, Activator.CreateInstance(parametry[1].ParameterType), 1 });
             });
-            return new ComponentName(PackageName, intent.Component.FullName);
+            return new ComponentName();
         }
-
-        public virtual ComponentName StartService(Intent intent) => StartForegroundService(intent);
     }
 
     public class ContextWrapper : Context
     {
-        public ContextWrapper()
-        {
-        }
-
-        public ContextWrapper(Context baseContext)
-        {
-            BaseContext = baseContext;
-        }
-
-        public Context BaseContext { get; }
     }
 
     public enum FileCreationMode
@@ -123,13 +107,5 @@ namespace Android.Content
 
     public class ComponentName : Java.Lang.Object
     {
-        public ComponentName(string pkg, string cls)
-        {
-            PackageName = pkg;
-            ClassName = cls;
-        }
-
-        public string PackageName { get; }
-        public string ClassName { get; }
     }
 }

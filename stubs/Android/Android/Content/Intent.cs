@@ -14,15 +14,12 @@ namespace Android.Content
 
         public Intent(string action)
         {
-            Action = action;
         }
 
         public Intent(Context packageContext, Type type)
         {
             Component = type;
         }
-
-        public string Action { get; set; }
 
         // The class to start (stands in for the component name).
         public Type Component { get; }

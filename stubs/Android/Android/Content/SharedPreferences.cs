@@ -13,16 +13,13 @@ namespace Android.Content
         IDictionary<string, object> All { get; }
         ISharedPreferencesEditor Edit();
         string GetString(string key, string defValue);
-        bool Contains(string key);
     }
 
     public interface ISharedPreferencesEditor : IJavaObject
     {
         ISharedPreferencesEditor Clear();
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor Remove(string key);
         bool Commit();
-        void Apply();
     }
 
     class SharedPreferences : Java.Lang.Object, ISharedPreferences
@@ -51,11 +48,6 @@ namespace Android.Content
         public IDictionary<string, object> All
         {
             get { lock (wartosci) return wartosci.ToDictionary(p => p.Key, p => (object)p.Value); }
-        }
-
-        public bool Contains(string key)
-        {
-            lock (wartosci) return wartosci.ContainsKey(key);
         }
 
         public string GetString(string key, string defValue)
@@ -88,12 +80,6 @@ namespace Android.Content
                 return this;
             }
 
-            public ISharedPreferencesEditor Remove(string key)
-            {
-                zmiany[key] = null;
-                return this;
-            }
-
             public bool Commit()
             {
                 var w = preferencje.wartosci;
@@ -102,17 +88,12 @@ namespace Android.Content
                     if (wyczysc)
                         w.Clear();
                     foreach (var z in zmiany)
-                        if (z.Value == null)
-                            w.Remove(z.Key);
-                        else
-                            w[z.Key] = z.Value;
+                        w[z.Key] = z.Value;
                     Directory.CreateDirectory(Path.GetDirectoryName(preferencje.plik));
                     File.WriteAllText(preferencje.plik, JsonSerializer.Serialize(w, new JsonSerializerOptions { WriteIndented = true }));
                 }
                 return true;
             }
-
-            public void Apply() => Commit();
         }
     }
 }

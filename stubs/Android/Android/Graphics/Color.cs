@@ -33,11 +33,6 @@ namespace Android.Graphics
 
         public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
 
-        public static int GetAlphaComponent(int color) => (color >> 24) & 255;
-        public static int GetRedComponent(int color) => (color >> 16) & 255;
-        public static int GetGreenComponent(int color) => (color >> 8) & 255;
-        public static int GetBlueComponent(int color) => color & 255;
-
         static readonly Dictionary<string, uint> nazwy = new Dictionary<string, uint>
         {
             ["black"] = 0xFF000000, ["darkgray"] = 0xFF444444, ["gray"] = 0xFF888888, ["lightgray"] = 0xFFCCCCCC,
@@ -66,20 +61,15 @@ namespace Android.Graphics
         public bool Equals(Color other) => argb == other.argb;
         public override bool Equals(object obj) => obj is Color c && Equals(c);
         public override int GetHashCode() => (int)argb;
-        public override string ToString() => "#" + argb.ToString("X8");
 
         static Color Z(uint argb) => new Color(unchecked((int)argb));
 
         public static Color Black => Z(0xFF000000);
         public static Color Blue => Z(0xFF0000FF);
-        public static Color DarkGray => Z(0xFFA9A9A9);
         public static Color DarkGreen => Z(0xFF006400);
         public static Color DeepPink => Z(0xFFFF1493);
-        public static Color Gray => Z(0xFF808080);
-        public static Color Green => Z(0xFF008000);
         public static Color LightGray => Z(0xFFD3D3D3);
         public static Color LightGreen => Z(0xFF90EE90);
-        public static Color Orange => Z(0xFFFFA500);
         public static Color OrangeRed => Z(0xFFFF4500);
         public static Color Red => Z(0xFFFF0000);
         public static Color Transparent => Z(0x00FFFFFF);

@@ -5,18 +5,7 @@ namespace Android.Graphics
 {
     public class Typeface : Java.Lang.Object
     {
-        Typeface(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
-
-        public static Typeface Default { get; } = new Typeface("default");
-
-        public static Typeface CreateFromAsset(AssetManager mgr, string path) => new Typeface(path);
-
-        public static Typeface Create(Typeface family, TypefaceStyle style) => family ?? Default;
+        public static Typeface CreateFromAsset(AssetManager mgr, string path) => new Typeface();
     }
 
     public enum TypefaceStyle

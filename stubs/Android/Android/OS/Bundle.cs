@@ -7,13 +7,9 @@ namespace Android.OS
     {
         readonly Dictionary<string, object> wartosci = new Dictionary<string, object>();
 
-        public bool ContainsKey(string key) => wartosci.ContainsKey(key);
-
         public void PutInt(string key, int value) => wartosci[key] = value;
 
-        public int GetInt(string key) => GetInt(key, 0);
-
-        public int GetInt(string key, int defaultValue) => wartosci.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public int GetInt(string key) => wartosci.TryGetValue(key, out var v) && v is int i ? i : 0;
 
         public void PutString(string key, string value) => wartosci[key] = value;
 
@@ -22,10 +18,6 @@ namespace Android.OS
         public void PutStringArrayList(string key, IList<string> value) => wartosci[key] = value == null ? null : new List<string>(value);
 
         public IList<string> GetStringArrayList(string key) => wartosci.TryGetValue(key, out var v) ? v as IList<string> : null;
-
-        public void PutBoolean(string key, bool value) => wartosci[key] = value;
-
-        public bool GetBoolean(string key) => wartosci.TryGetValue(key, out var v) && v is bool b && b;
     }
 
     public class Bundle : BaseBundle

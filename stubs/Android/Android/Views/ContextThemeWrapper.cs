@@ -5,12 +5,5 @@ namespace Android.Views
 {
     public class ContextThemeWrapper : ContextWrapper
     {
-        public ContextThemeWrapper()
-        {
-        }
-
-        public ContextThemeWrapper(Context baseContext) : base(baseContext)
-        {
-        }
     }
 }

@@ -49,8 +49,6 @@ namespace Android.Views
 
         public int MeasuredHeight => 0;
 
-        public int MeasuredWidth => 0;
-
         public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
 
         public ColorStateList BackgroundTintList { get; set; }
@@ -64,11 +62,6 @@ namespace Android.Views
 
         public void SetBackgroundResource(int resid)
         {
-        }
-
-        public void SetBackgroundDrawable(Drawable drawable)
-        {
-            Background = drawable;
         }
 
         public void SetPadding(int left, int top, int right, int bottom)
@@ -93,8 +86,6 @@ namespace Android.Views
         public event EventHandler<FocusChangeEventArgs> FocusChange;
 
         public bool HasFocus { get; private set; }
-
-        public bool IsFocused => HasFocus;
 
         public bool RequestFocus()
         {
@@ -128,8 +119,6 @@ namespace Android.Views
         public virtual View FindViewById(int id) => id != 0 && Id == id ? this : null;
 
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
-
-        public void Post(Action action) => Android.Runtime.UiLoop.Post(action);
 
         public class FocusChangeEventArgs : EventArgs
         {

@@ -36,12 +36,6 @@ namespace Android.Views
             child.Parent = this;
         }
 
-        public virtual void AddView(View child, LayoutParams @params)
-        {
-            child.LayoutParameters = @params;
-            AddView(child);
-        }
-
         public virtual void RemoveView(View view)
         {
             if (dzieci.Remove(view))

@@ -13,7 +13,6 @@ namespace Android.Widget
     {
         int Count { get; }
         Java.Lang.Object GetItem(int position);
-        long GetItemId(int position);
     }
 
     public interface ISpinnerAdapter : IAdapter
@@ -24,16 +23,11 @@ namespace Android.Widget
     {
         public abstract int Count { get; }
         public abstract Java.Lang.Object GetItem(int position);
-        public virtual long GetItemId(int position) => position;
-
-        public void NotifyDataSetChanged()
-        {
-        }
     }
 
     public class ArrayAdapter : BaseAdapter
     {
-        protected readonly List<object> Items;
+        readonly List<object> Items;
 
         public ArrayAdapter(Context context, int resource, IEnumerable<object> objects)
         {
@@ -68,11 +62,5 @@ namespace Android.Widget
         public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) : base(context, textViewResourceId, objects.Cast<object>())
         {
         }
-
-        public ArrayAdapter(Context context, int textViewResourceId, T[] objects) : base(context, textViewResourceId, objects.Cast<object>())
-        {
-        }
-
-        public new T GetItem(int position) => (T)Items[position];
     }
 }

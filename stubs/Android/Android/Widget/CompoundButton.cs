@@ -27,14 +27,9 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
-        public void Toggle()
-        {
-            Checked = !Checked;
-        }
-
         public override bool PerformClick()
         {
-            Toggle();
+            Checked = !Checked;
             base.PerformClick();
             return true;
         }

@@ -2,7 +2,6 @@
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Views;
 
 namespace Android.Widget
@@ -14,17 +13,6 @@ namespace Android.Widget
         }
 
         public ColorStateList ImageTintList { get; set; }
-
-        public Drawable Drawable { get; private set; }
-
-        public void SetImageDrawable(Drawable drawable)
-        {
-            Drawable = drawable;
-        }
-
-        public void SetImageResource(int resId)
-        {
-        }
 
         public void SetColorFilter(Color color)
         {

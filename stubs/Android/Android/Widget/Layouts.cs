@@ -1,4 +1,4 @@
-// Stand-in of Android.Widget.FrameLayout, LinearLayout, RelativeLayout and ScrollView (Xamarin.Android): view
+// Stand-in of Android.Widget.FrameLayout, LinearLayout and RelativeLayout (Xamarin.Android): view
 // groups whose placement is not modelled.
 using Android.Content;
 using Android.Views;
@@ -17,8 +17,6 @@ namespace Android.Widget
         public LinearLayout(Context context) : base(context)
         {
         }
-
-        public Orientation Orientation { get; set; }
     }
 
     public class RelativeLayout : ViewGroup
@@ -26,18 +24,5 @@ namespace Android.Widget
         public RelativeLayout(Context context) : base(context)
         {
         }
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-    }
-
-    public enum Orientation
-    {
-        Horizontal = 0,
-        Vertical = 1
     }
 }

@@ -27,23 +27,11 @@ namespace Android.Widget
             if (SelectedItemPosition == zgloszona || SelectedItemPosition < 0)
                 return;
             zgloszona = SelectedItemPosition;
-            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, null, SelectedItemPosition, SelectedItemId));
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs());
         }
 
         public class ItemSelectedEventArgs : EventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
-            {
-                Parent = parent;
-                View = view;
-                Position = position;
-                Id = id;
-            }
-
-            public AdapterView Parent { get; }
-            public View View { get; }
-            public int Position { get; }
-            public long Id { get; }
         }
     }
 

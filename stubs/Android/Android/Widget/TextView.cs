@@ -32,16 +32,9 @@ namespace Android.Widget
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
-        public void Append(string text)
-        {
-            Text += text;
-        }
-
         public string Hint { get; set; }
 
         public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
-
-        public ColorStateList TextColors => new ColorStateList(new[] { new int[0] }, new[] { CurrentTextColor });
 
         public void SetTextColor(Color color)
         {
@@ -57,18 +50,12 @@ namespace Android.Widget
         {
         }
 
-        public float TextSize { get; private set; } = 14;
-
         public void SetTextSize(ComplexUnitType unit, float size)
         {
-            TextSize = size;
         }
-
-        public Typeface Typeface { get; private set; }
 
         public void SetTypeface(Typeface tf, TypefaceStyle style)
         {
-            Typeface = tf;
         }
 
         public PaintFlags PaintFlags { get; set; }
@@ -99,11 +86,8 @@ namespace Android.Widget
         {
         }
 
-        public int SelectionStart { get; private set; }
-
         public void SetSelection(int index)
         {
-            SelectionStart = index;
         }
     }
 }

@@ -22,11 +22,6 @@ namespace Android.Widget
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { tekst = text, Duration = duration };
 
-        public void SetText(string text)
-        {
-            tekst = text;
-        }
-
         public void Show()
         {
             AppHost.ShowToast(tekst ?? string.Join(" ", Teksty(View)));

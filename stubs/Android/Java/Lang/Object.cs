@@ -1,5 +1,5 @@
 // Stand-in of Java.Lang.Object (Xamarin.Android): the base of every Android type the app uses. The implicit
-// conversions from string/int/long (as for View.Tag) keep the value, so ToString() and (string) give it back.
+// conversions from string/int (as for View.Tag) keep the value, so ToString() and (string) give it back.
 using System;
 
 namespace Java.Lang
@@ -21,11 +21,8 @@ namespace Java.Lang
             this.wartosc = wartosc;
         }
 
-        public IntPtr Handle => IntPtr.Zero;
-
         public static implicit operator Object(string s) => s == null ? null : new Object(s);
         public static implicit operator Object(int i) => new Object(i);
-        public static implicit operator Object(long l) => new Object(l);
         public static explicit operator string(Object o) => o?.ToString();
 
         public override string ToString() => wartosc != null ? wartosc.ToString() : base.ToString();

@@ -32,7 +32,6 @@ namespace Android.Content.PM
             int.TryParse((string)Manifest.Attribute(android + "versionCode"), out int kod);
             return new PackageInfo
             {
-                PackageName = packageName,
                 VersionCode = kod,
                 VersionName = (string)Manifest.Attribute(android + "versionName")
             };
@@ -41,7 +40,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
         public int VersionCode { get; set; }
         public string VersionName { get; set; }
     }

@@ -12,8 +12,6 @@ namespace Android.Content.Res
         // The path of an asset in the output's Assets/ folder.
         public static string PathOf(string fileName) => Path.Combine(AppHost.AppDir, "Assets", fileName);
 
-        public Stream Open(string fileName) => File.OpenRead(PathOf(fileName));
-
         public AssetFileDescriptor OpenFd(string fileName)
         {
             var sciezka = PathOf(fileName);

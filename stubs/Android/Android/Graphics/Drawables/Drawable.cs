@@ -1,16 +1,13 @@
 // Stand-in of Android.Graphics.Drawables.Drawable and ColorDrawable (Xamarin.Android): ColorDrawable keeps its
-// colour (read back from View.Background); tints are only kept.
+// colour (read back from View.Background); tints do nothing.
 using Android.Content.Res;
 
 namespace Android.Graphics.Drawables
 {
     public abstract class Drawable : Java.Lang.Object
     {
-        public ColorStateList TintList { get; private set; }
-
         public void SetTintList(ColorStateList tint)
         {
-            TintList = tint;
         }
     }
 

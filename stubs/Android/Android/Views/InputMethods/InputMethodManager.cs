@@ -6,12 +6,5 @@ namespace Android.Views.InputMethods
         InputMethodManager()
         {
         }
-
-        public bool HideSoftInputFromWindow(Android.OS.IBinder windowToken, HideSoftInputFlags flags) => true;
-    }
-
-    public enum HideSoftInputFlags
-    {
-        None = 0
     }
 }
