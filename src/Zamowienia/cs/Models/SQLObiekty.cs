@@ -613,6 +613,7 @@ namespace KDS_Android
 
             try
             {
+                OstatniaKontrola = Lokalnie; //log błędu tego pytania sam pyta o czas: do końca pytania bez serwera
                 DateTime PobraneZSerwera;
                 if(!DateTime.TryParse(SQLDostep.PobierzCzasZBazy(), out PobraneZSerwera))
                 {
