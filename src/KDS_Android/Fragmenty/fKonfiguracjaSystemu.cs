@@ -2144,7 +2144,6 @@ namespace KDS_Android.Fragmenty
                 case 4:             //"Rodzaj wagi";
                     if (selectedAnswer.Contains("EXITFROMQUESTION"))
                     {
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.RodzajWagi, NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Brak")));
                         break;
                     }
 
