@@ -96,8 +96,7 @@ namespace Android.Content
 
     public enum FileCreationMode
     {
-        Private = 0,
-        Append = 32768
+        Private = 0
     }
 
     public class ContentResolver : Java.Lang.Object

@@ -19,7 +19,6 @@ namespace Android.Graphics
     [System.Flags]
     public enum PaintFlags
     {
-        AntiAlias = 1,
         UnderlineText = 8,
         StrikeThruText = 16
     }

@@ -27,7 +27,7 @@ namespace Android.Views
 
         public ViewStates Visibility { get; set; }
 
-        public virtual bool Enabled { get; set; } = true;
+        public bool Enabled { get; set; } = true;
 
         public float Alpha { get; set; } = 1;
 
@@ -145,31 +145,20 @@ namespace Android.Views
 
     public enum OverScrollMode
     {
-        Always = 0,
-        IfContentScrolls = 1,
         Never = 2
     }
 
     public enum ScrollbarPosition
     {
-        Default = 0,
-        Left = 1,
-        Right = 2
+        Left = 1
     }
 
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
-        CenterHorizontal = 1,
         Left = 3,
         Right = 5,
-        CenterVertical = 16,
-        Top = 48,
-        Bottom = 80,
-        Center = 17,
-        Start = 8388611,
-        End = 8388613
+        Center = 17
     }
 
     public abstract class ActionMode : Java.Lang.Object

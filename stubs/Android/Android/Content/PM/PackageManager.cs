@@ -51,20 +51,15 @@ namespace Android.Content.PM
 
     public enum PackageInfoFlags
     {
-        Activities = 1
     }
 
     public enum Permission
     {
-        Denied = -1,
         Granted = 0
     }
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
-        Landscape = 0,
-        Portrait = 1,
         SensorLandscape = 6
     }
 }
