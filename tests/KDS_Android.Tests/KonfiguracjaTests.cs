@@ -135,5 +135,128 @@ namespace KDS_Android.Tests
             Assert.Equal(3, Wyswietlanie.IloscCyfrDziesietnychDlaKwot);
             Assert.Equal(EnumRodzajWagi.CAS, Biezace.RodzajWagi);
         }
+
+        [Fact]
+        public void StatusyLinijek_WybraneIUsuwanie_WracajaNaStarcie_IOkienkoPokazujeJeTakJakZapisano()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_ZycieRachunku);
+            Klik(Resource.Id.textView_TextElementu2);
+            Klik(Resource.Id.textView_TextElementu7);
+            Klik(Resource.Id.SC_TextElementu7);
+            host.Execute("back");
+
+            for (int start = 0; start < 2; start++)
+            {
+                NastepnyStart();
+                Assert.Equal(("4,5,9", true, true), (Biezace.KonfiguracjaTypowLinijek, Biezace.CzyMozeUsuwac, Biezace.CzyZmianaTypowOperacjiPoKolei));
+                // drugi raz: okienko otwarte i zamknięte bez zmian zapisuje to samo
+                Klik(Resource.Id.constraint_btn_menu);
+                Klik(Resource.Id.button_KonfiguracjaSystemu);
+                Klik(Resource.Id.textView_ZycieRachunku);
+                host.Execute("back");
+            }
+        }
+
+        [Fact]
+        public void Dzwiek_WybranyIOdsluchany_WracaNaStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_Dzwiek);
+            Klik(Resource.Id.textView_TextElementu2);
+            host.Execute("back");
+
+            Biezace.WybranyDzwiek = 1;
+            NastepnyStart();
+            Assert.Equal(2, Biezace.WybranyDzwiek);
+        }
+
+        [Fact]
+        public void DrukarkaWifi_TestDrukujeNaAdres_ZapisanaZFontamiWracaNaStarcie()
+        {
+            var drukarka = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            drukarka.Start();
+            var odebrane = System.Threading.Tasks.Task.Run(() =>
+            {
+                using var klient = drukarka.AcceptTcpClient();
+                return new StreamReader(klient.GetStream()).ReadToEnd();
+            });
+            string port = ((System.Net.IPEndPoint)drukarka.LocalEndpoint).Port.ToString();
+
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_Drukarka);
+            Klik(Resource.Id.switchCompat_CzyWifi);
+            Wpisz(Resource.Id.textView_AdressWifiET, "127.0.0.1");
+            Wpisz(Resource.Id.textView_PortWifiET, port);
+            Wpisz(Resource.Id.textView_FooterDruku_Drukarki, "VLine80B");
+            Assert.Equal("27,112,0,50,10", Tekst(Resource.Id.textView_FooterDruku_Drukarki));
+            Klik(Resource.Id.textView_FontSize);
+            Wpisz(Resource.Id.LinijkiET, "29,33,17");
+            Klik(Resource.Id.Zapisz);
+            Klik(Resource.Id.button_TestujPolaczenie);
+            Assert.True(odebrane.Wait(5000));
+            Assert.Contains("\x1d!\x11Pozycje rachunku\n", odebrane.Result);
+            Assert.EndsWith("\x1bp\x00\x32\n", odebrane.Result);
+            Assert.Equal("WYKONANE", OstatniToast());
+            Klik(Resource.Id.button_ZapiszPolaczenie);
+            drukarka.Stop();
+
+            Biezace.PrinterName = "";
+            NastepnyStart();
+            Assert.Equal(("127.0.0.1:" + port, true, true), (Biezace.PrinterName, Biezace.CzyDrukowacWifi, Biezace.CzyDrukowac));
+            Assert.Equal(("27,112,0,50,10", "29,33,17"), (Biezace.FooterDruku, Biezace.PrinterFontSize_Linijki));
+        }
+
+        [Fact]
+        public void DrukarkaBluetooth_NiesparowanaDajeKomunikat_SparowanaDrukujePoNastepnymStarcie()
+        {
+            string sparowane = Path.Combine(Path.GetTempPath(), "kds-konfig-bt-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(sparowane);
+            File.WriteAllText(Path.Combine(sparowane, "KUCHNIA"), "");
+            Environment.SetEnvironmentVariable("KDS_BT_DIR", sparowane);
+
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_Drukarka);
+            Wpisz(Resource.Id.textView_NazwaBluetoothET, "BAR");
+            Klik(Resource.Id.button_ZapiszPolaczenie);
+            Assert.Equal("Nie jesteś sparowany z drukarka o takiej nazwie", OstatniToast());
+            Wpisz(Resource.Id.textView_NazwaBluetoothET, "kuchnia");
+            Klik(Resource.Id.button_ZapiszPolaczenie);
+            Assert.Equal("Zapisano", OstatniToast());
+
+            NastepnyStart();
+            Assert.Equal(("KUCHNIA", false, true), (Biezace.PrinterName, Biezace.CzyDrukowacWifi, Biezace.CzyDrukowac));
+        }
+
+        [Fact]
+        public void PolaLiczbowe_PozaZakresemKomunikatIGranica_NastepnyStartIchUzywa()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Wpisz(Resource.Id.textView_NazwaWielkoscRachunkuEdit, "20");
+            Wpisz(Resource.Id.textView_WielkoscMenuDolnegoEdit, "4");
+            Assert.Equal("Błąd - wielkość rachunku powinna wynosić od 1 do 15", OstatniToast());
+            Assert.Equal("15", Tekst(Resource.Id.textView_NazwaWielkoscRachunkuEdit));
+            Wpisz(Resource.Id.textView_SekundyDoOdswierzeniaRachunkowEdit, "40");
+            Wpisz(Resource.Id.EditText_PoJakimCzasieLinijkaJakoDobonowana, "7");
+            Assert.Equal("Błąd - ilość sekund musi znajdowac się w przedziale 0 - 30", OstatniToast());
+            Klik(Resource.Id.textView_NazwaWielkoscRachunku);
+
+            NastepnyStart();
+            Assert.Equal((15, 4, 10, 7), ((int)Biezace.WielkoscRachunku, (int)Biezace.WielkoscMenuDolnego, (int)Biezace.SekundyDoOdswierzeniaRachunkow, Biezace.PoJakimCzasieLinijkaJakoDobonowana));
+            Assert.Equal(100, UiLoop.Invoke(() => AppHost.CurrentActivity.FindViewById<View>(Resource.Id.constraintLayoutDolneMenu).LayoutParameters.Height));
+        }
+
+        [Fact]
+        public void Przelaczniki_ZegarINaWynos_EkranGlownyPoNastepnymStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.SwitchCompat_CzyPokazywacZegar);
+            Klik(Resource.Id.SwitchCompat_CzyPokazywacNaWynos);
+
+            NastepnyStart();
+            Assert.True(Biezace.CzyPokazywacZegar);
+            Assert.Equal((false, false), (Biezace.CzyPokazywacNaWynos, Biezace.CzyPokazywacWszystko));
+            Assert.Equal(ViewStates.Visible, UiLoop.Invoke(() => AppHost.CurrentActivity.FindViewById<View>(Resource.Id.timeNumber).Visibility));
+        }
     }
 }

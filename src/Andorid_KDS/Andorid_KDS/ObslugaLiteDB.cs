@@ -1161,7 +1161,7 @@ namespace KDS_Android
                 Biezace.CzyWysylacWiadomoscDoKelnera = PobierzLinijkeKonfiguracji<bool>(EnumDefinicjaLinijkiKonfiguracji.CzyWysylacWiadomoscDoKelnera);
 
                 Biezace.CzyDrukowacWifi = PobierzLinijkeKonfiguracji<bool>(EnumDefinicjaLinijkiKonfiguracji.CzyDrukowacWifi);
-                Biezace.CzyDrukowac = PobierzLinijkeKonfiguracji<bool>(EnumDefinicjaLinijkiKonfiguracji.CzyDrukowacWifi);
+                Biezace.CzyDrukowac = !string.IsNullOrEmpty(PobierzLinijkeKonfiguracji<string>(EnumDefinicjaLinijkiKonfiguracji.WybranaDrukarka));
 
 
                 Biezace.CzyPokazywacInne = PobierzLinijkeKonfiguracji<bool>(EnumDefinicjaLinijkiKonfiguracji.TOR_CzyInne);

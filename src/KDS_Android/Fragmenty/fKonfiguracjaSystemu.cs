@@ -1125,7 +1125,7 @@ namespace KDS_Android.Fragmenty
             for (byte i = 0; i < ListaEnumCyclerachunkuLinijki.Count - 1; i++)
             {
                 byte StanZiterowany = (byte)Enum.Parse(typeof(EnumTypOperacji), ListaEnumCyclerachunkuLinijki.ElementAt(i));
-                if (StanAktualny.Contains(StanZiterowany.ToString()))
+                if (i == 6 ? Biezace.CzyMozeUsuwac : StanAktualny.Contains(StanZiterowany.ToString()))
                 {
                     ListaTVZycieRachunku.ElementAt(i).BackgroundTintList = Pomocnicza.KolorHoveru;
                     ListaTVZycieRachunku.ElementAt(i).SetTextColor(Pomocnicza.KolorNapisuHoveru);
@@ -1141,7 +1141,7 @@ namespace KDS_Android.Fragmenty
                 ListaTVZycieRachunku.ElementAt(i).Click += FragmentKonfiguracjaSystemuMenuZycieRachunku_Click;
             }
 
-            if (Biezace.CzyMozeUsuwac)
+            if (StanAktualny.Contains("3"))
             {
                 ListaTVZycieRachunku.LastOrDefault().BackgroundTintList = Pomocnicza.KolorHoveru;
                 ListaTVZycieRachunku.LastOrDefault().SetTextColor(Pomocnicza.KolorNapisuHoveru);
@@ -1901,7 +1901,7 @@ namespace KDS_Android.Fragmenty
                         if (SekundyDoOdswierzeniaRachunkow > 30 || SekundyDoOdswierzeniaRachunkow < 0)
                         {
                             Biezace.SekundyDoOdswierzeniaRachunkow = 10;
-                            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Błąd - ilość sekund musi znajdowac się w przedziale 0 - 30"), null);
+                            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Błąd - ilość sekund musi znajdowac się w przedziale 0 - 30"), this.Activity);
                         }
                         else
                             Biezace.SekundyDoOdswierzeniaRachunkow = SekundyDoOdswierzeniaRachunkow;

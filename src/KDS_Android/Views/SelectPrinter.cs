@@ -216,7 +216,7 @@ namespace KDS_Android.Views
             string n = v == null ? string.Empty : v.Name;
             if (string.IsNullOrEmpty(n))
             {
-                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"));
+                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
                 return;
             }
 
@@ -231,10 +231,10 @@ namespace KDS_Android.Views
             }
             catch (Exception)
             {
-                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"));
+                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
             }
 
-            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE"));
+            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE"), ActivityObject);
         }
 
         private static void TestujWifi()
@@ -248,11 +248,11 @@ namespace KDS_Android.Views
 
                 if (string.IsNullOrEmpty(result))
                 {
-                    Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE").ToString());
+                    Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE").ToString(), ActivityObject);
                 }
                 else
                 {
-                    Pomocnicza.DisplayToast(result);
+                    Pomocnicza.DisplayToast(result, ActivityObject);
                 }
             }
             catch (Exception)
@@ -326,7 +326,7 @@ namespace KDS_Android.Views
 
             if (string.IsNullOrEmpty(n))
             {
-                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"));
+                Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
                 ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.PrinterName, string.Empty));
                 ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.FooterDruku, string.Empty));
                 ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyDrukowacWifi, "false"));
@@ -342,7 +342,7 @@ namespace KDS_Android.Views
             Biezace.CzyDrukowac = true;
             Biezace.CzyDrukowacWifi = false;
             Pomocnicza.bluetoothPrinter = new BluetoothPrinter();
-            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"));
+            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"), ActivityObject);
 
         }
 
@@ -369,7 +369,7 @@ namespace KDS_Android.Views
             Biezace.FooterDruku = f;
             Biezace.CzyDrukowac = true;
             Biezace.CzyDrukowacWifi = true;
-            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"));
+            Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"), ActivityObject);
         }
 
         private static void SwitchCompat_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
