@@ -40,7 +40,7 @@ namespace KDS_Android
                 LI = Rach.Linijki.FirstOrDefault(x => x.DSL_ID == DSLID);
                 if (LI == null)
                     return null;
-                IndeksR = Rach.Linijki.IndexOf(LI);
+                IndeksR = ListaLinijekRachunku(Rach).IndexOf(LI);
 
                 ViewHolderLinijkiRachunku? Linijka = Rac.p_RecyclerView.FindViewHolderForLayoutPosition(IndeksR) as ViewHolderLinijkiRachunku;
 
@@ -438,6 +438,8 @@ namespace KDS_Android
                             }
 
                         }
+                        else if (STA_ID > 0)
+                            Watek.Singleton.WywolajNawiazaniePolaczeniaZBaza(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nawiązano połączenie z bazą"));
                     }
                     else
                     {
