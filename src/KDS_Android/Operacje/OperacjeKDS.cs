@@ -249,6 +249,7 @@ public static class OperacjeKDS
 					if (viewHolderRachunekGlowny != null)
 					{
 						viewHolderRachunekGlowny.ZmienStatusy(NowyDopasowanyTyp);
+						viewHolderRachunekGlowny.UstawNowaWartosc();
 						if (Obiekt2.Linijki.Count == 0)
 						{
 							Biezace.Rachunki.Remove(Obiekt2);
