@@ -292,8 +292,8 @@ namespace KDS_Android.Pomocnicze
             c_KolorIkonySpinnera = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorIkonySpinnera)));
             c_KolorIkonySpinnera = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorIkonySpinnera)));
 
-            c_KolorHKNiebieski = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorHKNiebieski)));
-            c_KolorHKCzerwony = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorHKCzerwony)));
+            c_KolorHKNiebieski = null;
+            c_KolorHKCzerwony = null;
 
             c_KolorTlaToolbara = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorTlaToolbara)));
             c_KolorIkonekMenuDolnego = ColorStateList.ValueOf(Color.ParseColor(KoloryAplikacji.DajKolor(Biezace.AktualnyMotyw, EnumKoloryAplikacji.KolorIkonekMenuDolnego)));

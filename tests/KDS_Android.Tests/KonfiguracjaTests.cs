@@ -258,5 +258,84 @@ namespace KDS_Android.Tests
             Assert.Equal((false, false), (Biezace.CzyPokazywacNaWynos, Biezace.CzyPokazywacWszystko));
             Assert.Equal(ViewStates.Visible, UiLoop.Invoke(() => AppHost.CurrentActivity.FindViewById<View>(Resource.Id.timeNumber).Visibility));
         }
+
+        [Fact]
+        public void KoloryRachunkow_SposobCzasyIKolor_WracajaNaStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_ZmianaPoCzasie1);
+            Wybierz(Resource.Id.typeSpinner, 1);
+            Wpisz(Resource.Id.secondColorTime, "5");
+            Wpisz(Resource.Id.thirdColorTime, "15");
+            Klik(Resource.Id.DrugiKolor);
+            Klik(Resource.Id.buttoncolor5);
+            Klik(Resource.Id.btnOk);
+            Assert.Empty(AppHost.Dialogs);
+
+            NastepnyStart();
+            Assert.Equal((EnumPoCzymZmieniamyRachunki.PoCzasieOdDodaniaRachunku, 5, 15), (Biezace.JakZmieniamyRachunki, Biezace.CzasDrugiKolorRachunku, Biezace.CzasTrzeciKolorRachunku));
+            Assert.Equal(Android.Graphics.Color.ParseColor("#3F51B5"), Pomocnicza.DrugiKolorRachunkuC);
+        }
+
+        [Fact]
+        public void Motyw_JasnyWybrany_EkranGlownyGoMaPoNastepnymStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaWygladu);
+            Klik(Resource.Id.ImageView_Motyw2);
+            Assert.Equal(EnumMotywyAplikacji.JasnyMotyw, Biezace.AktualnyMotyw);
+
+            Biezace.AktualnyMotyw = EnumMotywyAplikacji.CiemnyMotyw;
+            NastepnyStart();
+            Assert.Equal(EnumMotywyAplikacji.JasnyMotyw, Biezace.AktualnyMotyw);
+            Assert.Equal(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(EnumMotywyAplikacji.JasnyMotyw, EnumKoloryAplikacji.KolorTlaAplikacji)),
+                UiLoop.Invoke(() => ((Android.Graphics.Drawables.ColorDrawable)AppHost.CurrentActivity.FindViewById<View>(Resource.Id.LinearLayoutRachunków).Background).Color));
+            Klik(Resource.Id.constraint_btn_menu);
+            Klik(Resource.Id.button_KonfiguracjaWygladu);
+            Klik(Resource.Id.ImageView_Motyw1);
+        }
+
+        [Fact]
+        public void ListaLinijki_PolePoleZCzcionka_PodgladIZatwierdzenie_WracaNaStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaRachunku);
+            Klik(Resource.Id.textView_KonfiguracjaLinijka);
+            Klik(Resource.Id.buttonSSPNazwa);
+            Klik(Resource.Id.P_LinearLayout, 4);
+            Wybierz(Resource.Id.spinnerFontSize, 7);
+            Klik(Resource.Id.switchBold);
+            Klik(Resource.Id.buttonSubmit);
+            Assert.False(UiLoop.Invoke(() => AppHost.CurrentActivity.FindViewById<View>(Resource.Id.buttonSSPNazwa).Enabled));
+
+            Klik(Resource.Id.BtnPodglad);
+            Assert.Contains("\"POS1\"", host.Screen().Substring(host.Screen().LastIndexOf("== dialog")));
+            host.Execute("back");
+            Klik(Resource.Id.BtnZatwierdz);
+
+            NastepnyStart();
+            var slot = ObslugaLiteDB.Singleton.Lista_SchematLinijekRachunku()[4];
+            Assert.Equal((EnumPozycjeLinijekRachunku.SSPNazwa, 18, true), (slot.DefinicjaLinijki, slot.WielkoscCzcionki, slot.CzyPogrubienie));
+        }
+
+        [Fact]
+        public void CzcionkaRachunkuISkladniki_WybraneIZapisane_WracajaNaStarcie()
+        {
+            Konfiguracja(Resource.Id.button_KonfiguracjaRachunku);
+            Klik(Resource.Id.ZapsizCzcionke);
+            Assert.Equal("Nie wprowadzono żadnych zmian", OstatniToast());
+            Klik(Resource.Id.TVWybierzCzcionke);
+            Klik(Resource.Id.textViewSortujPoNumerzeRachunku);
+            Wpisz(Resource.Id.ETWielkoscCzcionki, "20");
+            Klik(Resource.Id.ZapsizCzcionke);
+            Assert.Equal("Pomyślnie nadpisano czcionkę", OstatniToast());
+
+            Klik(Resource.Id.textView_KonfiguracjaSkladnikow);
+            Klik(Resource.Id.button_Pogrubienie);
+            Wpisz(Resource.Id.editText1, "16");
+            host.Execute("back");
+
+            NastepnyStart();
+            Assert.Equal((EnumCzcionki.Open_Sans, 20), (Biezace.BiezacaCzcionka, Biezace.WielkoscCzcionki));
+            Assert.Equal((true, false, 16), (Biezace.CzyPogrubioneSkladniki, Biezace.CzyKursywaSkladnikow, Biezace.WielkoscCzcionkiSkladnikow));
+        }
     }
 }
