@@ -24,13 +24,13 @@ namespace KDS_Android
                 return null;
             try
             {
-                Rachunek? Rach = Rachunki.FirstOrDefault(x => x.Linijki.Any(y => y.DSL_ID == DSLID));
+                Rachunek? Rach = (CzyWykonane ? RachunkiWykonane : Rachunki).FirstOrDefault(x => x.Linijki.Any(y => y.DSL_ID == DSLID));
                 if (Rach == null)
                     return null;
                 if (Rach.Linijki == null)
                     return null;
 
-                int IndeksR = Rachunki.IndexOf(Rach);
+                int IndeksR = (CzyWykonane ? ListaNaglowkowRachunkow() : Rachunki).IndexOf(Rach);
                 if (IndeksR < 0)
                     return null;
                 ViewHolderRachunekGlowny? Rac = EkranGlowny.p_RecyclerRachunek.FindViewHolderForLayoutPosition(IndeksR) as ViewHolderRachunekGlowny;
