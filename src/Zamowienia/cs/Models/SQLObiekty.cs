@@ -346,7 +346,7 @@ namespace KDS_Android
         /// </summary>
         public static void PobierzRachunkiWykonane(string NazwaPSZ, int STA_ID)
         {
-            DataSet Zestaw = SQLDostep.PobierzRachunkiZBazy(STA_ID, Biezace.OPR_ID, NazwaPSZ, Biezace.MaksymalnyTypLinijki + 1, 11);
+            DataSet Zestaw = SQLDostep.PobierzRachunkiZBazy(STA_ID, Biezace.OPR_ID, NazwaPSZ, Biezace.MaksymalnyTypLinijki, 11);
             if (Zestaw == null || Zestaw.Tables.Count == 0)
                 return;
 
@@ -556,7 +556,7 @@ namespace KDS_Android
         /// </summary>
         public static void PobierzRecepture(long DSL_ID)
         {
-
+            Biezace.RecepturaLista = new List<Receptura>();
             decimal Ilosc = 0;
             int ARTID = 0;
             try
