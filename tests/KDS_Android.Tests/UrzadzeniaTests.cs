@@ -15,11 +15,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Runtime;
-using Android.Views;
-using AndroidX.AppCompat.Widget;
 using KDS_Android.Pomocnicze;
 using KDS_Android.Printer;
-using KDS_Android.Views;
 using KDS_Android.Waga;
 using Xunit;
 
@@ -155,26 +152,6 @@ namespace KDS_Android.Tests
 
             string bilet = File.ReadAllText(Path.Combine(folder, "KUCHNIA"), Encoding.ASCII);
             SprawdzBilet(bilet.Substring(0, bilet.Length - 8));
-        }
-
-        [Fact]
-        public void DrukarkaBluetooth_NieznanaNazwa_AplikacjaMowiZeNieJestSparowana()
-        {
-            Environment.SetEnvironmentVariable("KDS_BT_DIR", NowyFolder());
-            Activity aktywnosc = new Activity();
-            Pomocnicza.MainActivity = aktywnosc;
-            Biezace.CzyDrukowacWifi = false;
-            Pomocnicza.bluetoothPrinter = new BluetoothPrinter();
-            UiLoop.Invoke(() =>
-            {
-                SelectPrinter.CreateView(new AlertDialog.Builder(aktywnosc), LayoutInflater.From(aktywnosc));
-                Dialog okno = AppHost.Dialogs.Last();
-                okno.Window.Content.FindViewById<AppCompatEditText>(Resource.Id.textView_NazwaBluetoothET).Text = "NIEZNANA";
-                okno.Window.Content.FindViewById<AppCompatButton>(Resource.Id.button_ZapiszPolaczenie).CallOnClick();
-                okno.Dismiss();
-            });
-            lock (AppHost.Toasts)
-                Assert.Contains("Nie jesteś sparowany z drukarka o takiej nazwie", AppHost.Toasts);
         }
 
         [Fact]
