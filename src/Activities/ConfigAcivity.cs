@@ -47,6 +47,7 @@ namespace KDS_Android
                     break;
                 case 1:
                     ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG() { Kontent = "Zakonczenie aplikacji" }, null, "configActivity.OnyesClick()");
+                    (SupportFragmentManager.FindFragmentByTag("SYSTEM") as fKonfiguracjaSystemu)?.SprawdzCzyMaFocusIWyczysc();
                     this.FinishAffinity();
                     System.Environment.Exit(0);
                     break;

@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
@@ -336,6 +339,96 @@ namespace KDS_Android.Tests
             NastepnyStart();
             Assert.Equal((EnumCzcionki.Open_Sans, 20), (Biezace.BiezacaCzcionka, Biezace.WielkoscCzcionki));
             Assert.Equal((true, false, 16), (Biezace.CzyPogrubioneSkladniki, Biezace.CzyKursywaSkladnikow, Biezace.WielkoscCzcionkiSkladnikow));
+        }
+
+        [Fact]
+        public void WyslijLogi_SerwerPocztyNieOdpowiada_OknoBleduILogiZostaja()
+        {
+            var wolny = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            wolny.Start();
+            string smtp = Environment.GetEnvironmentVariable("KDS_SMTP");
+            Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:" + ((System.Net.IPEndPoint)wolny.LocalEndpoint).Port);
+            wolny.Stop();
+            try
+            {
+                Konfiguracja(Resource.Id.BtnWyslijLogi);
+                Assert.Equal("", host.Execute("click " + (host.Numbered().FindLastIndex(w => w is TextView t && t.Text == "Tak") + 1)));
+                Assert.Contains("TextView \"ERROR: ", host.Screen().Substring(host.Screen().LastIndexOf("== dialog")));
+                Assert.NotEmpty(ObslugaLiteDB.Singleton.Lista_LOG());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("KDS_SMTP", smtp);
+            }
+        }
+
+        // Program gospodarza w osobnym procesie, bo WYJDŹ i USTAW DOMYŚLNE kończą proces aplikacji.
+        sealed class Gospodarz
+        {
+            readonly Process proces;
+
+            public Gospodarz(string dane)
+            {
+                var start = new ProcessStartInfo("dotnet", typeof(HostLoop).Assembly.Location) { RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 };
+                start.Environment["KDS_DATA"] = dane;
+                proces = Process.Start(start);
+                Czytaj();
+            }
+
+            string Czytaj()
+            {
+                var sb = new StringBuilder();
+                string linia;
+                while ((linia = proces.StandardOutput.ReadLine()) != null && !linia.StartsWith("commands:"))
+                    sb.AppendLine(linia);
+                return sb.ToString();
+            }
+
+            // ekran, a po nim pomoc jako znak końca odpowiedzi
+            public string Ekran()
+            {
+                proces.StandardInput.WriteLine("screen");
+                proces.StandardInput.WriteLine("?");
+                return Czytaj();
+            }
+
+            public void Polecenie(string polecenie, string id, string tekst = "") =>
+                proces.StandardInput.WriteLine($"{polecenie} {Regex.Matches(Ekran(), @"\[(\d+)\] \w+ #" + id + @"\b").Last().Groups[1].Value} {tekst}");
+
+            public void Koniec()
+            {
+                Assert.True(proces.WaitForExit(30000));
+                Assert.Equal(0, proces.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void WyjdzZamykaAplikacje_NastepnyStartMaWpisanaWartosc_UstawDomyslneWracaDoDomyslnej()
+        {
+            string dane = Path.Combine(Path.GetTempPath(), "kds-konfig-" + Guid.NewGuid().ToString("N"));
+            var aplikacja = new Gospodarz(dane);
+            aplikacja.Polecenie("click", "constraint_btn_menu");
+            aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
+            aplikacja.Polecenie("type", "textView_WielkoscMenuDolnegoEdit", "3");
+            aplikacja.Polecenie("click", "BtnWyjdz");
+            aplikacja.Polecenie("click", "buttonTak");
+            aplikacja.Koniec();
+
+            aplikacja = new Gospodarz(dane);
+            aplikacja.Polecenie("click", "constraint_btn_menu");
+            aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
+            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"3\"", aplikacja.Ekran());
+            aplikacja.Polecenie("click", "BtnUstawDomyslne");
+            aplikacja.Polecenie("click", "buttonTak");
+            aplikacja.Koniec();
+
+            aplikacja = new Gospodarz(dane);
+            aplikacja.Polecenie("click", "constraint_btn_menu");
+            aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
+            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"5\"", aplikacja.Ekran());
+            aplikacja.Polecenie("click", "BtnWyjdz");
+            aplikacja.Polecenie("click", "buttonTak");
+            aplikacja.Koniec();
         }
     }
 }
