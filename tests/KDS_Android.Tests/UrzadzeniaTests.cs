@@ -260,6 +260,7 @@ namespace KDS_Android.Tests
             using X509Certificate2 certyfikat = zadanie.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
             ServicePointManager.ServerCertificateValidationCallback = (s, c, l, b) => c.GetCertHashString() == certyfikat.GetCertHashString();
             Task<string> odebrane = SerwerSmtp(certyfikat, out int port);
+            string smtp = Environment.GetEnvironmentVariable("KDS_SMTP");
             Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:" + port);
             try
             {
@@ -269,7 +270,7 @@ namespace KDS_Android.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("KDS_SMTP", null);
+                Environment.SetEnvironmentVariable("KDS_SMTP", smtp);
                 ServicePointManager.ServerCertificateValidationCallback = null;
             }
             Assert.True(odebrane.Wait(5000));
