@@ -19,6 +19,13 @@ namespace KDS_Android.Tests
     {
         readonly HostLoop host = new HostLoop();
 
+        public KonfiguracjaTests()
+        {
+            // poczta z błędami i logami nigdy na serwer wpisany w kodzie: zamknięty port tej maszyny
+            if (Environment.GetEnvironmentVariable("KDS_SMTP") == null)
+                Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:9");
+        }
+
         // Świeży folder danych, ekran główny bez stanowiska, MENU otwiera konfigurację, potem przycisk sekcji.
         void Konfiguracja(int sekcja)
         {
@@ -117,6 +124,17 @@ namespace KDS_Android.Tests
             NastepnyStart();
             var w = Assert.Single(Biezace.Wyjatki);
             Assert.Equal((5, "BAR", "10:00", "14:30", (short)1, (short)5), (w.STA_ID, w.Nazwa_PSZ, w.Godzina_Od, w.Godzina_Do, w.Dzien_Od, w.Dzien_Do));
+
+            // zapisany wyjątek otwiera się w okienku; poprawiony zostaje tym samym wyjątkiem
+            Klik(Resource.Id.constraint_btn_menu);
+            Klik(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_KonfiguracjaSerwer);
+            Klik(Resource.Id.textView_Wyjatki);
+            Assert.Equal("14:30", Tekst(Resource.Id.editWs_DoGodziny));
+            Wpisz(Resource.Id.editWs_DoGodziny, "15:00");
+            Klik(Resource.Id.button_Zapisz);
+            NastepnyStart();
+            Assert.Equal("15:00", Assert.Single(Biezace.Wyjatki).Godzina_Do);
         }
 
         [Fact]
@@ -196,6 +214,7 @@ namespace KDS_Android.Tests
             Klik(Resource.Id.textView_FontSize);
             Wpisz(Resource.Id.LinijkiET, "29,33,17");
             Klik(Resource.Id.Zapisz);
+            Assert.Equal("Zapisano", OstatniToast());
             Klik(Resource.Id.button_TestujPolaczenie);
             Assert.True(odebrane.Wait(5000));
             Assert.Contains("\x1d!\x11Pozycje rachunku\n", odebrane.Result);
@@ -229,6 +248,11 @@ namespace KDS_Android.Tests
 
             NastepnyStart();
             Assert.Equal(("KUCHNIA", false, true), (Biezace.PrinterName, Biezace.CzyDrukowacWifi, Biezace.CzyDrukowac));
+            Klik(Resource.Id.constraint_btn_menu);
+            Klik(Resource.Id.button_KonfiguracjaSystemu);
+            Klik(Resource.Id.textView_Drukarka);
+            Klik(Resource.Id.button_TestujPolaczenie);
+            Assert.Contains("Pozycje rachunku", File.ReadAllText(Path.Combine(sparowane, "KUCHNIA")));
         }
 
         [Fact]

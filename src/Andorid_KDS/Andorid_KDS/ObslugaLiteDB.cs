@@ -612,7 +612,7 @@ namespace KDS_Android
 
             //***************
             //** sprawdzam czy nie ma juz takiego wyjatku
-            Wyjatek znaleziony = listaWyjatkow.Where(X => X.ToString() == Dodawany.ToString()).FirstOrDefault();
+            Wyjatek znaleziony = listaWyjatkow.Where(X => X.ID == Dodawany.ID).FirstOrDefault();
             if (znaleziony != null)
             {
                 return WriteToSharedPreferences(KolekcjaWyjatki, znaleziony.ID, Dodawany.ToString());

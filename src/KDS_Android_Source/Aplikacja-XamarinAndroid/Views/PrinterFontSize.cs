@@ -165,7 +165,7 @@ namespace KDS_Android.Views
             ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.Printer_Font_Linijki, tx));
             Biezace.PrinterFontSize_Linijki = tx;
 
-            Pomocnicze.Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"));
+            Pomocnicze.Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"), SelectPrinter.ActivityObject);
         }
     }
 }
