@@ -427,12 +427,15 @@ namespace KDS_Android.Tests
         }
 
         [Fact]
-        public void WyjdzZamykaAplikacje_NastepnyStartMaWpisanaWartosc_UstawDomyslneWracaDoDomyslnej()
+        public void WyjdzZamykaAplikacje_NastepnyStartMaJezykIWpisanaWartosc_UstawDomyslneWracaDoDomyslnych()
         {
             string dane = Path.Combine(Path.GetTempPath(), "kds-konfig-" + Guid.NewGuid().ToString("N"));
             var aplikacja = new Gospodarz(dane);
             aplikacja.Polecenie("click", "constraint_btn_menu");
             aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
+            aplikacja.Polecenie("click", "textView_KonfiguracjaJezyk");
+            aplikacja.Polecenie("choose", "spinnerOdpowiedzi", "1");
+            aplikacja.Polecenie("click", "buttonWybierz");
             aplikacja.Polecenie("type", "textView_WielkoscMenuDolnegoEdit", "3");
             aplikacja.Polecenie("click", "BtnWyjdz");
             aplikacja.Polecenie("click", "buttonTak");
@@ -441,7 +444,9 @@ namespace KDS_Android.Tests
             aplikacja = new Gospodarz(dane);
             aplikacja.Polecenie("click", "constraint_btn_menu");
             aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
-            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"3\"", aplikacja.Ekran());
+            string ekran = aplikacja.Ekran();
+            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"3\"", ekran);
+            Assert.Contains("#textViewKonfiguracja \"Configuration\"", ekran);
             aplikacja.Polecenie("click", "BtnUstawDomyslne");
             aplikacja.Polecenie("click", "buttonTak");
             aplikacja.Koniec();
@@ -449,7 +454,9 @@ namespace KDS_Android.Tests
             aplikacja = new Gospodarz(dane);
             aplikacja.Polecenie("click", "constraint_btn_menu");
             aplikacja.Polecenie("click", "button_KonfiguracjaSystemu");
-            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"5\"", aplikacja.Ekran());
+            ekran = aplikacja.Ekran();
+            Assert.Contains("#textView_WielkoscMenuDolnegoEdit \"5\"", ekran);
+            Assert.Contains("#textViewKonfiguracja \"Konfiguracja\"", ekran);
             aplikacja.Polecenie("click", "BtnWyjdz");
             aplikacja.Polecenie("click", "buttonTak");
             aplikacja.Koniec();
