@@ -266,10 +266,12 @@ namespace KDS_Android.Tests
             Wpisz(Resource.Id.textView_SekundyDoOdswierzeniaRachunkowEdit, "40");
             Wpisz(Resource.Id.EditText_PoJakimCzasieLinijkaJakoDobonowana, "7");
             Assert.Equal("Błąd - ilość sekund musi znajdowac się w przedziale 0 - 30", OstatniToast());
+            Wpisz(Resource.Id.textView_CzyWagaPodlacznonaEdit, "9600");
             Klik(Resource.Id.textView_NazwaWielkoscRachunku);
 
             NastepnyStart();
             Assert.Equal((15, 4, 10, 7), ((int)Biezace.WielkoscRachunku, (int)Biezace.WielkoscMenuDolnego, (int)Biezace.SekundyDoOdswierzeniaRachunkow, Biezace.PoJakimCzasieLinijkaJakoDobonowana));
+            Assert.Equal("9600", Biezace.ParametryPodlaczeniaWagi);
             Assert.Equal(100, UiLoop.Invoke(() => AppHost.CurrentActivity.FindViewById<View>(Resource.Id.constraintLayoutDolneMenu).LayoutParameters.Height));
         }
 

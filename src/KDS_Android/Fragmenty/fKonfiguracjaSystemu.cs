@@ -229,6 +229,7 @@ namespace KDS_Android.Fragmenty
                 if (item is AppCompatEditText)
                     item.FocusChange += FocusChange;
             }
+            textView_CzyWagaPodlacznonaEdit.FocusChange += FocusChange;
         }
 
         public override void WpiszNazwy()
