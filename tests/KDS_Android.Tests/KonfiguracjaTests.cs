@@ -144,6 +144,9 @@ namespace KDS_Android.Tests
             Klik(Resource.Id.textView_KonfiguracjaIloscMiejscPoPrzecinku);
             Wybierz(Resource.Id.spinnerOdpowiedzi, 2);
             Klik(Resource.Id.buttonWybierz);
+            Klik(Resource.Id.textView_KonfiguracjaIloscMiejscPoPrzecinku);
+            Klik(Resource.Id.buttonRezygnuj);
+            Assert.Equal("Zrezygnowano z wyboru", OstatniToast());
             Klik(Resource.Id.textView_KonfiguracjaRodzajWagi);
             Wybierz(Resource.Id.spinnerOdpowiedzi, 1);
             Klik(Resource.Id.buttonWybierz);
