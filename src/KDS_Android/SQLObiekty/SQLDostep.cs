@@ -451,7 +451,7 @@ namespace KDS_Android
                     temp = DateTime.MinValue;
                 }
                 wynik.CzasZmianyRachunkow = temp;
-                if (!DateTime.TryParse(dane.Tables[0].Rows[0]["SEM_ZmianaRachunkowPOSKDS"].ToString(), out temp))
+                if (!DateTime.TryParse((dane.Tables[0].Rows[0]["SEM_ZmianaRachunkowPOSKDS"] as DateTime?)?.ToString("o"), out temp))
                 {
                     temp = DateTime.MinValue;
                 }
