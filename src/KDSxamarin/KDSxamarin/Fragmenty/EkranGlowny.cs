@@ -610,7 +610,7 @@ namespace KDS_Android.Fragmenty
                                 + TekstPrzerwy + NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Dostawa") + ": "
                                 + Lista.Where(X => X.TOR_CzyZDostawa).Count().ToString()
                                 + TekstPrzerwy + NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Inne") + ": "
-                                + Lista.Where(X => !String.IsNullOrEmpty(X.DSR_Opis) && !X.TOR_CzyNaWynos && !X.TOR_CzyNaStolik && !X.TOR_CzyZDostawa).Count().ToString();
+                                + Lista.Where(X => !X.TOR_CzyNaWynos && !X.TOR_CzyNaStolik && !X.TOR_CzyZDostawa).Count().ToString();
 
             InfoORachunkach.Text = WynikDoWyswietlenia;
         }
