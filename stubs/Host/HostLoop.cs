@@ -14,7 +14,7 @@ namespace Host
 {
     public class HostLoop
     {
-        public const string Help = "commands: screen | click N | type N TEXT | choose N K | back | wait S | quit";
+        public const string Help = "commands: screen | click N | type N TEXT | choose N K | drag N P | back | wait S | quit";
 
         // Starts the activity marked MainLauncher and waits until it is resumed.
         public void Start() => UiLoop.Invoke(() => AppHost.Start(AppHost.MainLauncher));
@@ -44,6 +44,9 @@ namespace Host
                     break;
                 case "choose" when czesci.Length > 2 && int.TryParse(czesci[2], out int k):
                     wynik = UiLoop.Invoke(() => NaWidoku(czesci[1], w => Choose(w, k)));
+                    break;
+                case "drag" when czesci.Length > 2 && int.TryParse(czesci[2], out int p):
+                    wynik = UiLoop.Invoke(() => NaWidoku(czesci[1], w => Drag(w, p)));
                     break;
                 default:
                     return Help;
@@ -85,6 +88,15 @@ namespace Host
                 return $"the spinner has items 0..{s.Count - 1}";
             s.SetSelection(k);
             return "";
+        }
+
+        // A long press on an item of a list (the view N or the item holding it) and its drag to position P (from 0).
+        static string Drag(View w, int p)
+        {
+            var lista = w.Parent as View;
+            while (lista != null && !(lista is AndroidX.RecyclerView.Widget.RecyclerView))
+                lista = lista.Parent as View;
+            return lista is AndroidX.RecyclerView.Widget.RecyclerView r && r.DragItem(w, p) ? "" : "nothing moved";
         }
 
         static string Back()
