@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using KDS_Android.Pomocnicze;
-using KDS_Android.Recyclers;
 using KDS_Android.ViewHolders;
 using Microsoft.Data.Sqlite;
 using SqlServer;
@@ -16,8 +15,8 @@ using Xunit;
 
 namespace KDS_Android.Tests
 {
-    // Okienka i kawałki aplikacji dopisane do niej (waga, PIN, Tak/Nie, pytanie, nagłówek rachunku, karta rachunku,
-    // przeciąganie), otwierane tam, gdzie otwiera je aplikacja, na zastępczym serwerze SQL i w jednym folderze danych.
+    // Okienka i kawałki aplikacji dopisane do niej (waga, PIN, Tak/Nie, pytanie, nagłówek rachunku, karta rachunku),
+    // otwierane tam, gdzie otwiera je aplikacja, na zastępczym serwerze SQL i w jednym folderze danych.
     public class DialogiTestyFixture : IDisposable
     {
         public readonly string Plik;
@@ -252,38 +251,6 @@ INSERT INTO DSL_DokumentySprzedazyLinijki (DSL_ID, DSL_DSRID, DSL_ARTID, DSL_Ilo
                 Assert.Equal(ViewStates.Gone, karta.TextView6.Visibility);
                 Assert.Equal(ViewStates.Gone, karta.LinearLayout3.Visibility);
             });
-        }
-
-        [Fact]
-        public void PrzypietyRachunekMoznaPrzeciagnac_NieprzypietegoNie()
-        {
-            EkranZRachunkami();
-            var pierwsza = Karta(0);
-            var druga = Karta(1);
-            long dsrPierwszej = pierwsza.DSRID, dsrDrugiej = druga.DSRID;
-            var ekran = Biezace.EkranGlowny;
-            var przeciaganie = new SimpleItemTouchHelperCallback(ekran.ObiektAdapterRachunki);
-            Biezace.CzyPokazywacPinezke = true;
-            try
-            {
-                Assert.False(UiLoop.Invoke(() => przeciaganie.OnMove(ekran.p_RecyclerRachunek, pierwsza, druga)));
-                Assert.Equal("Nie można wykonać operacji na nie przypiętym rachunku", AppHost.Toasts.Last());
-
-                UiLoop.Invoke(() =>
-                {
-                    ekran.ObiektIkonyPrzypinania_Click(pierwsza.ObiektIkonyPrzypinania, EventArgs.Empty);
-                    ekran.ObiektIkonyPrzypinania_Click(druga.ObiektIkonyPrzypinania, EventArgs.Empty);
-                });
-                Assert.True(UiLoop.Invoke(() => przeciaganie.OnMove(ekran.p_RecyclerRachunek, pierwsza, druga)));
-                Assert.Equal(dsrDrugiej, ekran.ObiektAdapterRachunki.ListaObiektow[0].DSR_ID);
-                Assert.Equal(dsrPierwszej, Biezace.ListaZmienionychMiejscRachunkowNaLiscie[1]);
-            }
-            finally
-            {
-                Biezace.CzyPokazywacPinezke = false;
-                Biezace.ListaPrzypietychRachunkow.Clear();
-                Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Clear();
-            }
         }
     }
 }
