@@ -664,13 +664,13 @@ namespace KDS_Android
         {
             if (m_MozliweTypyLinijek != null)
                 return m_MozliweTypyLinijek;
-            m_MozliweTypyLinijek = KonfiguracjaTypowLinijek.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(s => byte.TryParse(s, out byte n)).Select(s => byte.Parse(s)).ToArray();
-            if (m_MozliweTypyLinijek.Count() > 0)
+            byte[] Typy = KonfiguracjaTypowLinijek.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Where(s => byte.TryParse(s, out byte n)).Select(s => byte.Parse(s)).ToArray();
+            if (Typy.Count() > 0)
             {
-                MinimalnyTypLinijki = m_MozliweTypyLinijek.Min();
-                MaksymalnyTypLinijki = m_MozliweTypyLinijek.Max();
+                MinimalnyTypLinijki = Typy.Min();
+                MaksymalnyTypLinijki = Typy.Max();
             }
-            return m_MozliweTypyLinijek;
+            return m_MozliweTypyLinijek = Typy;
         }
 
         #endregion
