@@ -171,6 +171,36 @@ namespace KDS_Android.Tests
             Assert.Empty(AppHost.Dialogs);
         }
 
+        // Waga CAS wybrana w konfiguracji, waga na pseudoterminalu odpowiada ACK na ENQ i wagą 0,5 kg na DC1
+        [Fact]
+        public void Waga_CASZKonfiguracji_OkienkoZWagaZWagi_ZapisDoLinijki()
+        {
+            UrzadzeniaTests.ZWaga(p => p[0] == 0x05 ? new byte[] { 0x06 }
+                : p[0] == 0x11 ? System.Text.Encoding.ASCII.GetBytes("\x01\x02S 00.500kg\x30\x03\x04") : null, () =>
+            {
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.RodzajWagi, "CAS"));
+                try
+                {
+                    s.Start();
+                    // rachunek 500 otwarty także na planszy (test zamkniętego rachunku mógł go zostawić zamkniętym)
+                    Stanowisko.Czekaj(() => UiLoop.Invoke(() => Biezace.PodajViewHolderRachunku(500, out _)?.topLine.Visibility != ViewStates.Visible));
+                    s.Klik(Resource.Id.ConstraintStylu, "Pierogi");
+                    s.Klik(Resource.Id.constraint_btn_waga);
+                    Stanowisko.Czekaj(() => UiLoop.Invoke(() => AppHost.Dialogs.Count) == 1);
+                    Assert.Equal("0.500", Widok<EditText>(Resource.Id.editTextWaga).Text);
+                    UiLoop.Invoke(() => Widok<View>(Resource.Id.buttonZapiszWage).PerformClick());
+
+                    Assert.Equal(0.5, Convert.ToDouble(s.Sql("SELECT DSL_Ilosc FROM DSL_DokumentySprzedazyLinijki WHERE DSL_ID = 9001")));
+                    Assert.Empty(AppHost.Dialogs);
+                }
+                finally
+                {
+                    ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.RodzajWagi, string.Empty));
+                    Biezace.RodzajWagi = EnumRodzajWagi.NieWybrana;
+                }
+            });
+        }
+
         [Fact]
         public void Wykonane_ZatwierdzonaLinijka_OdwolanieZatwierdzenia_DoWykonania()
         {

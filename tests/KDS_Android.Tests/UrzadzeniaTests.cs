@@ -34,7 +34,7 @@ namespace KDS_Android.Tests
         }
 
         // Para pseudoterminali: KDS_WAGA_PORT na jednym końcu, "waga" odpowiada na drugim.
-        static void ZWaga(Func<byte[], byte[]> odpowiedz, Action test)
+        internal static void ZWaga(Func<byte[], byte[]> odpowiedz, Action test)
         {
             string folder = NowyFolder();
             string port = Path.Combine(folder, "waga"), skala = Path.Combine(folder, "skala");
