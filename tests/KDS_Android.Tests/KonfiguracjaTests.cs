@@ -19,13 +19,6 @@ namespace KDS_Android.Tests
     {
         readonly HostLoop host = new HostLoop();
 
-        public KonfiguracjaTests()
-        {
-            // poczta z błędami i logami nigdy na serwer wpisany w kodzie: zamknięty port tej maszyny
-            if (Environment.GetEnvironmentVariable("KDS_SMTP") == null)
-                Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:9");
-        }
-
         // Świeży folder danych, ekran główny bez stanowiska, MENU otwiera konfigurację, potem przycisk sekcji.
         void Konfiguracja(int sekcja)
         {

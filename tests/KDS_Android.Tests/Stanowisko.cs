@@ -40,9 +40,6 @@ INSERT INTO DSL_DokumentySprzedazyLinijki (DSL_ID, DSL_DSRID, DSL_ARTID, DSL_Ilo
 
         public Stanowisko()
         {
-            // poczta z logami nigdy na serwer wpisany w kodzie: zamknięty port tej maszyny
-            if (Environment.GetEnvironmentVariable("KDS_SMTP") == null)
-                Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:9");
             string katalog = Path.Combine(Path.GetTempPath(), "kds-stanowisko-" + Guid.NewGuid().ToString("N"));
             AppHost.DataDir = Path.Combine(katalog, "dane");
             Plik = Path.Combine(katalog, "kds.db");
