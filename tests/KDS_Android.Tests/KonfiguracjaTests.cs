@@ -146,11 +146,17 @@ namespace KDS_Android.Tests
             Assert.Equal("CAS", Tekst(Resource.Id.textView_KonfiguracjaRodzajWagiEdit));
             Klik(Resource.Id.textView_KonfiguracjaRodzajWagi);
             Klik(Resource.Id.buttonRezygnuj);
+            Assert.Equal(EnumRodzajWagi.CAS, Biezace.RodzajWagi);
+            // "Ręcznie" działa od razu, jak zapisana
+            Klik(Resource.Id.textView_KonfiguracjaRodzajWagi);
+            Wybierz(Resource.Id.spinnerOdpowiedzi, 5);
+            Klik(Resource.Id.buttonWybierz);
+            Assert.Equal(EnumRodzajWagi.Recznie, Biezace.RodzajWagi);
 
-            Biezace.RodzajWagi = EnumRodzajWagi.Recznie;
+            Biezace.RodzajWagi = EnumRodzajWagi.CAS;
             NastepnyStart();
             Assert.Equal(3, Wyswietlanie.IloscCyfrDziesietnychDlaKwot);
-            Assert.Equal(EnumRodzajWagi.CAS, Biezace.RodzajWagi);
+            Assert.Equal(EnumRodzajWagi.Recznie, Biezace.RodzajWagi);
         }
 
         [Fact]
@@ -200,10 +206,19 @@ namespace KDS_Android.Tests
             });
             string port = ((System.Net.IPEndPoint)drukarka.LocalEndpoint).Port.ToString();
 
+            var wylaczona = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            wylaczona.Start();
+            string portWylaczonej = ((System.Net.IPEndPoint)wylaczona.LocalEndpoint).Port.ToString();
+            wylaczona.Stop();
+
             Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
             Klik(Resource.Id.textView_Drukarka);
             Klik(Resource.Id.switchCompat_CzyWifi);
             Wpisz(Resource.Id.textView_AdressWifiET, "127.0.0.1");
+            // drukarka wyłączona: test mówi, czemu nie drukuje
+            Wpisz(Resource.Id.textView_PortWifiET, portWylaczonej);
+            Klik(Resource.Id.button_TestujPolaczenie);
+            Assert.Contains("Connection refused", OstatniToast());
             Wpisz(Resource.Id.textView_PortWifiET, port);
             Wpisz(Resource.Id.textView_FooterDruku_Drukarki, "VLine80B");
             Assert.Equal("27,112,0,50,10", Tekst(Resource.Id.textView_FooterDruku_Drukarki));
@@ -244,6 +259,7 @@ namespace KDS_Android.Tests
 
             NastepnyStart();
             Assert.Equal(("KUCHNIA", false, true), (Biezace.PrinterName, Biezace.CzyDrukowacWifi, Biezace.CzyDrukowac));
+            UrzadzeniaTests.CzekajNaDrukarkeBluetooth();
             Klik(Resource.Id.constraint_btn_menu);
             Klik(Resource.Id.button_KonfiguracjaSystemu);
             Klik(Resource.Id.textView_Drukarka);

@@ -33,8 +33,8 @@ namespace KDS_Android.Tests
             return folder;
         }
 
-        // Para pseudoterminali: KDS_WAGA_PORT na jednym końcu, "waga" odpowiada na drugim.
-        internal static void ZWaga(Func<byte[], byte[]> odpowiedz, Action test)
+        // Para pseudoterminali: KDS_WAGA_PORT na jednym końcu, "waga" odpowiada na drugim (i chwilę później, gdy poChwili).
+        internal static void ZWaga(Func<byte[], byte[]> odpowiedz, Action test, Func<byte[], byte[]> poChwili = null)
         {
             string folder = NowyFolder();
             string port = Path.Combine(folder, "waga"), skala = Path.Combine(folder, "skala");
@@ -54,6 +54,12 @@ namespace KDS_Android.Tests
                         byte[] wynik = odpowiedz(bufor.Take(n).ToArray());
                         if (wynik != null)
                             waga.Write(wynik, 0, wynik.Length);
+                        byte[] potem = poChwili?.Invoke(bufor.Take(n).ToArray());
+                        if (potem != null)
+                        {
+                            Thread.Sleep(300);
+                            waga.Write(potem, 0, potem.Length);
+                        }
                     }
                 });
                 Environment.SetEnvironmentVariable("KDS_WAGA_PORT", port);
@@ -86,6 +92,41 @@ namespace KDS_Android.Tests
             {
                 Assert.Equal(1.25m, new WagaFAWAG_WS1().ReadScale().Result);
             });
+        }
+
+        // RADWAG: na "S" potwierdza "S A", chwilę później ramka z wagą w gramach
+        [Fact]
+        public void WagaRADWAG_PotwierdzenieIRamka_AplikacjaCzytaWage()
+        {
+            ZWaga(p => p[0] == 'S' ? Encoding.ASCII.GetBytes("S A\r\n") : null, () =>
+            {
+                DataFromScaleStruct wynik = new WagaCOM_RADWAG().ReadScale();
+                Assert.Equal(0.5m, wynik.Result);
+                Assert.Equal(string.Empty, wynik.ErrorMessage);
+            }, p => p[0] == 'S' ? Encoding.ASCII.GetBytes("S            500 g \r\n") : null);
+        }
+
+        // Urządzenie wagi, które nie otwiera się jako port szeregowy: błąd otwarcia i koniec, bez zapisu i odczytu zamkniętego portu
+        [Fact]
+        public void WagaNieOtwieraSie_FAWAGiRADWAG_TylkoBladOtwarcia()
+        {
+            string plik = Path.Combine(NowyFolder(), "waga");
+            File.WriteAllText(plik, string.Empty);
+            Environment.SetEnvironmentVariable("KDS_WAGA_PORT", plik);
+            Pomocnicza.MainActivity = new Activity();
+            try
+            {
+                foreach (WagaBazowa waga in new WagaBazowa[] { new WagaFAWAG_WS1(), new WagaCOM_RADWAG() })
+                {
+                    DataFromScaleStruct wynik = waga.ReadScale();
+                    Assert.StartsWith("Error = ", wynik.ErrorMessage);
+                    Assert.Single(wynik.ErrorMessage.Split('\n', StringSplitOptions.RemoveEmptyEntries));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("KDS_WAGA_PORT", null);
+            }
         }
 
         [Fact]
@@ -134,6 +175,20 @@ namespace KDS_Android.Tests
             }
         }
 
+        // Usługa Bluetooth łączy się z drukarką poza wątkiem głównym: czekamy, aż gniazdo będzie połączone.
+        internal static void CzekajNaDrukarkeBluetooth() => Stanowisko.Czekaj(() =>
+        {
+            try
+            {
+                return ((Android.Bluetooth.BluetoothSocket)typeof(KDS_Android.Services.BluetoothService)
+                    .GetField("_bluetoothSocket", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).OutputStream != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        });
+
         [Fact]
         public void DrukarkaBluetooth_BiletTrafiaDoSparowanejDrukarki()
         {
@@ -146,7 +201,7 @@ namespace KDS_Android.Tests
             UstawRachunekDoDruku();
 
             Pomocnicza.bluetoothPrinter = new BluetoothPrinter();
-            UiLoop.Invoke(() => { });
+            CzekajNaDrukarkeBluetooth();
             new MainActivity().Wydrukuj();
             UiLoop.Invoke(() => { });
 
@@ -191,7 +246,8 @@ namespace KDS_Android.Tests
             Assert.Empty(grajace);
         }
 
-        // Serwer SMTP na 127.0.0.1: EHLO, STARTTLS (certyfikat z podpisem własnym), AUTH LOGIN, MAIL, RCPT, DATA.
+        // Serwer SMTP na 127.0.0.1: EHLO, STARTTLS (certyfikat z podpisem własnym), AUTH LOGIN, MAIL, RCPT, DATA;
+        // oddaje treść listu i na końcu "AUTH " z hasłem (base64).
         static Task<string> SerwerSmtp(X509Certificate2 certyfikat, out int port)
         {
             TcpListener serwer = new TcpListener(IPAddress.Loopback, 0);
@@ -204,7 +260,7 @@ namespace KDS_Android.Tests
                 StreamReader czytaj = new StreamReader(strumien);
                 StreamWriter pisz = new StreamWriter(strumien) { NewLine = "\r\n", AutoFlush = true };
                 pisz.WriteLine("220 localhost");
-                string tresc = null, linia;
+                string tresc = null, haslo = null, linia;
                 while ((linia = czytaj.ReadLine()) != null)
                 {
                     string polecenie = linia.Split(' ')[0].ToUpperInvariant();
@@ -227,7 +283,7 @@ namespace KDS_Android.Tests
                             czytaj.ReadLine();
                         }
                         pisz.WriteLine("334 UGFzc3dvcmQ6");
-                        czytaj.ReadLine();
+                        haslo = czytaj.ReadLine();
                         pisz.WriteLine("235 ok");
                     }
                     else if (polecenie == "DATA")
@@ -248,7 +304,7 @@ namespace KDS_Android.Tests
                         pisz.WriteLine("250 ok");
                 }
                 serwer.Stop();
-                return tresc;
+                return tresc + "AUTH " + haslo;
             });
         }
 
@@ -262,6 +318,7 @@ namespace KDS_Android.Tests
             Task<string> odebrane = SerwerSmtp(certyfikat, out int port);
             string smtp = Environment.GetEnvironmentVariable("KDS_SMTP");
             Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:" + port);
+            Environment.SetEnvironmentVariable("KDS_SMTP_HASLO", "haslo-z-ustawien");
             try
             {
                 Biezace.NazwaRestauracji = "Test";
@@ -271,11 +328,13 @@ namespace KDS_Android.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("KDS_SMTP", smtp);
+                Environment.SetEnvironmentVariable("KDS_SMTP_HASLO", null);
                 ServicePointManager.ServerCertificateValidationCallback = null;
             }
             Assert.True(odebrane.Wait(5000));
             Assert.Contains("Subject: LOGI KDS: Test", odebrane.Result);
             Assert.Contains("To: logs@mail.example", odebrane.Result);
+            Assert.EndsWith("AUTH " + Convert.ToBase64String(Encoding.UTF8.GetBytes("haslo-z-ustawien")), odebrane.Result);
         }
 
         [Fact]

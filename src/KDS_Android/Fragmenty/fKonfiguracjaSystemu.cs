@@ -2164,6 +2164,9 @@ namespace KDS_Android.Fragmenty
                         case "DIGI":
                             Biezace.RodzajWagi = EnumRodzajWagi.DIGI;
                             break;
+                        default: // przetłumaczone "Ręcznie" albo "Brak"
+                            Biezace.RodzajWagi = selectedAnswer == NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Ręcznie") ? EnumRodzajWagi.Recznie : EnumRodzajWagi.Brak;
+                            break;
                     }
                     textView_KonfiguracjaRodzajWagiEdit.Visibility = ViewStates.Visible;
                     textView_KonfiguracjaRodzajWagiEdit.Text = selectedAnswer;

@@ -49,7 +49,6 @@ namespace KDS_Android.Services
 
                 mDevice = BluetoothAdapter.DefaultAdapter.GetRemoteDevice(address);
                 BluetoothOps._bluetoothSocket = mDevice.CreateRfcommSocketToServiceRecord(UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
-                BluetoothOps._bluetoothSocket.Connect();
 
                 var notification = new AndroidX.Core.App.NotificationCompat.Builder(this, NOTIFICATION_ID)
                     .SetSmallIcon(Resource.Drawable.baseline_add_24)
@@ -60,6 +59,13 @@ namespace KDS_Android.Services
                     .SetOngoing(true)
                     .Build();
                 StartForeground(SERVICE_ID, notification);
+
+                BluetoothSocket gniazdo = BluetoothOps._bluetoothSocket;
+                System.Threading.Tasks.Task.Run(() => // Connect czeka na drukarkę: nie w wątku głównym
+                {
+                    try { gniazdo.Connect(); }
+                    catch (Exception) { StopSelf(); } // bez połączenia usługa się kończy
+                });
 
             }
             catch (Exception ex)

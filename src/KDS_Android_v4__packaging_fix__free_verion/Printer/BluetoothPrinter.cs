@@ -109,7 +109,7 @@ public class BluetoothPrinter
         }
     }
 
-    PowerManager.WakeLock _wakeLock;
+    internal PowerManager.WakeLock _wakeLock; // zwalniana w MainActivity.OnDestroy
 
     BluetoothAdapter? _bluetoothAdapter;
     BluetoothDevice? _bluetoothDevice;

@@ -38,5 +38,9 @@ public static class WifiPrinter
         {
             return e.Message;
         }
+        catch (System.Exception e) // .NET: odmowa połączenia, brak portu w ustawieniu
+        {
+            return e.Message;
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace KDS_Android
         private const string SERWEREMAIL = "ssl0.ovh.net";
         private const string ADRESATEMAILNAZWA = "App no-reply";
         private const string ADRESATEMAILKONTO = "noreply@mail.example";
-        private const string ADRESATEMAILHASLO = "<SMTP_PASSWORD>";
+        private static string ADRESATEMAILHASLO => Environment.GetEnvironmentVariable("KDS_SMTP_HASLO"); // hasło konta z ustawienia KDS_SMTP_HASLO, nie z kodu
         private const int PORTEMAIL = 587;
         public string Tresc;
         public string Temat;

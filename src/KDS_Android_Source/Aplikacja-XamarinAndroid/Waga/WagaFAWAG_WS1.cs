@@ -40,6 +40,7 @@ namespace KDS_Android.Waga
             {
                 Wynik.ErrorMessage += "Error = " + e.Message + "\n";
                 Port.Close();
+                return Wynik;
             }
 
             Thread.Sleep(1000);
@@ -48,6 +49,7 @@ namespace KDS_Android.Waga
             {
                 Wynik.ErrorMessage += "Could not read from scale = " + e.Message + "\n";
                 Port.Close();
+                return Wynik;
             }
 
             if (ReceiveBytes.Count() == 0)

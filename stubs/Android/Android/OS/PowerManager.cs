@@ -11,6 +11,10 @@ namespace Android.OS
             public void Acquire()
             {
             }
+
+            public void Release()
+            {
+            }
         }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in of Android.App.Service, ServiceAttribute, StartCommandFlags and StartCommandResult (Xamarin.Android):
-// Context.StartForegroundService makes the service and runs its OnStartCommand; a foreground notice shows nothing.
+// Context.StartForegroundService makes the service and runs its OnStartCommand; a foreground notice shows nothing,
+// StopSelf does nothing.
 using System;
 using Android.Content;
 using Android.OS;
@@ -13,6 +14,10 @@ namespace Android.App
         public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
 
         public void StartForeground(int id, Notification notification)
+        {
+        }
+
+        public void StopSelf()
         {
         }
     }

@@ -24,6 +24,7 @@ namespace KDS_Android.Waga
             byte[] odpytajWage = Encoding.ASCII.GetBytes(string.Concat("S", Convert.ToString(Convert.ToChar(0x0D)), Convert.ToString(Convert.ToChar(0x0A))));
             byte[] m_BufferToRead = new byte[1024];
             byte[] m_BufferToRead1 = new byte[1024];
+            int IloscBajtow = 0;
             try
             {
                 Port = driver.Ports.ElementAt(0);
@@ -34,6 +35,7 @@ namespace KDS_Android.Waga
             {
                 stringStruct.ErrorMessage += "Error = " + ex.Message + "\n";
                 Port.Close();
+                return stringStruct;
             }
 
             try
@@ -44,42 +46,45 @@ namespace KDS_Android.Waga
             {
                 stringStruct.ErrorMessage += "Can not communicate with scale.\nDetails : " + ex.Message + "\n";
                 Port.Close();
+                return stringStruct;
             }
 
             Thread.Sleep(250);
 
             try
             {
-                Port.Read(m_BufferToRead, Timeout400);
+                IloscBajtow = Port.Read(m_BufferToRead, Timeout400);
             }
             catch (Exception ex)
             {
                 stringStruct.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message + "\n";
                 Port.Close();
+                return stringStruct;
             }
 
-            if (m_BufferToRead.Length >= 3 && (m_BufferToRead[0] + m_BufferToRead[1] + m_BufferToRead[2]).ToString() == "S A")
+            if (IloscBajtow >= 3 && Encoding.ASCII.GetString(m_BufferToRead, 0, 3) == "S A")
             {
                 for (int i = 10; i > 0; i--)
                 {
                     try
                     {
-                        Port.Read(m_BufferToRead1, Timeout400);
+                        IloscBajtow = Port.Read(m_BufferToRead1, Timeout400);
                     }
                     catch (Exception ex)
                     {
                         Port.Close();
                         stringStruct.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message;
+                        return stringStruct;
                     }
-                    if (m_BufferToRead1.Length >= 3)
+                    if (IloscBajtow >= 3)
                         break;
                     Thread.Sleep(WagaBazowa.Timeout25);
                 }
-                if (m_BufferToRead1.Length >= 16)
+                if (IloscBajtow >= 16)
                 {
                     decimal m_wartosc = (decimal)0;
                     string m_StringFromScale = string.Empty;
-                    m_BufferToRead1.ToList().ForEach(X => { m_StringFromScale += X.ToString(); });
+                    m_StringFromScale = Encoding.ASCII.GetString(m_BufferToRead1, 0, IloscBajtow);
                     stringStruct.InfoMessage += "string from scale : " + m_StringFromScale + "\n";
                     m_StringFromScale = m_StringFromScale.Substring(7, 9).Trim().Replace(".", ",").Replace("[", string.Empty).Replace("]", string.Empty);
                     stringStruct.InfoMessage += "string from scale after substring : " + m_StringFromScale + "\n";
