@@ -238,14 +238,14 @@ namespace KDS_Android
                 case "LEWO":
                     if (SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") is fRachunek)
                     {
-                        using (var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek)
+                        var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek;
                         {
                             if (p_Fragment != null) { p_Fragment.Podejrzyj(); }
                         }
                     }
                     else if (SupportFragmentManager.FindFragmentByTag("RACHUNEKLISTAEDYCJA") is fLinijkiRachunku)
                     {
-                        using (var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKLISTAEDYCJA") as fLinijkiRachunku)
+                        var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKLISTAEDYCJA") as fLinijkiRachunku;
                         {
                             if (p_Fragment != null) { p_Fragment.Podejrzyj(); }
                         }
@@ -314,7 +314,7 @@ namespace KDS_Android
                 case "ZATWIERDŹ":
                     if (SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") is fRachunek)
                     {
-                        using (var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek)
+                        var p_Fragment = SupportFragmentManager.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek;
                         {
                             p_Fragment.Zapisz();
                         }

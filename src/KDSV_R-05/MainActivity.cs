@@ -177,6 +177,15 @@ namespace KDS_Android
             ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG() { Kontent = "Start aplikacji" }, null, "configActivity.OnyesClick()");
         }
 
+        protected override void OnDestroy()
+        {
+            Watek.Singleton.NazwiazanoPolaczenieZBaza -= Watek_NazwiazanoPolaczenieZBaza;
+            Watek.Singleton.BrakWolnejSesji -= Watek_BrakWolnejSesji;
+            Pomocnicza.bluetoothPrinter?._wakeLock?.Release();
+
+            base.OnDestroy();
+        }
+
         public void UstawCzcionke()
         {
             Typeface p_Typeface = Pomocnicza.ZwrocTypeface(Assets);

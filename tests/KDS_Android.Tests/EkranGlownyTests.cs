@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Views;
@@ -86,6 +87,10 @@ namespace KDS_Android.Tests
             s.Klik(Resource.Id.TextView_TypLinijki, "W produkcji");
             s.Klik(Resource.Id.TextViewKolejnosc, "2");
             Assert.Equal(new List<long> { 9002, 9023 }, Zaznaczone());
+            // odznaczona kliknięciem ma kolor linijki niezaznaczonej (biały, jak po związaniu karty)
+            s.Klik(Resource.Id.ConstraintStylu, "Zupa");
+            Assert.Equal(new List<long> { 9023 }, Zaznaczone());
+            Assert.Equal(Android.Graphics.Color.White.ToArgb(), UiLoop.Invoke(() => Biezace.PodajViewHolderLinijkiRachunku(9002, out _).ConstraintStylu.BackgroundTintList?.DefaultColor));
         }
 
         [Fact]
@@ -318,6 +323,7 @@ namespace KDS_Android.Tests
         public void Menu_PinZLiterKomunikat_HasloTymczasoweOtwieraKonfiguracje()
         {
             s.Start();
+            var ekranGlowny = Biezace.EkranGlowny;
             s.Klik(Resource.Id.constraint_btn_menu);
             s.Host.Execute($"type {s.Nr(Resource.Id.editTextPin)} abc");
             s.Klik(Resource.Id.buttonZatwierdzPin);
@@ -326,6 +332,15 @@ namespace KDS_Android.Tests
             s.Host.Execute($"type {s.Nr(Resource.Id.editTextPin)} {Biezace.TymczasoweHasloDoMenu}");
             s.Klik(Resource.Id.buttonZatwierdzPin);
             Assert.StartsWith("== ConfigAcivity", Ekran());
+
+            // zamknięty ekran główny nie zostaje w zdarzeniach wątku synchronizacji, jego zegar stoi
+            UiLoop.Invoke(() => { });
+            foreach (string zdarzenie in new[] { "NazwiazanoPolaczenieZBaza", "BrakWolnejSesji" })
+            {
+                var obsluga = (Delegate)typeof(Watek).GetField(zdarzenie, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Watek.Singleton);
+                Assert.DoesNotContain(obsluga?.GetInvocationList() ?? new Delegate[0], d => d.Target is MainActivity || d.Target is Fragmenty.FragmentEkranGlowny);
+            }
+            Assert.False(((System.Timers.Timer)typeof(Fragmenty.FragmentEkranGlowny).GetField("Zegar", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ekranGlowny)).Enabled);
         }
     }
 }

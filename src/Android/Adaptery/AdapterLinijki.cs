@@ -377,6 +377,7 @@ namespace KDS_Android.Recyclers
                 p_ViewHolder.FrameDoRamki.SetPadding(0, 0, 0, 0);
                 p_ViewHolder.FrameDoRamki.SetBackgroundResource(Resource);
                 p_ViewHolder.ConstraintStylu.SetBackgroundResource(Resource);
+                p_ViewHolder.ConstraintStylu.BackgroundTintList = null;
             }
         }
 

@@ -465,6 +465,9 @@ namespace KDS_Android.Fragmenty
         {
             (Activity as MainActivity).KliknietoButtonPrawo -= KliknietoButtonPrawo;
             (Activity as MainActivity).KliknietoButtonLewo -= KliknietoButtonLewo;
+            Watek.Singleton.NazwiazanoPolaczenieZBaza -= Watek_NazwiazanoPolaczenieZBaza;
+            Zegar?.Stop();
+            Zegar?.Dispose();
 
             base.OnDestroyView();
         }
@@ -568,21 +571,21 @@ namespace KDS_Android.Fragmenty
         {
             if (ObiektAdapterRachunki == null) return false;
 
-            if (Biezace.CzyLiczycRachunki)
-                PoliczRachunki();
-
             if (Biezace.GlownaAktywnosc != null)
             {
                 TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
-                foreach(long DSL_ID in Biezace.ListaDSLIDRachunkow)
-                {
-                    var ViewHolder = Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Linijka linijka);
-                    if (ViewHolder != null)
-                        ViewHolder.UstawKolorTla(Color.White);
-                }    
 
                 Biezace.GlownaAktywnosc.RunOnUiThread(async () =>
                 {
+                    // widoki zmieniane tylko w wątku UI (wołane także z wątku synchronizacji)
+                    if (Biezace.CzyLiczycRachunki)
+                        PoliczRachunki();
+                    foreach(long DSL_ID in Biezace.ListaDSLIDRachunkow)
+                    {
+                        var ViewHolder = Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Linijka linijka);
+                        if (ViewHolder != null)
+                            ViewHolder.UstawKolorTla(Color.White);
+                    }    
                     try
                     { 
                         await ObiektAdapterRachunki.ZmienDane(Biezace.ListaNaglowkowRachunkow(), CzyReakcjaNaZmianeSQL, false);

@@ -56,6 +56,7 @@ namespace KDS_Android
                 lock (Biezace.ListaZaznaczonychIDLinijek)
                     Biezace.ListaZaznaczonychIDLinijek.RemoveAll(X => X == DSL_ID);
                 p_constraintLayout.SetBackgroundResource(Resource);
+                p_constraintLayout.BackgroundTintList = ColorStateList.ValueOf(Color.ParseColor("#FFFFFF"));
             }
         }
 
