@@ -44,10 +44,6 @@ namespace KDS_Android
         public static String KwotaDecimalToString(Decimal Kwota)
         {
             String Wynik = Kwota >= 0 ? Kwota.ToString("C2") : (-Kwota).ToString("C2");
-            if (Kwota < 1 && Kwota > -1)
-            {
-                Wynik = "0" + Wynik;
-            }
             if (Kwota < 0)
             {
                 Wynik = "-" + Wynik;

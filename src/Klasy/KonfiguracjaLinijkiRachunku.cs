@@ -70,6 +70,10 @@ namespace KDS_Android
                 return null;
             }
             string[] dataArray = data.Split(',');
+            if (dataArray.Length > 7) // przecinki w TekstWyswietlany: tekst to pola między dwoma pierwszymi a czterema ostatnimi
+            {
+                dataArray = new[] { dataArray[0], dataArray[1], string.Join(",", dataArray[2..^4]), dataArray[^4], dataArray[^3], dataArray[^2], dataArray[^1] };
+            }
             if (dataArray.Length != 7)
             {
                 return null;
