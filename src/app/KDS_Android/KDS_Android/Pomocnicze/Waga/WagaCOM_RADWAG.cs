@@ -83,8 +83,7 @@ namespace KDS_Android.Waga
                 if (IloscBajtow >= 16)
                 {
                     decimal m_wartosc = (decimal)0;
-                    string m_StringFromScale = string.Empty;
-                    m_StringFromScale = Encoding.ASCII.GetString(m_BufferToRead1, 0, IloscBajtow);
+                    string m_StringFromScale = Encoding.ASCII.GetString(m_BufferToRead1, 0, IloscBajtow);
                     stringStruct.InfoMessage += "string from scale : " + m_StringFromScale + "\n";
                     m_StringFromScale = m_StringFromScale.Substring(7, 9).Trim().Replace(".", ",").Replace("[", string.Empty).Replace("]", string.Empty);
                     stringStruct.InfoMessage += "string from scale after substring : " + m_StringFromScale + "\n";
