@@ -56,6 +56,16 @@ namespace KDS_Android.Tests
         static string Tekst(int id) => UiLoop.Invoke(() => AppHost.Dialogs.Select(d => d.Window.Content.FindViewById<TextView>(id))
             .LastOrDefault(w => w != null) ?? AppHost.CurrentActivity.FindViewById<TextView>(id))?.Text;
 
+        // Port tej maszyny, na którym nikt nie słucha.
+        static int ZamknietyPort()
+        {
+            var wolny = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            wolny.Start();
+            int port = ((System.Net.IPEndPoint)wolny.LocalEndpoint).Port;
+            wolny.Stop();
+            return port;
+        }
+
         static string OstatniToast()
         {
             lock (AppHost.Toasts)
@@ -206,17 +216,12 @@ namespace KDS_Android.Tests
             });
             string port = ((System.Net.IPEndPoint)drukarka.LocalEndpoint).Port.ToString();
 
-            var wylaczona = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            wylaczona.Start();
-            string portWylaczonej = ((System.Net.IPEndPoint)wylaczona.LocalEndpoint).Port.ToString();
-            wylaczona.Stop();
-
             Konfiguracja(Resource.Id.button_KonfiguracjaSystemu);
             Klik(Resource.Id.textView_Drukarka);
             Klik(Resource.Id.switchCompat_CzyWifi);
             Wpisz(Resource.Id.textView_AdressWifiET, "127.0.0.1");
             // drukarka wyłączona: test mówi, czemu nie drukuje
-            Wpisz(Resource.Id.textView_PortWifiET, portWylaczonej);
+            Wpisz(Resource.Id.textView_PortWifiET, ZamknietyPort().ToString());
             Klik(Resource.Id.button_TestujPolaczenie);
             Assert.Contains("Connection refused", OstatniToast());
             Wpisz(Resource.Id.textView_PortWifiET, port);
@@ -382,11 +387,8 @@ namespace KDS_Android.Tests
         [Fact]
         public void WyslijLogi_SerwerPocztyNieOdpowiada_OknoBleduILogiZostaja()
         {
-            var wolny = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            wolny.Start();
             string smtp = Environment.GetEnvironmentVariable("KDS_SMTP");
-            Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:" + ((System.Net.IPEndPoint)wolny.LocalEndpoint).Port);
-            wolny.Stop();
+            Environment.SetEnvironmentVariable("KDS_SMTP", "127.0.0.1:" + ZamknietyPort());
             try
             {
                 Konfiguracja(Resource.Id.BtnWyslijLogi);

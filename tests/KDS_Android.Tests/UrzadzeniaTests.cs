@@ -51,10 +51,11 @@ namespace KDS_Android.Tests
                     while (waga.IsOpen)
                     {
                         int n = waga.Read(bufor, 0, bufor.Length);
-                        byte[] wynik = odpowiedz(bufor.Take(n).ToArray());
+                        byte[] zapytanie = bufor.Take(n).ToArray();
+                        byte[] wynik = odpowiedz(zapytanie);
                         if (wynik != null)
                             waga.Write(wynik, 0, wynik.Length);
-                        byte[] potem = poChwili?.Invoke(bufor.Take(n).ToArray());
+                        byte[] potem = poChwili?.Invoke(zapytanie);
                         if (potem != null)
                         {
                             Thread.Sleep(300);
