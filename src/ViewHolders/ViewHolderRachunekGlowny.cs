@@ -390,7 +390,7 @@ namespace KDS_Android.ViewHolders
             p_ConstraintLayout = p_View.FindViewById<ConstraintLayout>(Resource.Id.constraintLayoutGlowne);
             p_ConstraintZawartoscRachunku = p_View.FindViewById<ConstraintLayout>(Resource.Id.constraintZawartoscRachunku);
             FrameRachunek = p_View.FindViewById<FrameLayout>(Resource.Id.FrameLayoutRachunek);
-            ObiektIkonyPrzypinania = p_View.FindViewById<AndroidX.AppCompat.Widget.AppCompatImageView>(2131296353);
+            ObiektIkonyPrzypinania = p_View.FindViewById<AndroidX.AppCompat.Widget.AppCompatImageView>(Resource.Id.ImageViewPinezka);
         }
 
         private void Rachunek_Click(object sender, EventArgs e)
