@@ -27,7 +27,6 @@ using Android.Hardware.Usb;
 using Hoho.Android.UsbSerial.Driver;
 using KDS_Android.Waga;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
-using Fragment = AndroidX.Fragment.App.Fragment;
 
 namespace KDS_Android
 {
@@ -136,7 +135,7 @@ namespace KDS_Android
             Watek.Singleton.Start();
 
             Biezace.EkranGlowny = new FragmentEkranGlowny();
-            SupportFragmentManager.BeginTransaction().Add(Resource.Id.cos_main_navigation, Biezace.EkranGlowny as Fragment, "MAIN").Commit();
+            SupportFragmentManager.BeginTransaction().Add(Resource.Id.cos_main_navigation, Biezace.EkranGlowny, "MAIN").Commit();
 
             Watek.Singleton.NazwiazanoPolaczenieZBaza += Watek_NazwiazanoPolaczenieZBaza;
             Watek.Singleton.BrakWolnejSesji += Watek_BrakWolnejSesji;
@@ -542,7 +541,7 @@ namespace KDS_Android
                         }
 
                         int p_ART_ID = 0;
-                        Linijka L = new Linijka();
+                        Linijka p_ZaznaczonaLinijka = new Linijka();
                         try
                         {
                             lock (Biezace.ListaZaznaczonychIDLinijek)
@@ -550,10 +549,10 @@ namespace KDS_Android
                                 long? DSLID = Biezace.ListaZaznaczonychIDLinijek.FirstOrDefault();
                                 if (DSLID != null)
                                 {
-                                    L = Biezace.Rachunki.SelectMany(X => X.Linijki).FirstOrDefault(Y => Y.DSL_ID == DSLID);
-                                    if (L != null)
+                                    p_ZaznaczonaLinijka = Biezace.Rachunki.SelectMany(X => X.Linijki).FirstOrDefault(Y => Y.DSL_ID == DSLID);
+                                    if (p_ZaznaczonaLinijka != null)
                                     {
-                                        p_ART_ID = L.DSL_ARTID;
+                                        p_ART_ID = p_ZaznaczonaLinijka.DSL_ARTID;
                                     }
                                 }
                             }
@@ -575,7 +574,7 @@ namespace KDS_Android
                         }
 
 
-                        Rachunek p_Rachunek = Biezace.Rachunki.FirstOrDefault(X => X.DSR_ID == L.DSL_DSRID);
+                        Rachunek p_Rachunek = Biezace.Rachunki.FirstOrDefault(X => X.DSR_ID == p_ZaznaczonaLinijka.DSL_DSRID);
                         if (p_Rachunek == null)
                         {
                             Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Żaden element nie jest zaznaczony"), null);
@@ -734,9 +733,9 @@ namespace KDS_Android
                         Button_Zatwierdz.Enabled = true;
 
 
-                        int y = 0;
-                        SQLObiekty.PobierzRachunkiWykonane(Biezace.NazwaPSZ, y);
-                        SQLObiekty.PobierzLinijkiRachunkowWykonane(Biezace.NazwaPSZ, y);
+                        int p_STA_ID = 0;
+                        SQLObiekty.PobierzRachunkiWykonane(Biezace.NazwaPSZ, p_STA_ID);
+                        SQLObiekty.PobierzLinijkiRachunkowWykonane(Biezace.NazwaPSZ, p_STA_ID);
 
 
 
@@ -804,9 +803,7 @@ namespace KDS_Android
 
         public void WywolajMenuZycieRachunku()
         {
-            _ = Biezace.KonfiguracjaTypowLinijek;
-
-            AlertDialog.Builder L = new AlertDialog.Builder(this);
+            AlertDialog.Builder dialogBuilder = new AlertDialog.Builder(this);
             View view = LayoutInflater.From(this).Inflate(Resource.Layout.Dialog_MenuZycieRachunku, null);
 
             LinearLayoutCompat LayoutTlo = view.FindViewById<LinearLayoutCompat>(Resource.Id.MenuZycieRachunku_LayoutTlo);
@@ -843,7 +840,7 @@ namespace KDS_Android
 
                 if (Biezace.CzyMozeUsuwac)
                 {
-                    ListaDanych.Add(12);
+                    ListaDanych.Add((byte)EnumTypOperacji.Usuniety);
                 }
 
             }
@@ -902,9 +899,9 @@ namespace KDS_Android
                 return;
             }
 
-            L.SetView(view);
+            dialogBuilder.SetView(view);
 
-            Dialog = L.Create();
+            Dialog = dialogBuilder.Create();
 
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
             Dialog.SetCancelable(true);
@@ -931,7 +928,7 @@ namespace KDS_Android
 
         public void WyswietlRecepture(long DSLID)
         {
-            AlertDialog.Builder L = new AlertDialog.Builder(this);
+            AlertDialog.Builder dialogBuilder = new AlertDialog.Builder(this);
             View view = LayoutInflater.From(this).Inflate(Resource.Layout.Dialog_Receptura, null);
 
             AppCompatTextView TitleReceptury = view.FindViewById<AppCompatTextView>(Resource.Id.TytulReceptury);
@@ -970,12 +967,12 @@ namespace KDS_Android
             TextViewIlosc.SetTextColor(Pomocnicza.KolorTekstuNaglowkaListyPrzeplatanej);
 
 
-            bool p_Flaga = false;
+            bool p_CzyZnalezionoLinijke = false;
             try
             {
                 foreach (Rachunek rachunek in Biezace.Rachunki)
                 {
-                    if (p_Flaga)
+                    if (p_CzyZnalezionoLinijke)
                     {
                         break;
                     }
@@ -995,7 +992,7 @@ namespace KDS_Android
                                 }
                             }
 
-                            p_Flaga = true;
+                            p_CzyZnalezionoLinijke = true;
                             break;
                         }
                     }
@@ -1025,12 +1022,12 @@ namespace KDS_Android
                 ListaWsadowa = Biezace.RecepturaLista;
             }
 
-            MainActivity.AdapterReceptura adapter = new MainActivity.AdapterReceptura(ListaWsadowa);
+            AdapterReceptura adapter = new AdapterReceptura(ListaWsadowa);
             RycyclerViewReceptura.SetAdapter(adapter);
 
-            L.SetView(view);
+            dialogBuilder.SetView(view);
 
-            Dialog = L.Create();
+            Dialog = dialogBuilder.Create();
 
             Dialog.Window.SetBackgroundDrawable(new ColorDrawable(Color.Transparent));
             Dialog.SetCancelable(true);
@@ -1062,13 +1059,13 @@ namespace KDS_Android
 
             public override AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
             {
-                return new AdapterReceptura.ViewHolderLinijkiReceptury(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.DialogReceptura_LinijkiReceptury, parent, false));
+                return new ViewHolderLinijkiReceptury(LayoutInflater.From(parent.Context).Inflate(Resource.Layout.DialogReceptura_LinijkiReceptury, parent, false));
             }
 
             public override void OnBindViewHolder(AndroidX.RecyclerView.Widget.RecyclerView.ViewHolder holder, int position)
             {
                 Receptura p_JednaLinijkaReceptury = LinijkiReceptury[position];
-                var p_LinijkaRecepturyHolder = holder as AdapterReceptura.ViewHolderLinijkiReceptury;
+                var p_LinijkaRecepturyHolder = holder as ViewHolderLinijkiReceptury;
 
                 p_LinijkaRecepturyHolder.TextViewNazwaSkladnika.Text = p_JednaLinijkaReceptury.PobierzNazwe(EnumPozycjeReceptura.ART_NazwaSkladnika);
                 p_LinijkaRecepturyHolder.TextViewJMZ.Text = p_JednaLinijkaReceptury.PobierzNazwe(EnumPozycjeReceptura.ART_JMZ);
@@ -1113,7 +1110,7 @@ namespace KDS_Android
             }
         }
 
-        private void eg()
+        private void CofnijOperacjeIZaktualizujListe()
         {
             OperacjeKDS.CofnijOperacje();
             ZaktualizujListeRachunkow();

@@ -565,11 +565,11 @@ namespace KDS_Android
 
         public void NadpiszMotyw(byte PrzyszloDoZapisu)
         {
-            EnumDefinicjaLinijkiKonfiguracji ns = EnumDefinicjaLinijkiKonfiguracji.MotywAplikacji;
-            string DaneKonfiguracji = ReadFromSharedPreferences(KolekcjaKonfiguracji, ((byte)ns));
+            EnumDefinicjaLinijkiKonfiguracji definicjaMotywu = EnumDefinicjaLinijkiKonfiguracji.MotywAplikacji;
+            string DaneKonfiguracji = ReadFromSharedPreferences(KolekcjaKonfiguracji, ((byte)definicjaMotywu));
             if (DaneKonfiguracji != null)
             {
-                KonfiguracjaLinijka temp = new(ns, DaneKonfiguracji);
+                KonfiguracjaLinijka temp = new(definicjaMotywu, DaneKonfiguracji);
                 temp.Dane = PrzyszloDoZapisu.ToString();
                 Zapisz_LinijkeKonfiguracji(temp);
 
@@ -595,11 +595,11 @@ namespace KDS_Android
             List<KeyValuePair<int, string>> listaWyjatkow = GetAllPreferences(KolekcjaWyjatki);
             foreach (var wyj in listaWyjatkow)
             {
-                Wyjatek ba = new();
-                if (ba.FromString(wyj.Value))
+                Wyjatek odczytanyWyjatek = new();
+                if (odczytanyWyjatek.FromString(wyj.Value))
                 {
-                    ba.ID = wyj.Key;
-                    wyjatek.Add(ba);
+                    odczytanyWyjatek.ID = wyj.Key;
+                    wyjatek.Add(odczytanyWyjatek);
                 }
             }
 
@@ -980,7 +980,7 @@ namespace KDS_Android
             //************************************
             //** TYPY DEFINICJE LINIJEK KONFIGURACJI
             //************************************
-            CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.MotywAplikacji, ((byte)0).ToString()); // Motyw aplikacji
+            CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.MotywAplikacji, ((byte)EnumMotywyAplikacji.CiemnyMotyw).ToString()); // Motyw aplikacji
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.Jezyk, "PL"); // Domyslny jezyk w aplikacji
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.RodzajSystemu, "ZALTAREN");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.WielkoscCzcionki, "12");
@@ -1005,7 +1005,7 @@ namespace KDS_Android
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.TrzeciKolorRachunku, "#ff542c");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorPodkresleniaLinijki, "#b8c4dc");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.PoJakimCzasieLinijkaJakoDobonowana, "1");
-            CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorTla, ((byte)0).ToString());
+            CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorTla, "0");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacPinezke, "false");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacZegar, "false");
             CzyIstniejeLinijka(EnumDefinicjaLinijkiKonfiguracji.CzySumaLinijekBezDzieleniaNaKolejnosc, "false");
@@ -1173,8 +1173,8 @@ namespace KDS_Android
 
 
 
-                int JJZK = PobierzLinijkeKonfiguracji<int>(EnumDefinicjaLinijkiKonfiguracji.JakZmieniamyKolorRachunkow);
-                switch (JJZK)
+                int jakZmieniamyKolor = PobierzLinijkeKonfiguracji<int>(EnumDefinicjaLinijkiKonfiguracji.JakZmieniamyKolorRachunkow);
+                switch (jakZmieniamyKolor)
                 {
                     case 0:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.StalyKolorRachunkow;
