@@ -174,12 +174,12 @@ namespace KDS_Android
         }
         private async void Button_Click(object sender, EventArgs e)
         {
-            var b = sender as AppCompatButton;
-            if (b == null)
+            var Klikniety = sender as AppCompatButton;
+            if (Klikniety == null)
             {
                 return;
             }
-            Pokliknieciu(b);
+            Pokliknieciu(Klikniety);
         }
 
         private void ErrorWysylaniaLogow(string errorMessage)

@@ -35,6 +35,6 @@ namespace KDS_Android.Fragmenty
         public virtual void WpiszNazwy() { }
         public virtual void ZnajdzObiekty() { }
         public virtual void Pokoloruj() { }
-        public virtual void Pokoloruj(EnumMotywyAplikacji? X = null) { }
+        public virtual void Pokoloruj(EnumMotywyAplikacji? StaryMotyw = null) { }
     }
 }

@@ -97,18 +97,18 @@ namespace KDS_Android.Fragmenty
             catch { }
         }
 
-        public override void Pokoloruj(EnumMotywyAplikacji? X = null)
+        public override void Pokoloruj(EnumMotywyAplikacji? StaryMotyw = null)
         {
-            bool PoprawnoscSpinnera = false;
-            if (X != null)
+            bool CzyStaryMotywHc = false;
+            if (StaryMotyw != null)
             {
-                bool ZmianaZHc = Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast;
-                PoprawnoscSpinnera = X == EnumMotywyAplikacji.HighContrast;
-                if (ZmianaZHc)
+                bool CzyNowyMotywHc = Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast;
+                CzyStaryMotywHc = StaryMotyw == EnumMotywyAplikacji.HighContrast;
+                if (CzyNowyMotywHc)
                 {
                     foreach (AppCompatButton Przycisk in ListaPrzyciskow)
                     {
-                        if (Przycisk.BackgroundTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(X.Value, EnumKoloryAplikacji.KolorHoveru))))
+                        if (Przycisk.BackgroundTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(StaryMotyw.Value, EnumKoloryAplikacji.KolorHoveru))))
                         {
                             Przycisk.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorHoveru;
                             Przycisk.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorNapisuHoveru);
@@ -124,11 +124,11 @@ namespace KDS_Android.Fragmenty
                         }
                     }
                 }
-                else if (PoprawnoscSpinnera)
+                else if (CzyStaryMotywHc)
                 {
                     foreach(AppCompatButton Przycisk in ListaPrzyciskow)
                     {
-                        if (Przycisk.CompoundDrawableTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(X.Value, EnumKoloryAplikacji.KolorIkonySpinneraHover))))
+                        if (Przycisk.CompoundDrawableTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(StaryMotyw.Value, EnumKoloryAplikacji.KolorIkonySpinneraHover))))
                         {
                             Przycisk.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorHoveru;
                             Przycisk.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorNapisuHoveru);
@@ -148,7 +148,7 @@ namespace KDS_Android.Fragmenty
                 {
                     foreach (AppCompatButton Przycisk in ListaPrzyciskow)
                     {
-                        if (Przycisk.BackgroundTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(X.Value, EnumKoloryAplikacji.KolorHoveru))))
+                        if (Przycisk.BackgroundTintList == Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.ParseColor(KoloryAplikacji.DajKolor(StaryMotyw.Value, EnumKoloryAplikacji.KolorHoveru))))
                         {
                             Przycisk.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorHoveru;
                             Przycisk.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorNapisuHoveru);
@@ -181,33 +181,33 @@ namespace KDS_Android.Fragmenty
                 }
                 else
                 {
-                    ListaFramow.ForEach((@as) =>
+                    ListaFramow.ForEach((s) =>
                     {
-                        @as.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.Transparent);
+                        s.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.Transparent);
                     });
                 }
                 ButtonPomocniczy = null;
             }
             else
             {
-                ListaPrzyciskow.ForEach((bd) =>
+                ListaPrzyciskow.ForEach((Przycisk) =>
                 {
-                    bd.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorMenu;
-                    bd.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorFontuMenuDolnego);
-                    bd.CompoundDrawableTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorIkonySpinnera;
+                    Przycisk.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorMenu;
+                    Przycisk.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorFontuMenuDolnego);
+                    Przycisk.CompoundDrawableTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorIkonySpinnera;
                 });
                 if (Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast)
                 {
-                    ListaFramow.ForEach((by) =>
+                    ListaFramow.ForEach((s) =>
                     {
-                        by.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorIkonySpinnera;
+                        s.BackgroundTintList = KDS_Android.Pomocnicze.Pomocnicza.KolorIkonySpinnera;
                     });
                 }
                 else
                 {
-                    ListaFramow.ForEach((@do) =>
+                    ListaFramow.ForEach((s) =>
                     {
-                        @do.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.Transparent);
+                        s.BackgroundTintList = Android.Content.Res.ColorStateList.ValueOf(Android.Graphics.Color.Transparent);
                     });
                 }
             }
@@ -278,12 +278,12 @@ namespace KDS_Android.Fragmenty
                     }
                 case "Konfiguracja Wyglądu":
                     {
-                        var fKonfiguracjaSystemu = p_FragmentManager.FindFragmentByTag("SYSTEM");
-                        if (fKonfiguracjaSystemu != null)
-                            p_FragmentManager.BeginTransaction().Remove(fKonfiguracjaSystemu).Commit();
-                        var fKonfiguracjaRachunku = p_FragmentManager.FindFragmentByTag("RACHUNEK");
-                        if (fKonfiguracjaRachunku != null)
-                            p_FragmentManager.BeginTransaction().Remove(fKonfiguracjaRachunku).Commit();
+                        var fConfigSystem = p_FragmentManager.FindFragmentByTag("SYSTEM");
+                        if (fConfigSystem != null)
+                            p_FragmentManager.BeginTransaction().Remove(fConfigSystem).Commit();
+                        var fConfigRachunek = p_FragmentManager.FindFragmentByTag("RACHUNEK");
+                        if (fConfigRachunek != null)
+                            p_FragmentManager.BeginTransaction().Remove(fConfigRachunek).Commit();
                         var fConfigWygladu = p_FragmentManager.FindFragmentByTag("WYGLAD");
                         if (fConfigWygladu != null)
                         {
@@ -319,12 +319,12 @@ namespace KDS_Android.Fragmenty
                     }
                 case "Konfiguracja Rachunku":
                     {
-                        var fKonfiguracjaSystemu = p_FragmentManager.FindFragmentByTag("SYSTEM");
-                        if (fKonfiguracjaSystemu != null)
-                            p_FragmentManager.BeginTransaction().Remove(fKonfiguracjaSystemu).Commit();
-                        var fKonfiguracjaWygladu = p_FragmentManager.FindFragmentByTag("WYGLAD");
-                        if (fKonfiguracjaWygladu != null)
-                            p_FragmentManager.BeginTransaction().Remove(fKonfiguracjaWygladu).Commit();
+                        var fConfigSystem = p_FragmentManager.FindFragmentByTag("SYSTEM");
+                        if (fConfigSystem != null)
+                            p_FragmentManager.BeginTransaction().Remove(fConfigSystem).Commit();
+                        var fConfigWygladu = p_FragmentManager.FindFragmentByTag("WYGLAD");
+                        if (fConfigWygladu != null)
+                            p_FragmentManager.BeginTransaction().Remove(fConfigWygladu).Commit();
                         var fConfigRachunek = p_FragmentManager.FindFragmentByTag("RACHUNEK");
                         if (fConfigRachunek != null)
                         {

@@ -650,7 +650,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacZDostawa_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)36, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TOR_CzyZDostawa, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacNaDostawe = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -663,7 +663,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacNaWynos_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)37, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TOR_CzyNaWynos, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacNaWynos = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -676,7 +676,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacNaStolik_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)38, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TOR_CzyNaStolik, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacNaStolik = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -689,7 +689,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacInne_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)39, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TOR_CzyInne, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacInne = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -702,7 +702,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyZaznaczacCalaKolejnosc_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)43, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyZaznaczacCalaKolejnosc, e.IsChecked.ToString().ToLower()));
             Biezace.CzyZaznaczacCalaKolejnosc = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -715,7 +715,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyWysylacWiadomoscDoKelnera_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)60, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyWysylacWiadomoscDoKelnera, e.IsChecked.ToString().ToLower()));
             Biezace.CzyWysylacWiadomoscDoKelnera = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -728,7 +728,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacPinezke_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)31, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacPinezke, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacPinezke = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -741,7 +741,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacGarmazerke_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)40, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyWyswietlacGarmazerke, e.IsChecked.ToString().ToLower()));
             Biezace.CzyWyswietlacGarmazerke = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -754,7 +754,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyLiczycRachunki_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)44, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyLiczycRachunki, e.IsChecked.ToString().ToLower()));
             Biezace.CzyLiczycRachunki = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -767,7 +767,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyWyjaczycDzwiek_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)45, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyWylaczycDzwiek, e.IsChecked.ToString().ToLower()));
             Biezace.CzyWylaczycDzwiek = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -780,7 +780,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacZegar_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)35, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacZegar, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacZegar = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -793,7 +793,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzySumaLinijekBezDzieleniaNaKolejnosc_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)59, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzySumaLinijekBezDzieleniaNaKolejnosc, e.IsChecked.ToString().ToLower()));
             Biezace.CzySumaLinijekBezDzieleniaNaKolejnosc = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -806,7 +806,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyNoweRachunkiZLewej_CheckedChange(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)42, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyNoweRachunkiZLewej, e.IsChecked.ToString().ToLower()));
             Biezace.CzyNoweRachunkiZLewej = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -819,7 +819,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacZawartoscSkladnika_Click(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)22, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacZawartoscSkladnika, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacZawartoscSkladnika = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -832,7 +832,7 @@ namespace KDS_Android.Fragmenty
 
         private void SwitchCompat_CzyPokazywacTylkoZmienione_Click(object sender, CompoundButton.CheckedChangeEventArgs e)
         {
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)21, e.IsChecked.ToString().ToLower()));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyPokazywacTylkoZmienione, e.IsChecked.ToString().ToLower()));
             Biezace.CzyPokazywacTylkoZmienione = e.IsChecked;
 
             ListatViewEdit.ForEach(X => X.ClearFocus());
@@ -1113,14 +1113,14 @@ namespace KDS_Android.Fragmenty
 
             var ListaEnumCyclerachunkuLinijki = new List<string>()
             {
-                Enum.GetName(typeof(EnumTypOperacji),4),
-                Enum.GetName(typeof(EnumTypOperacji),5),
-                Enum.GetName(typeof(EnumTypOperacji),6),
-                Enum.GetName(typeof(EnumTypOperacji),7),
-                Enum.GetName(typeof(EnumTypOperacji),8),
-                Enum.GetName(typeof(EnumTypOperacji),9),
-                Enum.GetName(typeof(EnumTypOperacji),12),
-                Enum.GetName(typeof(EnumTypOperacji),3)
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Wydruk),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.WProdukcji),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Wyprodukowany),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.DoOdbioru),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Zatwierdzone),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Wydany),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Usuniety),
+                Enum.GetName(typeof(EnumTypOperacji), EnumTypOperacji.Zamowiony)
             };
 
             for (byte i = 0; i < ListaEnumCyclerachunkuLinijki.Count - 1; i++)
@@ -1487,14 +1487,14 @@ namespace KDS_Android.Fragmenty
                 return new List<string>();
             else if (X.Value)
                 return new List<string>() { NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Brak"),
-                    Enum.GetName(typeof(EnumRodzajWagi),(byte)EnumRodzajWagi.CAS),
-                    Enum.GetName(typeof(EnumRodzajWagi),(byte)EnumRodzajWagi.RADWAG),
-                    Enum.GetName(typeof(EnumRodzajWagi),(byte)EnumRodzajWagi.FAWAGWS1),
-                    Enum.GetName(typeof(EnumRodzajWagi),(byte)EnumRodzajWagi.DIGI),
+                    Enum.GetName(typeof(EnumRodzajWagi), EnumRodzajWagi.CAS),
+                    Enum.GetName(typeof(EnumRodzajWagi), EnumRodzajWagi.RADWAG),
+                    Enum.GetName(typeof(EnumRodzajWagi), EnumRodzajWagi.FAWAGWS1),
+                    Enum.GetName(typeof(EnumRodzajWagi), EnumRodzajWagi.DIGI),
                     NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Ręcznie")};
             else
             {
-                byte p = 0; return new List<string>(new string[] { p.ToString(), ((byte)2).ToString(), ((byte)3).ToString() });
+                return new List<string>(new string[] { "0", "2", "3" });
             }
         }
 
@@ -1510,7 +1510,7 @@ namespace KDS_Android.Fragmenty
                     WywolaneMenu = 1;
                     try
                     {
-                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 7).FirstOrDefault().Dane;
+                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.Jezyk).FirstOrDefault().Dane;
                     }
                     catch (Exception)
                     {
@@ -1522,7 +1522,7 @@ namespace KDS_Android.Fragmenty
                     WywolaneMenu = 2;
                     try
                     {
-                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 1).FirstOrDefault().Dane;
+                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.RodzajSystemu).FirstOrDefault().Dane;
                     }
                     catch (Exception)
                     {
@@ -1534,7 +1534,7 @@ namespace KDS_Android.Fragmenty
                     WywolaneMenu = 3;
                     try
                     {
-                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 8).FirstOrDefault().Dane;
+                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.IloscMiejscPoPrzecinku).FirstOrDefault().Dane;
                     }
                     catch (Exception)
                     {
@@ -1546,7 +1546,7 @@ namespace KDS_Android.Fragmenty
                     WywolaneMenu = 4;
                     try
                     {
-                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 9).FirstOrDefault().Dane;
+                        WybranaOpcja = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.RodzajWagi).FirstOrDefault().Dane;
                     }
                     catch (Exception)
                     {
@@ -1564,9 +1564,8 @@ namespace KDS_Android.Fragmenty
         {
             try
             {
-                object ob = Enum.Parse(typeof(EnumPoCzymZmieniamyRachunki), v);
-                if (ob is EnumPoCzymZmieniamyRachunki asd)
-                    switch (asd)
+                if (Enum.Parse(typeof(EnumPoCzymZmieniamyRachunki), v) is EnumPoCzymZmieniamyRachunki PoCzymZmieniamy)
+                    switch (PoCzymZmieniamy)
                     {
                         case EnumPoCzymZmieniamyRachunki.StalyKolorRachunkow:
                             return NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Stały kolor rachunków");
@@ -1606,7 +1605,7 @@ namespace KDS_Android.Fragmenty
                 {
                     case "Audio1":
                         Biezace.WybranyDzwiek = 1;
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)41, "1"));
+                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KtoryDzwiek, "1"));
 
                         AC.BackgroundTintList = Pomocnicza.KolorHoveru;
                         AC.SetTextColor(Pomocnicza.KolorNapisuHoveru);
@@ -1622,7 +1621,7 @@ namespace KDS_Android.Fragmenty
 
                     case "Audio2":
                         Biezace.WybranyDzwiek = 2;
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)41, "2"));
+                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KtoryDzwiek, "2"));
 
                         AC.BackgroundTintList = Pomocnicza.KolorHoveru;
                         AC.SetTextColor(Pomocnicza.KolorNapisuHoveru);
@@ -1638,7 +1637,7 @@ namespace KDS_Android.Fragmenty
 
                     case "Audio3":
                         Biezace.WybranyDzwiek = 3;
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka((EnumDefinicjaLinijkiKonfiguracji)41, "3"));
+                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KtoryDzwiek, "3"));
 
                         AC.BackgroundTintList = Pomocnicza.KolorHoveru;
                         AC.SetTextColor(Pomocnicza.KolorNapisuHoveru);
@@ -1730,14 +1729,14 @@ namespace KDS_Android.Fragmenty
 
         private void FocusChange(object sender, View.FocusChangeEventArgs e)
         {
-            if (sender != null && sender is AppCompatEditText AC)
+            if (sender is AppCompatEditText AC)
                 OnFocusChange(AC, e.HasFocus);
         }
 
         public void OnFocusChange(View View, bool HasFocus)
         {
             Biezace.WyczyscListyKonfiguracji();
-            if (View as AppCompatEditText is AppCompatEditText AC)
+            if (View is AppCompatEditText AC)
                 if (!HasFocus)
                 {
                     AC.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
@@ -1781,8 +1780,7 @@ namespace KDS_Android.Fragmenty
 
         public void ZapiszLinijkeEditText(AppCompatEditText ET)
         {
-            string TAG = ET.Tag.ToString();
-            switch (TAG)
+            switch (ET.Tag.ToString())
             {
                 case "Serwer":
                     ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.Serwer, ET.Text.Replace(':', ',')));
@@ -2092,8 +2090,8 @@ namespace KDS_Android.Fragmenty
 
         public void OnAnswerSelected(int questionID, string selectedAnswer, int selectedItem)
         {
-            var Activity = (ConfigAcivity)this.Activity;
-            if (Activity == null)
+            var p_ConfigActivity = (ConfigAcivity)this.Activity;
+            if (p_ConfigActivity == null)
             {
                 return;
             }
@@ -2111,7 +2109,7 @@ namespace KDS_Android.Fragmenty
 
                     textView_KonfiguracjaJezykEdit.Text = selectedAnswer;
                     Biezace.WybranyJezyk = (EnumJezyk)Enum.Parse(typeof(EnumJezyk), selectedAnswer);
-                    Activity.WpiszNazwy();
+                    p_ConfigActivity.WpiszNazwy();
 
                     var menu = (fKonfiguracja)(this.Activity.SupportFragmentManager.FindFragmentByTag("MENU"));
                     if (menu != null)
