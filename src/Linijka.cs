@@ -177,9 +177,9 @@ namespace KDS_Android
 				this.DSL_IloscTalerzy = row["DSL_IloscTalerzy"] == DBNull.Value ? 0 : Convert.ToInt32(row["DSL_IloscTalerzy"]);
 
 				this.DSL_DataOperacji = row["DSL_DataOperacji"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(row["DSL_DataOperacji"]);
-				this.DSL_DataZamowienia = row["DSL_DataZamowienia"] == DBNull.Value ? new Nullable<DateTime>() : Convert.ToDateTime(row["DSL_DataZamowienia"]);
-				this.DSL_DataStorna = row["DSL_DataStorna"] == DBNull.Value ? new Nullable<DateTime>() : Convert.ToDateTime(row["DSL_DataStorna"]);
-				this.DSL_DataPrzygotowania = row["DSL_DataPrzygotowania"] == DBNull.Value ? new Nullable<DateTime>() : Convert.ToDateTime(row["DSL_DataPrzygotowania"]);
+				this.DSL_DataZamowienia = row["DSL_DataZamowienia"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["DSL_DataZamowienia"]);
+				this.DSL_DataStorna = row["DSL_DataStorna"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["DSL_DataStorna"]);
+				this.DSL_DataPrzygotowania = row["DSL_DataPrzygotowania"] == DBNull.Value ? (DateTime?)null : Convert.ToDateTime(row["DSL_DataPrzygotowania"]);
 				this.DSL_IloscWydrukowanaNaZamowieniu = row["DSL_IloscWydrukowanaNaZamowieniu"] == DBNull.Value ? 0 : Convert.ToDecimal(row["DSL_IloscWydrukowanaNaZamowieniu"]);
 				this.PSZ_Nazwa = row["PSZ_Nazwa"] as string;
 				this.PSZ_ID = row["PSZ_ID"] == DBNull.Value ? 0 : Convert.ToInt32(row["PSZ_ID"]);
@@ -266,47 +266,47 @@ namespace KDS_Android
 
 		public int CompareTo(object obj)
 		{
-			var sumujEMobj = obj as Linijka;
-			if (sumujEMobj == null)
+			var innaLinijka = obj as Linijka;
+			if (innaLinijka == null)
 				return 1;
 
-			if (this.DSL_ID != sumujEMobj.DSL_ID)
+			if (this.DSL_ID != innaLinijka.DSL_ID)
 				return 1;
 
-			if (this.Pozycja != sumujEMobj.Pozycja)
+			if (this.Pozycja != innaLinijka.Pozycja)
 				return 1;
 
 			if (this.CzyZaznaczony != Biezace.ListaZaznaczonychIDLinijek.Contains(this.DSL_ID))
 				return 1;
 
-			if (this.DSL_DSRID != sumujEMobj.DSL_DSRID)
+			if (this.DSL_DSRID != innaLinijka.DSL_DSRID)
 				return 1;
 
-			if (this.DSL_NrPozycji != sumujEMobj.DSL_NrPozycji)
+			if (this.DSL_NrPozycji != innaLinijka.DSL_NrPozycji)
 				return 1;
 
-			if (this.DSL_KolejnoscPodawania != sumujEMobj.DSL_KolejnoscPodawania)
+			if (this.DSL_KolejnoscPodawania != innaLinijka.DSL_KolejnoscPodawania)
 				return 1;
 
-			if (this.DSL_ARTID != sumujEMobj.DSL_ARTID)
+			if (this.DSL_ARTID != innaLinijka.DSL_ARTID)
 				return 1;
 
-			if (this.DSL_Ilosc != sumujEMobj.DSL_Ilosc)
+			if (this.DSL_Ilosc != innaLinijka.DSL_Ilosc)
 				return 1;
 
-			if (this.DSL_Zawartosc != sumujEMobj.DSL_Zawartosc)
+			if (this.DSL_Zawartosc != innaLinijka.DSL_Zawartosc)
 				return 1;
 
-			if (this.DSL_DataStorna.HasValue != sumujEMobj.DSL_DataStorna.HasValue)
+			if (this.DSL_DataStorna.HasValue != innaLinijka.DSL_DataStorna.HasValue)
 				return 1;
 
-			if (this.DSL_InformacjeDoKuchni != sumujEMobj.DSL_InformacjeDoKuchni)
+			if (this.DSL_InformacjeDoKuchni != innaLinijka.DSL_InformacjeDoKuchni)
 				return 1;
 
-			if (this.DSL_CenaSprzedazyBrutto != sumujEMobj.DSL_CenaSprzedazyBrutto)
+			if (this.DSL_CenaSprzedazyBrutto != innaLinijka.DSL_CenaSprzedazyBrutto)
 				return 1;
 
-			if (this.DSL_DLSID != sumujEMobj.DSL_DLSID)
+			if (this.DSL_DLSID != innaLinijka.DSL_DLSID)
 				return 1;
 
 			return 0;

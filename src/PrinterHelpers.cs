@@ -202,20 +202,20 @@ namespace KDS_Android
 
         public static string CreateFont(string font)
         {
-            string str2 = string.Empty;
+            string wynik = string.Empty;
             if (font == null)
             {
                 font = string.Empty;
             }
-            foreach (string str3 in font.Split(','))
+            foreach (string kod in font.Split(','))
             {
-                int num;
-                if (int.TryParse(str3, out num))
+                int kodZnaku;
+                if (int.TryParse(kod, out kodZnaku))
                 {
-                    str2 = str2 + ((char)num).ToString();
+                    wynik = wynik + ((char)kodZnaku).ToString();
                 }
             }
-            return str2;
+            return wynik;
 
         }
     }

@@ -128,10 +128,10 @@ namespace KDS_Android
                 }
 
                 int iColor = TOR_Kolor;
-                uint R = (uint)((iColor >> 16) & 0xFF);
-                uint G = (uint)((iColor >> 8) & 0xFF);
-                uint B = (uint)((iColor >> 0) & 0xFF);
-                return Android.Graphics.Color.Argb(((iColor >> 24) & 0xFF), (int)R, (int)G, (int)B);
+                int R = (iColor >> 16) & 0xFF;
+                int G = (iColor >> 8) & 0xFF;
+                int B = (iColor >> 0) & 0xFF;
+                return Android.Graphics.Color.Argb(((iColor >> 24) & 0xFF), R, G, B);
             }
         }
 

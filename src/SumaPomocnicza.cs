@@ -86,12 +86,12 @@ namespace KDS_Android
                     }
                 }
             }
-            if (!decimal.TryParse(LiczbaObiektow, out decimal test))
+            if (!decimal.TryParse(LiczbaObiektow, out decimal parsedLiczbaObiektow))
             {
-                test = 0;
+                parsedLiczbaObiektow = 0;
             }
 
-            return new SumaPomocnicza(test, nazwaObiektu,
+            return new SumaPomocnicza(parsedLiczbaObiektow, nazwaObiektu,
                          kolejnoscPodawania,
                          skladniki, dslids);
         }

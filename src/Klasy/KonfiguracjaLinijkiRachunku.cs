@@ -44,8 +44,7 @@ namespace KDS_Android
             }
             set
             {
-                var tempVal = (value < 8 || value > 32) ? 8 : value; // 8-32
-                this._wielkoscCzcionki = tempVal;
+                this._wielkoscCzcionki = (value < 8 || value > 32) ? 8 : value; // 8-32
             }
         }
         /// <summary>
@@ -94,11 +93,11 @@ namespace KDS_Android
                 tempKLR.DefinicjaLinijki = (EnumPozycjeLinijekRachunku)defRachunkuByte;
 
                 // Ustawienie PozycjaLinijki
-                if (!int.TryParse(dataArray[1], out int pozz))
+                if (!int.TryParse(dataArray[1], out int pozycjaLinijki))
                 {
                     return null;
                 }
-                tempKLR.PozycjaLinijki = (byte)pozz;
+                tempKLR.PozycjaLinijki = (byte)pozycjaLinijki;
 
                 // Ustawienie TekstWyswietlany
                 tempKLR.TekstWyswietlany = dataArray[2];
@@ -125,11 +124,11 @@ namespace KDS_Android
                 tempKLR.CzyKursywa = czyKursywa;
 
                 // Ustawienie WielkoscCzcionki
-                if (!int.TryParse(dataArray[6], out int pozz2))
+                if (!int.TryParse(dataArray[6], out int wielkoscCzcionki))
                 {
-                    pozz2 = 8;
+                    wielkoscCzcionki = 8;
                 }
-                tempKLR.WielkoscCzcionki = (byte)pozz2;
+                tempKLR.WielkoscCzcionki = (byte)wielkoscCzcionki;
 
                 return tempKLR;
             }

@@ -99,11 +99,11 @@ namespace KDS_Android
                 tempKR.DefinicjaRachunku = (EnumPozycjeRachunku)defRachunkuByte;
 
                 // Ustawienie PozycjaRachunku
-                if (!int.TryParse(dataArray[1], out int pozz))
+                if (!int.TryParse(dataArray[1], out int pozycjaRachunku))
                 {
                     return null;
                 }
-                tempKR.PozycjaRachunku = pozz;
+                tempKR.PozycjaRachunku = pozycjaRachunku;
 
                 // Ustawienie TekstWyswietlany
                 tempKR.TekstWyswietlany = dataArray[2];
@@ -130,11 +130,11 @@ namespace KDS_Android
                 tempKR.CzyKursywa = czyKursywa;
 
                 // Ustawienie WielkoscCzcionki
-                if (!int.TryParse(dataArray[6], out int pozz2))
+                if (!int.TryParse(dataArray[6], out int wielkoscCzcionki))
                 {
                     return null;
                 }
-                tempKR.WielkoscCzcionki = pozz2;
+                tempKR.WielkoscCzcionki = wielkoscCzcionki;
 
                 return tempKR;
             }

@@ -10,7 +10,6 @@ using Java.Util;
 using KDS_Android.Pomocnicze;
 using KDS_Android.Services;
 using BluetoothSocket = Android.Bluetooth.BluetoothSocket;
-using BluetoothOps = KDS_Android.Services.BluetoothService;
 
 namespace KDS_Android.Printer;
 
@@ -41,8 +40,8 @@ public class BluetoothPrinter
             byte[] printerBytes = System.Text.Encoding.ASCII.GetBytes((message + "\n\n\n\n\n\n\n\n"));
 
             // Write the data to the Bluetooth printer
-            BluetoothOps._bluetoothSocket.OutputStream.Write(printerBytes, 0, printerBytes.Length);
-            BluetoothOps._bluetoothSocket.OutputStream.Flush();
+            BluetoothService._bluetoothSocket.OutputStream.Write(printerBytes, 0, printerBytes.Length);
+            BluetoothService._bluetoothSocket.OutputStream.Flush();
 
             return string.Empty;
         }
@@ -86,8 +85,7 @@ public class BluetoothPrinter
                 return null;
             }
 
-            List<BluetoothDevice>? pairedDevices = bluetoothAdapter.BondedDevices.ToList();
-            return pairedDevices;
+            return bluetoothAdapter.BondedDevices.ToList();
         }
         catch (Exception)
         {
@@ -141,7 +139,7 @@ public class BluetoothPrinter
 
                     if (_bluetoothDevice is { })
                     {
-                        BluetoothOps._bluetoothSocket =
+                        BluetoothService._bluetoothSocket =
                             _bluetoothDevice.CreateRfcommSocketToServiceRecord(
                                 UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
 

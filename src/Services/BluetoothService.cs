@@ -6,7 +6,6 @@ using Android.OS;
 using Java.IO;
 using Java.Util;
 using KDS_Android.Printer;
-using BluetoothOps = KDS_Android.Services.BluetoothService;
 
 
 
@@ -48,7 +47,7 @@ namespace KDS_Android.Services
                 string address = intent.GetStringExtra("address");
 
                 mDevice = BluetoothAdapter.DefaultAdapter.GetRemoteDevice(address);
-                BluetoothOps._bluetoothSocket = mDevice.CreateRfcommSocketToServiceRecord(UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
+                _bluetoothSocket = mDevice.CreateRfcommSocketToServiceRecord(UUID.FromString("00001101-0000-1000-8000-00805F9B34FB"));
 
                 var notification = new AndroidX.Core.App.NotificationCompat.Builder(this, NOTIFICATION_ID)
                     .SetSmallIcon(Resource.Drawable.baseline_add_24)
@@ -60,7 +59,7 @@ namespace KDS_Android.Services
                     .Build();
                 StartForeground(SERVICE_ID, notification);
 
-                BluetoothSocket gniazdo = BluetoothOps._bluetoothSocket;
+                BluetoothSocket gniazdo = _bluetoothSocket;
                 System.Threading.Tasks.Task.Run(() => // Connect czeka na drukarkę: nie w wątku głównym
                 {
                     try { gniazdo.Connect(); }

@@ -33,10 +33,10 @@ namespace KDS_Android.Views
         {
             var view = mInflater.Inflate(Resource.Layout.PrinterFontSizeView, null);
 
-            Android.Widget.LinearLayout TrudnoscjaZamowieniaSzczegoly_LinearLayout = view.FindViewById<LinearLayout>(Resource.Id.PrinterFontSizeSzczegoly_LinearLayout);
-            TrudnoscjaZamowieniaSzczegoly_LinearLayout.SetBackgroundColor(Pomocnicze.Pomocnicza.KolorTlaCalosci);
+            Android.Widget.LinearLayout PrinterFontSizeSzczegoly_LinearLayout = view.FindViewById<LinearLayout>(Resource.Id.PrinterFontSizeSzczegoly_LinearLayout);
+            PrinterFontSizeSzczegoly_LinearLayout.SetBackgroundColor(Pomocnicze.Pomocnicza.KolorTlaCalosci);
             if (Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast)
-                TrudnoscjaZamowieniaSzczegoly_LinearLayout.BackgroundTintList = Pomocnicze.Pomocnicza.KolorIkonySpinnera;
+                PrinterFontSizeSzczegoly_LinearLayout.BackgroundTintList = Pomocnicze.Pomocnicza.KolorIkonySpinnera;
 
             textView_Czas = view.FindViewById<AppCompatTextView>(Resource.Id.Czas);
             textView_TypOtwarciaRachunku = view.FindViewById<AppCompatTextView>(Resource.Id.TypOtwarciaRachunku);

@@ -139,11 +139,11 @@ namespace KDS_Android.Views
                 textView_PortWifi.Visibility = ViewStates.Visible;
                 textView_PortWifiET.Visibility = ViewStates.Visible;
 
-                string[] v = Biezace.PrinterName.Split(':');
-                if (v.Count() > 1)
+                string[] adresIPort = Biezace.PrinterName.Split(':');
+                if (adresIPort.Count() > 1)
                 {
-                    textView_AdressWifiET.Text = v[0];
-                    textView_PortWifiET.Text = v[1];
+                    textView_AdressWifiET.Text = adresIPort[0];
+                    textView_PortWifiET.Text = adresIPort[1];
                 }
             }
             else
@@ -175,7 +175,7 @@ namespace KDS_Android.Views
 
             DialogPolaczenieZBaza.Show();
 
-            if ((int)Build.VERSION.SdkInt > 29) Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Upewnij się, czy posiadasz nadane uprawnienie dla bluetooth."));
+            if (Build.VERSION.SdkInt > BuildVersionCodes.Q) Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Upewnij się, czy posiadasz nadane uprawnienie dla bluetooth."));
 
         }
 
@@ -212,15 +212,15 @@ namespace KDS_Android.Views
 
         private static void TestujBluetooth()
         {
-            BluetoothDevice v = Pomocnicza.bluetoothPrinter.GetConnectedDevices().FirstOrDefault(X => X.Name.ToLower() == textView_NazwaBluetoothET.Text.ToLower());
-            string n = v == null ? string.Empty : v.Name;
-            if (string.IsNullOrEmpty(n))
+            BluetoothDevice drukarka = Pomocnicza.bluetoothPrinter.GetConnectedDevices().FirstOrDefault(X => X.Name.ToLower() == textView_NazwaBluetoothET.Text.ToLower());
+            string nazwaDrukarki = drukarka == null ? string.Empty : drukarka.Name;
+            if (string.IsNullOrEmpty(nazwaDrukarki))
             {
                 Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
                 return;
             }
 
-            Biezace.PrinterName = n;
+            Biezace.PrinterName = nazwaDrukarki;
 
 
 
@@ -248,7 +248,7 @@ namespace KDS_Android.Views
 
                 if (string.IsNullOrEmpty(result))
                 {
-                    Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE").ToString(), ActivityObject);
+                    Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE"), ActivityObject);
                 }
                 else
                 {
@@ -320,11 +320,11 @@ namespace KDS_Android.Views
 
         private static void ZapiszBluetooth()
         {
-            BluetoothDevice v = Pomocnicza.bluetoothPrinter.GetConnectedDevices().FirstOrDefault(X => X.Name.ToLower() == textView_NazwaBluetoothET.Text.ToLower());
-            string n = v == null ? string.Empty : v.Name;
-            string f = textView_FooterDrukuET.Text;
+            BluetoothDevice drukarka = Pomocnicza.bluetoothPrinter.GetConnectedDevices().FirstOrDefault(X => X.Name.ToLower() == textView_NazwaBluetoothET.Text.ToLower());
+            string nazwaDrukarki = drukarka == null ? string.Empty : drukarka.Name;
+            string footerDruku = textView_FooterDrukuET.Text;
 
-            if (string.IsNullOrEmpty(n))
+            if (string.IsNullOrEmpty(nazwaDrukarki))
             {
                 Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
                 ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.PrinterName, string.Empty));
@@ -333,12 +333,12 @@ namespace KDS_Android.Views
                 Biezace.CzyDrukowac = false;
                 return;
             }
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.PrinterName, n));
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.FooterDruku, f));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.PrinterName, nazwaDrukarki));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.FooterDruku, footerDruku));
             ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyDrukowacWifi, "false"));
             Biezace.WyczyscListyKonfiguracji();
-            Biezace.PrinterName = n;
-            Biezace.FooterDruku = f;
+            Biezace.PrinterName = nazwaDrukarki;
+            Biezace.FooterDruku = footerDruku;
             Biezace.CzyDrukowac = true;
             Biezace.CzyDrukowacWifi = false;
             Pomocnicza.bluetoothPrinter = new BluetoothPrinter();
@@ -349,7 +349,7 @@ namespace KDS_Android.Views
         private static void ZapiszWifi()
         {
             string adress = textView_AdressWifiET.Text + ":" + textView_PortWifiET.Text;
-            string f = textView_FooterDrukuET.Text;
+            string footerDruku = textView_FooterDrukuET.Text;
 
             if (adress == ":")
             {
@@ -362,11 +362,11 @@ namespace KDS_Android.Views
             }
 
             ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.PrinterName, adress));
-            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.FooterDruku, f));
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.FooterDruku, footerDruku));
             ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzyDrukowacWifi, bool.TrueString));
             Biezace.WyczyscListyKonfiguracji();
             Biezace.PrinterName = adress;
-            Biezace.FooterDruku = f;
+            Biezace.FooterDruku = footerDruku;
             Biezace.CzyDrukowac = true;
             Biezace.CzyDrukowacWifi = true;
             Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisano"), ActivityObject);

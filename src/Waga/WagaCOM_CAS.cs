@@ -15,27 +15,27 @@ namespace KDS_Android.Waga
             if (IloscBytow <= 10)
                 return decimal.MinusOne;
 
-            decimal m_decimal = 0;
+            decimal m_Waga = 0;
 
             string odczyt = Encoding.ASCII.GetString(Dane, 0, IloscBytow).Substring(3, 7).Trim().Replace(".", Kropka).Replace(",", Kropka).Replace(" ", string.Empty);
-            if (Dane[2] == 83 && decimal.TryParse(odczyt, out m_decimal))
-                return m_decimal;
+            if (Dane[2] == 83 && decimal.TryParse(odczyt, out m_Waga))
+                return m_Waga;
             else
                 return -2;
         }
         
         public override DataFromScaleStruct ReadScale()
         {
-            DeviceConnectionStruct m_struct = FindDevice();
-            DataFromScaleStruct m_stringStruct = new DataFromScaleStruct(string.Empty, string.Empty, 0);
+            DeviceConnectionStruct m_Urzadzenie = FindDevice();
+            DataFromScaleStruct m_Wynik = new DataFromScaleStruct(string.Empty, string.Empty, 0);
 
-            if ( m_struct.Connection == null || m_struct.Driver == null )
+            if ( m_Urzadzenie.Connection == null || m_Urzadzenie.Driver == null )
             {
-                m_stringStruct.ErrorMessage += m_struct.ErrorMessage + "\n";
-                return m_stringStruct;
+                m_Wynik.ErrorMessage += m_Urzadzenie.ErrorMessage + "\n";
+                return m_Wynik;
             }
-            var driver = m_struct.Driver;
-            var connection = m_struct.Connection;
+            var driver = m_Urzadzenie.Driver;
+            var connection = m_Urzadzenie.Connection;
             byte[] wyslijTa = new byte[] { 0x05 };
             byte[] wyslijRCD = Encoding.ASCII.GetBytes(Convert.ToString(Convert.ToChar(0x11)));
             byte[] m_BufferToRead1 = new byte[512];
@@ -51,8 +51,8 @@ namespace KDS_Android.Waga
                 {
                     m_BufferToRead1 = new byte[512];
 
-                    Thread.Sleep(Waga.WagaBazowa.Timeout25);
-                    Port.Write(wyslijTa, Waga.WagaBazowa.Timeout400);
+                    Thread.Sleep(Timeout25);
+                    Port.Write(wyslijTa, Timeout400);
                     Thread.Sleep(50);
                     ReadLen = Port.Read(m_BufferToRead1, 600);
                     Port.PurgeHwBuffers(true, true);
@@ -61,11 +61,11 @@ namespace KDS_Android.Waga
                         if (m_BufferToRead1[0] == 6)
                         {
                             m_BufferToRead1 = new byte[512];
-                            m_stringStruct.InfoMessage += "RecivedDataString [6]" + Environment.NewLine;
+                            m_Wynik.InfoMessage += "RecivedDataString [6]" + Environment.NewLine;
 
                             byte[] m_tempBufor = new byte[m_BufferToRead1.Length];
-                            Thread.Sleep( Waga.WagaBazowa.Timeout25 );
-                            Port.Write( wyslijRCD, Waga.WagaBazowa.Timeout400 );
+                            Thread.Sleep( Timeout25 );
+                            Port.Write( wyslijRCD, Timeout400 );
                             Thread.Sleep( 500 );
                             ReadLen = Port.Read( m_tempBufor, 600 );
 
@@ -80,8 +80,8 @@ namespace KDS_Android.Waga
                                 m_wartosc = OdczytWagi(m_BufferToRead1, ReadLen);
                                 if (m_wartosc > 0)
                                 {
-                                    m_stringStruct.Result = m_wartosc;
-                                    m_stringStruct.InfoMessage += "Returned = " + m_stringStruct.Result.ToString() + "\n";
+                                    m_Wynik.Result = m_wartosc;
+                                    m_Wynik.InfoMessage += "Returned = " + m_Wynik.Result.ToString() + "\n";
                                     loopCounter = -1;
                                 }
                             }
@@ -91,8 +91,8 @@ namespace KDS_Android.Waga
                             m_wartosc = OdczytWagi(m_BufferToRead1, ReadLen);
                             if (m_wartosc > 0)
                             {
-                                m_stringStruct.Result = m_wartosc;
-                                m_stringStruct.InfoMessage += "Returned = " + m_stringStruct.Result.ToString() + "\n";
+                                m_Wynik.Result = m_wartosc;
+                                m_Wynik.InfoMessage += "Returned = " + m_Wynik.Result.ToString() + "\n";
                                 loopCounter = -1;
                             }
                         }
@@ -103,7 +103,7 @@ namespace KDS_Android.Waga
             }
             catch (Exception ex)
             {
-                m_stringStruct.ErrorMessage += "Error = " + ex.Message + "\n";
+                m_Wynik.ErrorMessage += "Error = " + ex.Message + "\n";
             }
             finally
             {
@@ -123,7 +123,7 @@ namespace KDS_Android.Waga
                 }
             }
 
-            return m_stringStruct;
+            return m_Wynik;
         }
     }
 }

@@ -11,16 +11,16 @@ namespace KDS_Android.Waga
 
         public override DataFromScaleStruct ReadScale()
         {
-            DeviceConnectionStruct struct_ = FindDevice();
-            DataFromScaleStruct stringStruct = new DataFromScaleStruct(string.Empty, string.Empty, 0);
+            DeviceConnectionStruct Urzadzenie = FindDevice();
+            DataFromScaleStruct Wynik = new DataFromScaleStruct(string.Empty, string.Empty, 0);
 
-            if (struct_.Connection == null || struct_.Driver == null)
+            if (Urzadzenie.Connection == null || Urzadzenie.Driver == null)
             {
-                stringStruct.ErrorMessage += struct_.ErrorMessage + "\n";
-                return stringStruct;
+                Wynik.ErrorMessage += Urzadzenie.ErrorMessage + "\n";
+                return Wynik;
             }
-            var driver = struct_.Driver;
-            var connection = struct_.Connection;
+            var driver = Urzadzenie.Driver;
+            var connection = Urzadzenie.Connection;
             byte[] odpytajWage = Encoding.ASCII.GetBytes(string.Concat("S", Convert.ToString(Convert.ToChar(0x0D)), Convert.ToString(Convert.ToChar(0x0A))));
             byte[] m_BufferToRead = new byte[1024];
             byte[] m_BufferToRead1 = new byte[1024];
@@ -33,9 +33,9 @@ namespace KDS_Android.Waga
             }
             catch (Exception ex)
             {
-                stringStruct.ErrorMessage += "Error = " + ex.Message + "\n";
+                Wynik.ErrorMessage += "Error = " + ex.Message + "\n";
                 Port.Close();
-                return stringStruct;
+                return Wynik;
             }
 
             try
@@ -44,9 +44,9 @@ namespace KDS_Android.Waga
             }
             catch (Exception ex)
             {
-                stringStruct.ErrorMessage += "Can not communicate with scale.\nDetails : " + ex.Message + "\n";
+                Wynik.ErrorMessage += "Can not communicate with scale.\nDetails : " + ex.Message + "\n";
                 Port.Close();
-                return stringStruct;
+                return Wynik;
             }
 
             Thread.Sleep(250);
@@ -57,9 +57,9 @@ namespace KDS_Android.Waga
             }
             catch (Exception ex)
             {
-                stringStruct.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message + "\n";
+                Wynik.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message + "\n";
                 Port.Close();
-                return stringStruct;
+                return Wynik;
             }
 
             if (IloscBajtow >= 3 && Encoding.ASCII.GetString(m_BufferToRead, 0, 3) == "S A")
@@ -73,46 +73,46 @@ namespace KDS_Android.Waga
                     catch (Exception ex)
                     {
                         Port.Close();
-                        stringStruct.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message;
-                        return stringStruct;
+                        Wynik.ErrorMessage += "Can not read scale.\nDetails : " + ex.Message;
+                        return Wynik;
                     }
                     if (IloscBajtow >= 3)
                         break;
-                    Thread.Sleep(WagaBazowa.Timeout25);
+                    Thread.Sleep(Timeout25);
                 }
                 if (IloscBajtow >= 16)
                 {
-                    decimal m_wartosc = (decimal)0;
+                    decimal m_wartosc = 0;
                     string m_StringFromScale = Encoding.ASCII.GetString(m_BufferToRead1, 0, IloscBajtow);
-                    stringStruct.InfoMessage += "string from scale : " + m_StringFromScale + "\n";
+                    Wynik.InfoMessage += "string from scale : " + m_StringFromScale + "\n";
                     m_StringFromScale = m_StringFromScale.Substring(7, 9).Trim().Replace(".", ",").Replace("[", string.Empty).Replace("]", string.Empty);
-                    stringStruct.InfoMessage += "string from scale after substring : " + m_StringFromScale + "\n";
+                    Wynik.InfoMessage += "string from scale after substring : " + m_StringFromScale + "\n";
                     try
                     {
                         decimal.TryParse(m_StringFromScale, out m_wartosc);
-                        stringStruct.Result = m_wartosc / (decimal)1000;
-                        stringStruct.InfoMessage += "Returned : " + m_wartosc.ToString("0.000") + "\n";
+                        Wynik.Result = m_wartosc / 1000;
+                        Wynik.InfoMessage += "Returned : " + m_wartosc.ToString("0.000") + "\n";
                         Port.Close();
                     }
                     catch
                     {
-                        stringStruct.ErrorMessage += "Cannot read good data from scale\n";
+                        Wynik.ErrorMessage += "Cannot read good data from scale\n";
                         Port.Close();
                     }
                 }
                 else
                 {
-                    stringStruct.ErrorMessage += "Cannot read data from scale\n";
+                    Wynik.ErrorMessage += "Cannot read data from scale\n";
                     Port.Close();
                 }
             }
             else
             {
-                stringStruct.ErrorMessage += "Can not read data from scale\n";
+                Wynik.ErrorMessage += "Can not read data from scale\n";
                 Port.Close();
             }
 
-            return stringStruct;
+            return Wynik;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace KDS_Android.Waga
         public override DataFromScaleStruct ReadScale()
         {
             var Urzadzenie = FindDevice();
-            DataFromScaleStruct Wynik = new DataFromScaleStruct(String.Empty, String.Empty, new decimal(0));
+            DataFromScaleStruct Wynik = new DataFromScaleStruct(String.Empty, String.Empty, 0);
             if (Urzadzenie.Connection == null || Urzadzenie.Driver == null)
             {
                 Wynik.ErrorMessage += Urzadzenie.ErrorMessage + "\n";
@@ -24,10 +24,10 @@ namespace KDS_Android.Waga
             IUsbSerialDriver driver = Urzadzenie.Driver;
             UsbDeviceConnection connection = Urzadzenie.Connection;
 
-            byte[] System_Query = new byte[3] {(byte)0x57, (byte)0x0d, (byte)0x0a };
+            byte[] System_Query = new byte[3] { 0x57, 0x0d, 0x0a };
             byte[] ReceiveBytes = new byte[1024];
 
-            decimal result = new decimal(0);
+            decimal result = 0;
 
             try
             {
@@ -59,7 +59,7 @@ namespace KDS_Android.Waga
             }
             try
             {
-                String[] Ramki = Encoding.ASCII.GetString(ReceiveBytes.ToArray<byte>()).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                String[] Ramki = Encoding.ASCII.GetString(ReceiveBytes).Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
 
                 string m_StringValue = string.Empty;
 
@@ -85,7 +85,7 @@ namespace KDS_Android.Waga
             }
             catch (Exception e)
             {
-                Wynik.ErrorMessage += String.Format("{1} Details: {0}", e.Message, Encoding.ASCII.GetString(ReceiveBytes.ToArray<byte>())) + "\n";
+                Wynik.ErrorMessage += String.Format("{1} Details: {0}", e.Message, Encoding.ASCII.GetString(ReceiveBytes)) + "\n";
                 Port.Close();
             }
 

@@ -15,6 +15,7 @@ namespace Android.OS
     public enum BuildVersionCodes
     {
         O = 26,
+        Q = 29,
         Tiramisu = 33
     }
 
