@@ -42,10 +42,7 @@ namespace KDS_Android
                     return null;
                 IndeksR = ListaLinijekRachunku(Rach).IndexOf(LI);
 
-                ViewHolderLinijkiRachunku? Linijka = Rac.p_RecyclerView.FindViewHolderForLayoutPosition(IndeksR) as ViewHolderLinijkiRachunku;
-
-
-                return Linijka;
+                return Rac.p_RecyclerView.FindViewHolderForLayoutPosition(IndeksR) as ViewHolderLinijkiRachunku;
             }
             catch (Exception)
             {
@@ -58,13 +55,12 @@ namespace KDS_Android
             Temp = Rachunki.FirstOrDefault(X => X.DSR_ID == DSRID);
             if (Temp == null)
                 return null;
-            int IndeksXXX = Rachunki.IndexOf(Temp);
-            if (IndeksXXX < 0)
+            int IndeksR = Rachunki.IndexOf(Temp);
+            if (IndeksR < 0)
                 return null;
             if (EkranGlowny == null)
                 return null;
-            ViewHolderRachunekGlowny? RachunekHolder = EkranGlowny.p_RecyclerRachunek.FindViewHolderForLayoutPosition(IndeksXXX) as ViewHolderRachunekGlowny;
-            return RachunekHolder;
+            return EkranGlowny.p_RecyclerRachunek.FindViewHolderForLayoutPosition(IndeksR) as ViewHolderRachunekGlowny;
         }
 
         public static MainActivity? GlownaAktywnosc { get; set; } = null;
@@ -164,10 +160,10 @@ namespace KDS_Android
 
                         foreach (long DSLID in Rachunki.FirstOrDefault(X => X.DSR_ID == DSR_ID).Linijki.Select(X => X.DSL_ID).ToList())
                         {
-                            ViewHolderLinijkiRachunku? XXX = PodajViewHolderLinijkiRachunku(DSLID, out Linijka? LI);
-                            if (XXX != null)
+                            ViewHolderLinijkiRachunku? VHL = PodajViewHolderLinijkiRachunku(DSLID, out Linijka? LI);
+                            if (VHL != null)
                             {
-                                XXX.UstawZaznaczenie();
+                                VHL.UstawZaznaczenie();
                             }
                         }
                     }
@@ -238,11 +234,11 @@ namespace KDS_Android
                     {
                         try
                         {
-                            Rachunek XXX = Lista.FirstOrDefault(X => X.DSR_ID == Pozycja.Value);
+                            Rachunek PrzesuwanyRachunek = Lista.FirstOrDefault(X => X.DSR_ID == Pozycja.Value);
                             if (ListaZmienionychMiejscRachunkowNaLiscie.Values.ToList().Contains(Lista[Pozycja.Key].DSR_ID))
                             {
-                                Lista.Remove(XXX);
-                                Lista.Insert(Pozycja.Key, XXX);
+                                Lista.Remove(PrzesuwanyRachunek);
+                                Lista.Insert(Pozycja.Key, PrzesuwanyRachunek);
                             }
                         }
                         catch (Exception ex)
@@ -586,32 +582,32 @@ namespace KDS_Android
         public static bool CzyWysylacWiadomoscDoKelnera = false;
         public static List<Linijka> ListaLinijekRachunku(long DSRID)
         {
-            Rachunek? ALL = Rachunki.Where(X => X.DSR_ID == DSRID).FirstOrDefault();
-            if (ALL == null)
+            Rachunek? Rach = Rachunki.Where(X => X.DSR_ID == DSRID).FirstOrDefault();
+            if (Rach == null)
                 return new List<Linijka>();
-            return ListaLinijekRachunku(ALL);
+            return ListaLinijekRachunku(Rach);
         }
 
-        public static List<Linijka> ListaLinijekRachunku(Rachunek XXX)
+        public static List<Linijka> ListaLinijekRachunku(Rachunek Rach)
         {
-            if (XXX == null)
+            if (Rach == null)
                 return new List<Linijka>();
-            if (XXX.Linijki == null)
+            if (Rach.Linijki == null)
                 return new List<Linijka>();
             if (MozliweTypyLinijek().Count() > 2)
-                return XXX.Linijki.OrderBy(X => X.DSL_DLSID).ThenBy(X => X.DSL_KolejnoscPodawania).ToList();
-            return XXX.Linijki.OrderBy(X => X.DSL_KolejnoscPodawania).ToList();
+                return Rach.Linijki.OrderBy(X => X.DSL_DLSID).ThenBy(X => X.DSL_KolejnoscPodawania).ToList();
+            return Rach.Linijki.OrderBy(X => X.DSL_KolejnoscPodawania).ToList();
         }
 
-        public static List<Skladnik> ListaSkladnikowLinijki(Linijka XXX)
+        public static List<Skladnik> ListaSkladnikowLinijki(Linijka Lin)
         {
-            if (XXX == null)
+            if (Lin == null)
                 return new List<Skladnik>();
-            if (XXX.Skladniki == null)
+            if (Lin.Skladniki == null)
                 return new List<Skladnik>();
             if (CzyPokazywacTylkoZmienione == false)
-                return XXX.Skladniki.ToList();
-            return XXX.Skladniki.Where(M => M.DSL_DLTID == EnumRodzajSkladnika.Dodany || M.DSL_DLTID == EnumRodzajSkladnika.Odjety).ToList();
+                return Lin.Skladniki.ToList();
+            return Lin.Skladniki.Where(M => M.DSL_DLTID == EnumRodzajSkladnika.Dodany || M.DSL_DLTID == EnumRodzajSkladnika.Odjety).ToList();
         }
 
         public static List<SumaPomocnicza> ListaSumaPomocnicza()
@@ -622,11 +618,11 @@ namespace KDS_Android
             {
                 List<long>? DSLIDLista = null;
                 List<SumaPomocnicza> SumaPomocnicza = new List<SumaPomocnicza>();
-                IEnumerable<Linijka> ALLL = (CzyWykonane ? RachunkiWykonane.SelectMany(X => X.Linijki) : Rachunki.SelectMany(X => X.Linijki)).Where(x => x.DSL_DataStorna == null);
+                IEnumerable<Linijka> WszystkieLinijki = (CzyWykonane ? RachunkiWykonane.SelectMany(X => X.Linijki) : Rachunki.SelectMany(X => X.Linijki)).Where(x => x.DSL_DataStorna == null);
 
                 if (CzySumaLinijekBezDzieleniaNaKolejnosc == true)
                 {
-                    foreach (IGrouping<(string ART_Nazwa, string? SkladnikiOpis), Linijka> Grupa2 in ALLL.GroupBy(x => (x.ART_Nazwa, x.SkladnikiOpis)))
+                    foreach (IGrouping<(string ART_Nazwa, string? SkladnikiOpis), Linijka> Grupa2 in WszystkieLinijki.GroupBy(x => (x.ART_Nazwa, x.SkladnikiOpis)))
                     {
                         DSLIDLista = Grupa2.Select(x => x.DSL_ID).ToList();
                         decimal IloscLinijek = Grupa2.Sum(x => x.DSL_Ilosc);
@@ -637,7 +633,7 @@ namespace KDS_Android
                     return SumaPomocnicza.OrderBy(x => x.NazwaObiektu).ThenByDescending(x => x.LiczbaObiektow).ToList();
                 }
 
-                foreach (IGrouping<int, Linijka> Grupa in ALLL.GroupBy(x => x.DSL_KolejnoscPodawania))
+                foreach (IGrouping<int, Linijka> Grupa in WszystkieLinijki.GroupBy(x => x.DSL_KolejnoscPodawania))
                 {
                     foreach (IGrouping<(string ART_Nazwa, string? SkladnikiOpis), Linijka> Grupa2 in Grupa.GroupBy(x => (x.ART_Nazwa, x.SkladnikiOpis)))
                     {
@@ -645,7 +641,7 @@ namespace KDS_Android
                         decimal IloscLinijek = Grupa2.Sum(x => x.DSL_Ilosc);
                         string? Temp1 = Grupa2.Key.ART_Nazwa;
                         string? Temp2 = Grupa2.Key.SkladnikiOpis;
-                        SumaPomocnicza.Add(new SumaPomocnicza((decimal)IloscLinijek, Temp1, Grupa.Key, Temp2, DSLIDLista));
+                        SumaPomocnicza.Add(new SumaPomocnicza(IloscLinijek, Temp1, Grupa.Key, Temp2, DSLIDLista));
                     }
 
                 }

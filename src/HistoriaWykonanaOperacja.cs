@@ -9,10 +9,10 @@ namespace KDS_Android
 		public decimal StaraWaga { get; set; }
 		public Byte StareDLSID { get; set; }
 
-		public HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej rodzaj, long listaDSLID, decimal staraWaga, Byte stareDLSID)
+		public HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej rodzaj, long dslid, decimal staraWaga, Byte stareDLSID)
 		{
 			this.Rodzaj = rodzaj;
-			DSLID = listaDSLID;
+			DSLID = dslid;
 			StaraWaga = staraWaga;
 			StareDLSID = stareDLSID;
 		}

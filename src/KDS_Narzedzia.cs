@@ -16,7 +16,7 @@ namespace KDS_Android
 
         public static decimal ZaokraglenieKwoty(decimal Kwota)
         {
-            Kwota = Math.Round(Kwota, (int)Wyswietlanie.IloscCyfrDziesietnychDlaKwot, System.MidpointRounding.ToEven);
+            Kwota = Math.Round(Kwota, Wyswietlanie.IloscCyfrDziesietnychDlaKwot, System.MidpointRounding.ToEven);
             return Kwota;
         }
 

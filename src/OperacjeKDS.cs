@@ -13,66 +13,64 @@ public static class OperacjeKDS
 
 	static OperacjeKDS()
 	{
-		Dictionary<char, char> dictionary = (ZmianaPolskichZnakow = new Dictionary<char, char>());
-		dictionary.Add('ą', 'a');
-		dictionary.Add('ć', 'c');
-		dictionary.Add('ę', 'e');
-		dictionary.Add('ł', 'l');
-		dictionary.Add('ń', 'n');
-		dictionary.Add('ó', 'o');
-		dictionary.Add('ś', 's');
-		dictionary.Add('ź', 'z');
-		dictionary.Add('ż', 'z');
-		dictionary.Add('Ą', 'A');
-		dictionary.Add('Ć', 'C');
-		dictionary.Add('Ę', 'E');
-		dictionary.Add('Ł', 'L');
-		dictionary.Add('Ń', 'N');
-		dictionary.Add('Ó', 'O');
-		dictionary.Add('Ś', 'S');
-		dictionary.Add('Ź', 'Z');
-		dictionary.Add('Ż', 'Z');
+		ZmianaPolskichZnakow = new Dictionary<char, char>();
+		ZmianaPolskichZnakow.Add('ą', 'a');
+		ZmianaPolskichZnakow.Add('ć', 'c');
+		ZmianaPolskichZnakow.Add('ę', 'e');
+		ZmianaPolskichZnakow.Add('ł', 'l');
+		ZmianaPolskichZnakow.Add('ń', 'n');
+		ZmianaPolskichZnakow.Add('ó', 'o');
+		ZmianaPolskichZnakow.Add('ś', 's');
+		ZmianaPolskichZnakow.Add('ź', 'z');
+		ZmianaPolskichZnakow.Add('ż', 'z');
+		ZmianaPolskichZnakow.Add('Ą', 'A');
+		ZmianaPolskichZnakow.Add('Ć', 'C');
+		ZmianaPolskichZnakow.Add('Ę', 'E');
+		ZmianaPolskichZnakow.Add('Ł', 'L');
+		ZmianaPolskichZnakow.Add('Ń', 'N');
+		ZmianaPolskichZnakow.Add('Ó', 'O');
+		ZmianaPolskichZnakow.Add('Ś', 'S');
+		ZmianaPolskichZnakow.Add('Ź', 'Z');
+		ZmianaPolskichZnakow.Add('Ż', 'Z');
 	}
 
 	public static void WyslijLogiMailem(string NumerWersji, out string ErrorMessage)
 	{
-		string text = "WERSJA KDS " + NumerWersji + Environment.NewLine + SQLDostep.PobierzInfoOS4H() + Environment.NewLine;
-		var array = SQLDostep.WersjaSQL();
-		foreach (string text2 in array)
+		string Tresc = "WERSJA KDS " + NumerWersji + Environment.NewLine + SQLDostep.PobierzInfoOS4H() + Environment.NewLine;
+		foreach (string PozycjaWersji in SQLDostep.WersjaSQL())
 		{
-			text = text + text2 + Environment.NewLine;
+			Tresc = Tresc + PozycjaWersji + Environment.NewLine;
 		}
-		foreach (KonfiguracjaLinijka item in ObslugaLiteDB.Singleton.ListaKonfiguracjaOgolnej)
+		foreach (KonfiguracjaLinijka LinijkaKonfiguracji in ObslugaLiteDB.Singleton.ListaKonfiguracjaOgolnej)
 		{
-			text = text + Enum.GetName(typeof(EnumDefinicjaLinijkiKonfiguracji), item.Id) + " : " + item.Dane + "\n";
+			Tresc = Tresc + Enum.GetName(typeof(EnumDefinicjaLinijkiKonfiguracji), LinijkaKonfiguracji.Id) + " : " + LinijkaKonfiguracji.Dane + "\n";
 		}
-		foreach (KonfiguracjaRachunku listaKonfiguracjiRachunku in Biezace.ListaKonfiguracjiRachunku)
+		foreach (KonfiguracjaRachunku KonfiguracjaRach in Biezace.ListaKonfiguracjiRachunku)
 		{
-			text += listaKonfiguracjiRachunku.ToString();
-			text += "\n";
+			Tresc += KonfiguracjaRach.ToString();
+			Tresc += "\n";
 		}
-		foreach (KonfiguracjaLinijkiRachunku listaKonfiguracjaLinijkiRachunkus in Biezace.ListaKonfiguracjaLinijkiRachunku)
+		foreach (KonfiguracjaLinijkiRachunku KonfiguracjaLinijki in Biezace.ListaKonfiguracjaLinijkiRachunku)
 		{
-			text += listaKonfiguracjaLinijkiRachunkus.ToString();
-			text += "\n";
+			Tresc += KonfiguracjaLinijki.ToString();
+			Tresc += "\n";
 		}
-		string text3 = string.Empty;
-		foreach (string item2 in ObslugaLiteDB.Singleton.Lista_LOG())
+		string PoprzedniaTresc = string.Empty;
+		foreach (string WpisLogu in ObslugaLiteDB.Singleton.Lista_LOG())
 		{
 			try
 			{
-				text3 = text;
-				text = text + "\n" + item2;
-				continue;
+				PoprzedniaTresc = Tresc;
+				Tresc = Tresc + "\n" + WpisLogu;
 			}
 			catch
 			{
-				new WysylkaMaili(text3, "LOGI KDS: " + Biezace.NazwaRestauracji).Wyslij(out ErrorMessage);
-				text3 = string.Empty;
-				text = string.Empty;
+				new WysylkaMaili(PoprzedniaTresc, "LOGI KDS: " + Biezace.NazwaRestauracji).Wyslij(out ErrorMessage);
+				PoprzedniaTresc = string.Empty;
+				Tresc = string.Empty;
 			}
 		}
-		new WysylkaMaili(text, "LOGI KDS: " + Biezace.NazwaRestauracji).Wyslij(out ErrorMessage);
+		new WysylkaMaili(Tresc, "LOGI KDS: " + Biezace.NazwaRestauracji).Wyslij(out ErrorMessage);
 	}
 
 	public static void CofnijOperacje()
@@ -81,30 +79,30 @@ public static class OperacjeKDS
 		{
 			return;
 		}
-		List<HistoriaWykonanaOperacja> list;
+		List<HistoriaWykonanaOperacja> OstatnieOperacje;
 		lock (Biezace.ListaWykonanychOperacji)
 		{
-			list = Biezace.ListaWykonanychOperacji.LastOrDefault();
+			OstatnieOperacje = Biezace.ListaWykonanychOperacji.LastOrDefault();
 		}
-		if (list == null)
+		if (OstatnieOperacje == null)
 		{
 			return;
 		}
-		foreach (HistoriaWykonanaOperacja item in list)
+		foreach (HistoriaWykonanaOperacja Operacja in OstatnieOperacje)
 		{
-			switch (item.Rodzaj)
+			switch (Operacja.Rodzaj)
 			{
 			case EnumRodzajOperacjiHistorycznej.ZmianaWagi:
-				PrzywrocWage(item);
+				PrzywrocWage(Operacja);
 				break;
 			case EnumRodzajOperacjiHistorycznej.ZmianaStatusu:
-				PrzywrocStanZamowienia(item);
+				PrzywrocStanZamowienia(Operacja);
 				break;
 			}
 		}
 		lock (Biezace.ListaWykonanychOperacji)
 		{
-			Biezace.ListaWykonanychOperacji.Remove(list);
+			Biezace.ListaWykonanychOperacji.Remove(OstatnieOperacje);
 		}
 	}
 
@@ -120,12 +118,12 @@ public static class OperacjeKDS
 
 	public static bool GarmazerkaZmienIlosc(Garmazerka Obiekt)
 	{
-		int num = ObslugaLiteDB.Singleton.PobierzLinijkeKonfiguracji<int>(EnumDefinicjaLinijkiKonfiguracji.NumerStanowiska);
-		if (num <= 0)
+		int NumerStanowiska = ObslugaLiteDB.Singleton.PobierzLinijkeKonfiguracji<int>(EnumDefinicjaLinijkiKonfiguracji.NumerStanowiska);
+		if (NumerStanowiska <= 0)
 		{
 			return false;
 		}
-		return SQLObiekty.SXA_SetQuantity(Obiekt, num) > 0;
+		return SQLObiekty.SXA_SetQuantity(Obiekt, NumerStanowiska) > 0;
 	}
 
 	public static string StworzInfoDlaDrukarki()
@@ -135,25 +133,24 @@ public static class OperacjeKDS
 			return string.Empty;
 		}
 		string Informacja = string.Empty;
-		Biezace.RachunkiZLinijkamiDoOddania().ForEach(delegate(Rachunek ra)
+		Biezace.RachunkiZLinijkamiDoOddania().ForEach(ra =>
 		{
-			string text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Numer stolika") + ":" + ra.STO_Nr;
+			string NumerStolika = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Numer stolika") + ":" + ra.STO_Nr;
 			if (ra.STO_Nr == 0)
 			{
-				text = string.Empty;
+				NumerStolika = string.Empty;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(NumerStolika))
 			{
 				Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_NazwaNumerStolika);
-				Informacja = Informacja + text + "\n\n";
+				Informacja += NumerStolika + "\n\n";
 			}
 			Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_Linijki);
-			ra.Linijki.ForEach(delegate(Linijka li)
+			ra.Linijki.ForEach(li =>
 			{
 				if (Biezace.CzyListaZaznaczonychZawieraDSLID(li.DSL_ID))
 				{
-					string text2 = Informacja;
-					Informacja = text2 + li.PobierzNazwePoTAGu(EnumPozycjeLinijekRachunku.Ilosc) + li.ART_Nazwa + "\n";
+					Informacja += li.PobierzNazwePoTAGu(EnumPozycjeLinijekRachunku.Ilosc) + li.ART_Nazwa + "\n";
 				}
 			});
 			Informacja += "\n";
@@ -161,26 +158,22 @@ public static class OperacjeKDS
 			Informacja += ra.PobierzNazwePoPozycjiZamowienia(EnumPozycjeRachunku.KtoPrzyjalZamowienie);
 			Informacja += "\n";
 			Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_Czas);
-			Informacja = Informacja + SQLObiekty.Aktualnyczas() + "\n";
+			Informacja += SQLObiekty.Aktualnyczas() + "\n";
 			Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_TypOtwarciaRachunku);
-			Informacja = Informacja + ra.PobierzNazwePoPozycjiZamowienia(EnumPozycjeRachunku.TypOtwarciaRachunku) + "\n";
+			Informacja += ra.PobierzNazwePoPozycjiZamowienia(EnumPozycjeRachunku.TypOtwarciaRachunku) + "\n";
 			Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_NumerZamowienia);
-			string text2 = Informacja;
-			Informacja = text2 + NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Numer zamówienia") + ":" + ra.PobierzNazwePoPozycjiZamowienia(EnumPozycjeRachunku.NumerZamowienia) + "\n";
+			Informacja += NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Numer zamówienia") + ":" + ra.PobierzNazwePoPozycjiZamowienia(EnumPozycjeRachunku.NumerZamowienia) + "\n";
 			if (!string.IsNullOrEmpty(ra.DSR_Opis))
 			{
 				Informacja += PrinterHelpers.CreateFont(Biezace.PrinterFontSize_Opis);
-				text2 = Informacja;
-				Informacja = text2 + ra.DSR_Opis + "\n";
+				Informacja += ra.DSR_Opis + "\n";
 			}
 			Informacja += "\n\n";
 		});
 		Informacja += "\n\n\n\n\n\n\n\n\n\n\n";
 		StringBuilder stringBuilder = new StringBuilder(Informacja.Length);
-		string text = Informacja;
-		for (int i = 0; i < text.Length; i++)
+		foreach (char c in Informacja)
 		{
-			char c = text[i];
 			if (ZmianaPolskichZnakow.ContainsKey(c))
 			{
 				stringBuilder.Append(ZmianaPolskichZnakow[c]);
@@ -190,8 +183,7 @@ public static class OperacjeKDS
 				stringBuilder.Append(c);
 			}
 		}
-		Informacja = stringBuilder.ToString() + PrinterHelpers.getFooter();
-		return Informacja;
+		return stringBuilder.ToString() + PrinterHelpers.getFooter();
 	}
 
 	public static bool WykonajOperacjeNaLinijkach(EnumOperacjeNaLinijce RodzajOperacji, decimal Waga = 0m)
@@ -200,18 +192,18 @@ public static class OperacjeKDS
 		{
 			return false;
 		}
-		List<HistoriaWykonanaOperacja> list = new List<HistoriaWykonanaOperacja>();
+		List<HistoriaWykonanaOperacja> WykonaneOperacje = new List<HistoriaWykonanaOperacja>();
 		lock (Biezace.ListaZaznaczonychIDLinijek)
 		{
 			switch (RodzajOperacji)
 			{
 			case EnumOperacjeNaLinijce.WpiszWage:
 				{
-					foreach (long item in Biezace.ListaZaznaczonychIDLinijek)
+					foreach (long DSLID in Biezace.ListaZaznaczonychIDLinijek)
 					{
-						if (ZmienWage(item, Waga, out var StaraWaga))
+						if (ZmienWage(DSLID, Waga, out var StaraWaga))
 						{
-							list.Add(new HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej.ZmianaWagi, item, StaraWaga, 0));
+							WykonaneOperacje.Add(new HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej.ZmianaWagi, DSLID, StaraWaga, 0));
 						}
 					}
 					break;
@@ -220,19 +212,18 @@ public static class OperacjeKDS
 			{
 				List<long> DSR_IDToDo = new List<long>();
 				List<KeyValuePair<long, byte>> NowyDopasowanyTyp = new List<KeyValuePair<long, byte>>();
-				List<long> list2 = Biezace.ListaZaznaczonychIDLinijek.Select<long, long>((long X) => X).ToList();
+				List<long> ZaznaczoneDSLID = Biezace.ListaZaznaczonychIDLinijek.Select(X => X).ToList();
 				byte stareDLSID = 0;
-				foreach (long item2 in list2)
+				foreach (long DSLID in ZaznaczoneDSLID)
 				{
-					if (!ZmienStanZamowienia(item2, out var DLS_ID))
+					if (!ZmienStanZamowienia(DSLID, out var DLS_ID))
 					{
 						continue;
 					}
-					Linijka Obiekt;
-					ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = Biezace.PodajViewHolderLinijkiRachunku(item2, out Obiekt);
+					ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = Biezace.PodajViewHolderLinijkiRachunku(DSLID, out Linijka Obiekt);
 					if (viewHolderLinijkiRachunku != null)
 					{
-						NowyDopasowanyTyp.Add(new KeyValuePair<long, byte>(item2, DLS_ID));
+						NowyDopasowanyTyp.Add(new KeyValuePair<long, byte>(DSLID, DLS_ID));
 						stareDLSID = Obiekt.DSL_DLSID;
 						viewHolderLinijkiRachunku.UstawZaznaczenie();
 						if (!DSR_IDToDo.Contains(Obiekt.DSL_DSRID))
@@ -240,25 +231,24 @@ public static class OperacjeKDS
 							DSR_IDToDo.Add(Obiekt.DSL_DSRID);
 						}
 					}
-					list.Add(new HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej.ZmianaStatusu, item2, 0m, stareDLSID));
+					WykonaneOperacje.Add(new HistoriaWykonanaOperacja(EnumRodzajOperacjiHistorycznej.ZmianaStatusu, DSLID, 0m, stareDLSID));
 				}
-				foreach (long item3 in DSR_IDToDo)
+				foreach (long DSRID in DSR_IDToDo)
 				{
-					Rachunek Obiekt2;
-					ViewHolderRachunekGlowny viewHolderRachunekGlowny = Biezace.PodajViewHolderRachunku(item3, out Obiekt2);
+					ViewHolderRachunekGlowny viewHolderRachunekGlowny = Biezace.PodajViewHolderRachunku(DSRID, out Rachunek Rach);
 					if (viewHolderRachunekGlowny != null)
 					{
 						viewHolderRachunekGlowny.ZmienStatusy(NowyDopasowanyTyp);
 						viewHolderRachunekGlowny.UstawNowaWartosc();
-						if (Obiekt2.Linijki.Count == 0)
+						if (Rach.Linijki.Count == 0)
 						{
-							Biezace.Rachunki.Remove(Obiekt2);
+							Biezace.Rachunki.Remove(Rach);
 						}
 					}
 				}
 				if (DSR_IDToDo.Count > 0)
 				{
-					SQLObiekty.ZaktualizujRachunki(Biezace.Rachunki.Select<Rachunek, Rachunek>((Rachunek X) => X).ToList());
+					SQLObiekty.ZaktualizujRachunki(Biezace.Rachunki.Select(X => X).ToList());
 					if (Biezace.EkranGlowny != null)
 					{
 						Biezace.EkranGlowny.ReakcjaNaAktualizacjeDanych(false);
@@ -269,15 +259,14 @@ public static class OperacjeKDS
 			}
 			}
 		}
-		ZaktualizujListeOperacji(list);
+		ZaktualizujListeOperacji(WykonaneOperacje);
 		return true;
 	}
 
 	private static bool ZmienWage(long DSL_ID, decimal Waga, out decimal StaraWaga)
 	{
 		StaraWaga = 0m;
-		Linijka Obiekt;
-		if (Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Obiekt) == null)
+		if (Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Linijka Obiekt) == null)
 		{
 			return false;
 		}
@@ -286,12 +275,10 @@ public static class OperacjeKDS
 		{
 			return false;
 		}
-		Rachunek Obiekt2;
-		ViewHolderRachunekGlowny viewHolderRachunekGlowny = Biezace.PodajViewHolderRachunku(Obiekt.DSL_DSRID, out Obiekt2);
+		ViewHolderRachunekGlowny viewHolderRachunekGlowny = Biezace.PodajViewHolderRachunku(Obiekt.DSL_DSRID, out _);
 		if (viewHolderRachunekGlowny != null)
 		{
-			decimal d = default(decimal);
-			viewHolderRachunekGlowny.ZmienWage(Obiekt.DSL_ID, Waga, out d);
+			viewHolderRachunekGlowny.ZmienWage(Obiekt.DSL_ID, Waga, out _);
 			viewHolderRachunekGlowny.UstawNowaWartosc();
 		}
 		return true;
@@ -299,8 +286,7 @@ public static class OperacjeKDS
 
 	public static bool ZmienStanZamowienia(long DSL_ID, out byte DLS_ID)
 	{
-		Linijka Obiekt;
-		ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Obiekt);
+		ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = Biezace.PodajViewHolderLinijkiRachunku(DSL_ID, out Linijka Obiekt);
 		DLS_ID = 0;
 		if (viewHolderLinijkiRachunku == null)
 		{
@@ -308,20 +294,20 @@ public static class OperacjeKDS
 		}
 		DLS_ID = Obiekt.DSL_DLSID;
 		byte Pomocnicza = DLS_ID;
-		byte b = (Biezace.CzyZmianaTypowOperacjiPoKolei ? Biezace.MozliweTypyLinijek().FirstOrDefault((byte X) => X > Pomocnicza) : Biezace.WybranyTypOperacji);
-		if (SQLObiekty.DSL_ZmienStanZamowienia(DSL_ID, Biezace.STA_ID, Biezace.OPR_ID, b) <= 0)
+		byte NowyDLSID = (Biezace.CzyZmianaTypowOperacjiPoKolei ? Biezace.MozliweTypyLinijek().FirstOrDefault(X => X > Pomocnicza) : Biezace.WybranyTypOperacji);
+		if (SQLObiekty.DSL_ZmienStanZamowienia(DSL_ID, Biezace.STA_ID, Biezace.OPR_ID, NowyDLSID) <= 0)
 		{
 			return false;
 		}
-		DLS_ID = b;
-		if (Biezace.CzyWysylacWiadomoscDoKelnera && SQLObiekty.InformacjeOWlascicieluLinijki(DSL_ID, out var STO_ID, out var CZL_ID, out var NaSale))
+		DLS_ID = NowyDLSID;
+		if (Biezace.CzyWysylacWiadomoscDoKelnera && SQLObiekty.InformacjeOWlascicieluLinijki(DSL_ID, out var DSL_OPRID, out var DSR_OPRID, out var CzyGrupowy))
 		{
-			string text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Artykuł") + ": " + Obiekt.ART_Nazwa + "\n";
-			text += NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Jest gotowy");
-			SQLObiekty.CallspWIA_WyslijWiadomosc(text, CZL_ID, 0, 0, 0, DateTime.Now.AddMinutes(30.0), DateTime.Today, Biezace.OPR_ID, 0);
-			if (NaSale)
+			string Wiadomosc = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Artykuł") + ": " + Obiekt.ART_Nazwa + "\n";
+			Wiadomosc += NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Jest gotowy");
+			SQLObiekty.CallspWIA_WyslijWiadomosc(Wiadomosc, DSR_OPRID, 0, 0, 0, DateTime.Now.AddMinutes(30.0), DateTime.Today, Biezace.OPR_ID, 0);
+			if (CzyGrupowy)
 			{
-				SQLObiekty.CallspWIA_WyslijWiadomosc(text, STO_ID, 0, 0, 0, DateTime.Now.AddMinutes(30.0), DateTime.Today, Biezace.OPR_ID, 0);
+				SQLObiekty.CallspWIA_WyslijWiadomosc(Wiadomosc, DSL_OPRID, 0, 0, 0, DateTime.Now.AddMinutes(30.0), DateTime.Today, Biezace.OPR_ID, 0);
 			}
 		}
 		return true;
@@ -332,10 +318,10 @@ public static class OperacjeKDS
 		lock (Biezace.ListaWykonanychOperacji)
 		{
 			Biezace.ListaWykonanychOperacji.Add(ListaOperacji);
-			int num = Biezace.ListaWykonanychOperacji.Count - 10;
-			if (num > 0)
+			int Nadmiar = Biezace.ListaWykonanychOperacji.Count - 10;
+			if (Nadmiar > 0)
 			{
-				Biezace.ListaWykonanychOperacji.RemoveRange(0, num);
+				Biezace.ListaWykonanychOperacji.RemoveRange(0, Nadmiar);
 			}
 		}
 	}

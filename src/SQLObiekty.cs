@@ -85,14 +85,14 @@ namespace KDS_Android
             }
         }
 
-        public static int Garmazerka_EdytujArtykul(int OPR_ID, decimal DLS_ID)
+        public static int Garmazerka_EdytujArtykul(int ARTID, decimal Ilosc)
         {
             using (SqlCommand cmdSQL = new SqlCommand("spSXA_DodajART"))
             {
                 SqlParameter parSTA_ID = new SqlParameter("@p_STA_ID", SqlDbType.BigInt); parSTA_ID.Value = STA_ID; cmdSQL.Parameters.Add(parSTA_ID);
                 SqlParameter parOPR_ID = new SqlParameter("@p_OPRID", SqlDbType.Int); parOPR_ID.Value = Biezace.OPR_ID; cmdSQL.Parameters.Add(parOPR_ID);
-                SqlParameter parARTID = new SqlParameter("@p_ARTID", SqlDbType.Int); parARTID.Value = OPR_ID; cmdSQL.Parameters.Add(parARTID);
-                SqlParameter parIlosc = new SqlParameter("@p_Ilosc", SqlDbType.Decimal); parIlosc.Value = DLS_ID; cmdSQL.Parameters.Add(parIlosc);
+                SqlParameter parARTID = new SqlParameter("@p_ARTID", SqlDbType.Int); parARTID.Value = ARTID; cmdSQL.Parameters.Add(parARTID);
+                SqlParameter parIlosc = new SqlParameter("@p_Ilosc", SqlDbType.Decimal); parIlosc.Value = Ilosc; cmdSQL.Parameters.Add(parIlosc);
                 SqlParameter parRESULT = new SqlParameter("@RETURN_VALUE", SqlDbType.Int); parRESULT.Direction = ParameterDirection.ReturnValue; cmdSQL.Parameters.Add(parRESULT);
 
                 return SQLDostep.WykonajProcedure(cmdSQL);
@@ -650,10 +650,10 @@ namespace KDS_Android
         public static byte PobierzIloscCyfrNrR()
         {
             string IloscCyfrString = SQLDostep.PobierzIloscCyfrNrR(STA_ID);
-            byte daneLong;
+            byte IloscCyfr;
 
-            if (!string.IsNullOrWhiteSpace(IloscCyfrString) && byte.TryParse(IloscCyfrString, out daneLong))
-                return daneLong;
+            if (!string.IsNullOrWhiteSpace(IloscCyfrString) && byte.TryParse(IloscCyfrString, out IloscCyfr))
+                return IloscCyfr;
             else
                 return 0;
         }

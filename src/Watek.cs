@@ -54,7 +54,6 @@ namespace KDS_Android
                     }
                     catch (Exception ex)
                     {
-                        string m_Stack = ex.Message;
                         ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Start on_line sychro error", DateTime.Now, EnumTypLog.Exception), ex, "Watek.Singleton");
                     }
                 }

@@ -126,7 +126,7 @@ namespace KDS_Android
         /// <returns></returns>
         public bool CzyStosujemyWyjatek(DateTime CurrentTime)
         {
-            Int16 dzisieraj = (Int16)(CurrentTime.DayOfWeek == 0 ? 7 : (int)CurrentTime.DayOfWeek);
+            Int16 dzisieraj = (Int16)(CurrentTime.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)CurrentTime.DayOfWeek);
             if (dzien_Od > dzien_Do)
             {
                 if(dzien_Do < dzisieraj && dzisieraj < dzien_Od)
