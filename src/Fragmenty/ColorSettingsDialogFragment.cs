@@ -11,7 +11,6 @@ using AndroidX.Fragment.App;
 using KDS_Android.Pomocnicze;
 using System;
 using System.Collections.Generic;
-using functions = Android.Content.Res.Resources;
 using DialogFragment = AndroidX.Fragment.App.DialogFragment;
 
 namespace KDS_Android.Fragmenty
@@ -249,62 +248,55 @@ namespace KDS_Android.Fragmenty
             try
             {
 
-                KonfiguracjaLinijka k1 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.DomyslnyKolorRachunku, sDomyslnyKolor);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k1);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.DomyslnyKolorRachunku, sDomyslnyKolor));
                 Pomocnicza.DomyslnyKolorRachunkuC = Color.ParseColor(sDomyslnyKolor);
                 Pomocnicza.DomyslnyKolorRachunku = Android.Content.Res.ColorStateList.ValueOf(Pomocnicza.DomyslnyKolorRachunkuC);
 
-                KonfiguracjaLinijka k2 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.DrugiKolorRachunku, sDrugiKolor);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k2);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.DrugiKolorRachunku, sDrugiKolor));
                 Pomocnicza.DrugiKolorRachunkuC = Color.ParseColor(sDrugiKolor);
                 Pomocnicza.DrugiKolorRachunku = Android.Content.Res.ColorStateList.ValueOf(Pomocnicza.DrugiKolorRachunkuC);
 
-                KonfiguracjaLinijka k3 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TrzeciKolorRachunku, sTrzeciKolor);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k3);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.TrzeciKolorRachunku, sTrzeciKolor));
                 Pomocnicza.TrzeciKolorRachunkuC = Color.ParseColor(sTrzeciKolor);
                 Pomocnicza.TrzeciKolorRachunku = Android.Content.Res.ColorStateList.ValueOf(Pomocnicza.TrzeciKolorRachunkuC);
 
-                KonfiguracjaLinijka k4 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorPodkresleniaLinijki, sKolorPodswietleniaLinijki);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k4);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorPodkresleniaLinijki, sKolorPodswietleniaLinijki));
                 Pomocnicza.KolorPodswietleniaLinijki = Android.Content.Res.ColorStateList.ValueOf(Color.ParseColor(sKolorPodswietleniaLinijki));
 
-                KonfiguracjaLinijka k5 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzasTrzeciejZmianyKoloru, sCzasDrugiKolorRachunku);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k5);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzasTrzeciejZmianyKoloru, sCzasDrugiKolorRachunku));
 
-                KonfiguracjaLinijka k6 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzasCzwartejZmianyKoloru, sCzasTrzeciKolorRachunku);
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k6);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.CzasCzwartejZmianyKoloru, sCzasTrzeciKolorRachunku));
 
 
 
 
 
-                int itCod = 0;
+                int KodSposobuZmiany = 0;
                 switch (TypeSpinner.SelectedItemId)
                 {
                     case 1:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.PoCzasieOdDodaniaRachunku;
-                        itCod = 1;
+                        KodSposobuZmiany = 1;
                         break;
                     case 2:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.DoWydaniaRachunku;
-                        itCod = 2;
+                        KodSposobuZmiany = 2;
                         break;
                     case 3:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.PoCzasieOdZabonowaniaNajstarszejNiewydanejLinijki;
-                        itCod = 3;
+                        KodSposobuZmiany = 3;
                         break;
                     case 4:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.PoCzasieOdZabonowaniaNajnowszejNiewydanejLinijki;
-                        itCod = 4;
+                        KodSposobuZmiany = 4;
                         break;
                     case 0:
                     default:
                         Biezace.JakZmieniamyRachunki = EnumPoCzymZmieniamyRachunki.StalyKolorRachunkow;
-                        itCod = 0;
+                        KodSposobuZmiany = 0;
                         break;
                 }
-                KonfiguracjaLinijka k7 = new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.SposobZmianyKolorowRachunkow, itCod.ToString());
-                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(k7);
+                ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.SposobZmianyKolorowRachunkow, KodSposobuZmiany.ToString()));
 
                 ObslugaLiteDB.Singleton.WyczyscListyKonfiguracji();
 

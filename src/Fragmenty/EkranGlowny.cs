@@ -73,12 +73,11 @@ namespace KDS_Android.Fragmenty
 
             foreach(Rachunek rachunek in Biezace.Rachunki)
             {
-                Rachunek r;
-                var Viewholder = Biezace.PodajViewHolderRachunku(rachunek.DSR_ID, out r);
+                var Viewholder = Biezace.PodajViewHolderRachunku(rachunek.DSR_ID, out Rachunek ZnalezionyRachunek);
                 if (Viewholder != null)
                 {
                     Viewholder.UstawCzasy(rachunek);
-                    ObiektKolorowRachunkow.UstawKolorRachunkuFull(r);
+                    ObiektKolorowRachunkow.UstawKolorRachunkuFull(ZnalezionyRachunek);
                 }    
             }    
         }
@@ -344,7 +343,7 @@ namespace KDS_Android.Fragmenty
                     {
                         return;
                     }
-                    if (!int.TryParse(TV_NazwaWybrany.Tag.ToString(), out int IndeksStolika))
+                    if (!int.TryParse(TV_NazwaWybrany.Tag.ToString(), out int PozycjaWybranego))
                     {
                         return;
                     }
@@ -481,7 +480,7 @@ namespace KDS_Android.Fragmenty
             p_RecyclerRachunek = widok.FindViewById<RecyclerView>(Resource.Id.RecyclerRachunek);
             p_RecyclerRachunek.OverScrollMode = OverScrollMode.Never;
 
-            FlexboxLayoutManager managerFlex = new FlexboxLayoutManager(Context as Context, FlexDirection.Column, FlexWrap.Wrap);
+            FlexboxLayoutManager managerFlex = new FlexboxLayoutManager(Context, FlexDirection.Column, FlexWrap.Wrap);
             managerFlex.JustifyContent = JustifyContent.FlexStart;
 
             p_RecyclerRachunek.HasFixedSize = true;

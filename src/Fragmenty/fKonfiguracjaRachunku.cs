@@ -83,29 +83,29 @@ namespace KDS_Android.Fragmenty
         }
         public override void WpiszNazwy()
         {
-            (textView_KonfiguracjaRachunekNazwa as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja Rachunku");
-            (textView_KonfiguracjaRachunek as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nagłówek");
+            textView_KonfiguracjaRachunekNazwa.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja Rachunku");
+            textView_KonfiguracjaRachunek.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nagłówek");
             textView_KonfiguracjaRachunek.Tag = "Nagłówek";
-            (textView_KonfiguracjaLinijka as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Lista");
+            textView_KonfiguracjaLinijka.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Lista");
             textView_KonfiguracjaLinijka.Tag = "Lista";
-            (textView_KonfiguracjaSuma as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Suma rachunków");
+            textView_KonfiguracjaSuma.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Suma rachunków");
             textView_KonfiguracjaSuma.Tag = "Suma rachunków";
-            (textView_KonfiguracjaSkladnikow as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Składniki");
+            textView_KonfiguracjaSkladnikow.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Składniki");
             textView_KonfiguracjaSkladnikow.Tag = "Składniki";
 
-            (TVWybierzCzcionke as TextView).Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wybierz czcionkę");
-            (TVWybierzCzcionke as TextView).Text = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.ListaCzcionek).FirstOrDefault().Dane;
+            TVWybierzCzcionke.Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wybierz czcionkę");
+            TVWybierzCzcionke.Text = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.ListaCzcionek).FirstOrDefault().Dane;
             TVWybierzCzcionke.Tag = "Wybierz czcionkę";
 
-            (ZapsizCzcionke as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisz czcionkę");
+            ZapsizCzcionke.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Zapisz czcionkę");
             ZapsizCzcionke.Click += ZapiszCzcionke_Click;
 
-            (ETWielkoscCzcionki as TextView).Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wielkość czcionki : 8 - 32");
-            string Dane = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 14).FirstOrDefault().Dane;
+            ETWielkoscCzcionki.Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wielkość czcionki : 8 - 32");
+            string Dane = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.WielkoscCzcionki).FirstOrDefault().Dane;
             try
             {
-                var ll = Convert.ToInt32(Dane);
-                if (ll >= 8 && ll <= 32)
+                var Wielkosc = Convert.ToInt32(Dane);
+                if (Wielkosc >= 8 && Wielkosc <= 32)
                 {
                     ETWielkoscCzcionki.Text = Dane;
                 }
@@ -118,22 +118,22 @@ namespace KDS_Android.Fragmenty
             {
                 ETWielkoscCzcionki.Text = string.Empty;
             }
-            ETWielkoscCzcionki.TextChanged += TIET_TextChanged;
+            ETWielkoscCzcionki.TextChanged += ETWielkoscCzcionki_TextChanged;
         }
 
         private void ZapiszCzcionke_Click(object sender, EventArgs e)
         {
-            var WielkoscRachunku = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 14).FirstOrDefault();
-            var Druga = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == 15).FirstOrDefault();
+            var LinijkaWielkosciCzcionki = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.WielkoscCzcionki).FirstOrDefault();
+            var LinijkaStyluCzcionki = ObslugaLiteDB.Singleton.Lista_LinijkiKonfiguracji().Where(X => X.Id == (byte)EnumDefinicjaLinijkiKonfiguracji.StylCzcionki).FirstOrDefault();
             string warunek = string.Empty;
             if (sender is AppCompatButton)
             {
                 if (!string.IsNullOrEmpty(TVWybierzCzcionke.Text))
                 {
-                    if (Druga.Dane != TVWybierzCzcionke.Text)
+                    if (LinijkaStyluCzcionki.Dane != TVWybierzCzcionke.Text)
                     {
-                        Druga.Dane = TVWybierzCzcionke.Text;
-                        switch (Druga.Dane)
+                        LinijkaStyluCzcionki.Dane = TVWybierzCzcionke.Text;
+                        switch (LinijkaStyluCzcionki.Dane)
                         {
                             case "Arial":
                                 Biezace.BiezacaCzcionka = EnumCzcionki.Arial;
@@ -152,16 +152,16 @@ namespace KDS_Android.Fragmenty
                                 break;
                         }
                         warunek = warunek + "1";
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(Druga);
+                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(LinijkaStyluCzcionki);
                     }
                 }
 
                 if (PomocniczaDoWielkosciCzcionki >= 8 && PomocniczaDoWielkosciCzcionki <= 32)
                 {
-                    if (WielkoscRachunku.Dane != ETWielkoscCzcionki.Text && WielkoscRachunku.Dane != PomocniczaDoWielkosciCzcionki.ToString())
+                    if (LinijkaWielkosciCzcionki.Dane != ETWielkoscCzcionki.Text && LinijkaWielkosciCzcionki.Dane != PomocniczaDoWielkosciCzcionki.ToString())
                     {
-                        WielkoscRachunku.Dane = PomocniczaDoWielkosciCzcionki.ToString();
-                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(WielkoscRachunku);
+                        LinijkaWielkosciCzcionki.Dane = PomocniczaDoWielkosciCzcionki.ToString();
+                        ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(LinijkaWielkosciCzcionki);
                         Biezace.WielkoscCzcionki = PomocniczaDoWielkosciCzcionki;
                         warunek = warunek + "0";
                     }
@@ -179,31 +179,31 @@ namespace KDS_Android.Fragmenty
 
                 if (Wykonaj)
                 {
-                    fRachunek fRachunekkk = FragmentManagerAktywnosci.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek;
-                    if (fRachunekkk != null)
+                    fRachunek FragmentRachunku = FragmentManagerAktywnosci.FindFragmentByTag("RACHUNEKEDYCJA") as fRachunek;
+                    if (FragmentRachunku != null)
                     {
-                        fRachunekkk.ObiektAdaptera.NotifyDataSetChanged();
+                        FragmentRachunku.ObiektAdaptera.NotifyDataSetChanged();
                     }
-                    fLinijkiRachunku fLinijkiRachunkuu = FragmentManagerAktywnosci.FindFragmentByTag("RACHUNEKLISTAEDYCJA") as fLinijkiRachunku;
-                    if (fLinijkiRachunkuu != null )
+                    fLinijkiRachunku FragmentLinijek = FragmentManagerAktywnosci.FindFragmentByTag("RACHUNEKLISTAEDYCJA") as fLinijkiRachunku;
+                    if (FragmentLinijek != null )
                     {
-                        fLinijkiRachunkuu.ObiektAdaptera.NotifyDataSetChanged();
+                        FragmentLinijek.ObiektAdaptera.NotifyDataSetChanged();
                     }
                 }
             }
         }
-        private void TIET_TextChanged(object sender, TextChangedEventArgs e)
+        private void ETWielkoscCzcionki_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (sender is AppCompatEditText)
             {
-                AppCompatEditText AdnroidTextView = sender as AppCompatEditText;
+                AppCompatEditText PoleWielkosciCzcionki = sender as AppCompatEditText;
                 try
                 {
-                    if (string.IsNullOrEmpty(AdnroidTextView.Text))
+                    if (string.IsNullOrEmpty(PoleWielkosciCzcionki.Text))
                     {
                         return;
                     }
-                    var Wynik = Convert.ToInt32(AdnroidTextView.Text);
+                    var Wynik = Convert.ToInt32(PoleWielkosciCzcionki.Text);
                     if (Wynik >= 8 && Wynik <= 32)
                     {
                         PomocniczaDoWielkosciCzcionki = Wynik;
@@ -225,33 +225,33 @@ namespace KDS_Android.Fragmenty
         {
             ConstraintListaKonfiguracjiRachunku.BackgroundTintList = Pomocnicza.KolorMenu;
             p_LinearLayout.BackgroundTintList = Pomocnicza.KolorMenu;
-            (textView_KonfiguracjaRachunekNazwa as TextView).SetTextColor(Pomocnicza.KolorNapisuHoveru);
+            textView_KonfiguracjaRachunekNazwa.SetTextColor(Pomocnicza.KolorNapisuHoveru);
             textView_KonfiguracjaRachunekNazwa.BackgroundTintList = Pomocnicza.KolorHoveru;
 
-            (textView_KonfiguracjaRachunek as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            textView_KonfiguracjaRachunek.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
             textView_KonfiguracjaRachunek.BackgroundTintList = Pomocnicza.KolorMenu;
-            (textView_KonfiguracjaLinijka as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            textView_KonfiguracjaLinijka.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
             textView_KonfiguracjaLinijka.BackgroundTintList = Pomocnicza.KolorMenu;
-            (textView_KonfiguracjaSuma as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            textView_KonfiguracjaSuma.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
             textView_KonfiguracjaSuma.BackgroundTintList = Pomocnicza.KolorMenu;
-            (textView_KonfiguracjaSkladnikow as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            textView_KonfiguracjaSkladnikow.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
             textView_KonfiguracjaSkladnikow.BackgroundTintList = Pomocnicza.KolorMenu;
 
-            (TVWybierzCzcionke as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-            (TVWybierzCzcionke as TextView).SetHintTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            TVWybierzCzcionke.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            TVWybierzCzcionke.SetHintTextColor(Pomocnicza.KolorFontuMenuDolnego);
             TVWybierzCzcionke.BackgroundTintList = Pomocnicza.KolorMenu;
-            (ETWielkoscCzcionki as TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-            (ETWielkoscCzcionki as TextView).SetHintTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            ETWielkoscCzcionki.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+            ETWielkoscCzcionki.SetHintTextColor(Pomocnicza.KolorFontuMenuDolnego);
             ETWielkoscCzcionki.BackgroundTintList = Pomocnicza.KolorMenu;
 
-            (textView_KonfiguracjaRachunek as TextView).CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
-            (textView_KonfiguracjaLinijka as TextView).CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
-            (textView_KonfiguracjaSuma as TextView).CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
-            (textView_KonfiguracjaSkladnikow as TextView).CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
-            (TVWybierzCzcionke as TextView).CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
+            textView_KonfiguracjaRachunek.CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
+            textView_KonfiguracjaLinijka.CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
+            textView_KonfiguracjaSuma.CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
+            textView_KonfiguracjaSkladnikow.CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
+            TVWybierzCzcionke.CompoundDrawableTintList = Pomocnicza.KolorIkonySpinnera;
 
             ZapsizCzcionke.BackgroundTintList = Pomocnicza.KolorTlaToolbara;
-            (ZapsizCzcionke as TextView).SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorFontuMenuDolnego);
+            ZapsizCzcionke.SetTextColor(KDS_Android.Pomocnicze.Pomocnicza.KolorFontuMenuDolnego);
 
             LinearTekstIkonaDoKonfRachunku.BackgroundTintList = Pomocnicza.KolorHoveru;
             IkonaDoTextView_NazwaKonfiguracjaRachunku.SetColorFilter(Pomocnicza.KolorIkonySpinneraHoverC);
@@ -285,32 +285,32 @@ namespace KDS_Android.Fragmenty
             {
                 return;
             }
-            AppCompatTextView TextView = sender as AppCompatTextView;
-            TextView.Click -= TextView_Click;
-            if (TextView.Tag.ToString() == "Składniki")
+            AppCompatTextView KliknietyTekst = sender as AppCompatTextView;
+            KliknietyTekst.Click -= TextView_Click;
+            if (KliknietyTekst.Tag.ToString() == "Składniki")
             {
                 KonfiguracjaSkladnikow();
-                TextView.Click += TextView_Click;
+                KliknietyTekst.Click += TextView_Click;
                 return;
             }
 
-            if (TextView.Tag.ToString() != "Wybierz czcionkę")
+            if (KliknietyTekst.Tag.ToString() != "Wybierz czcionkę")
             {
-                TextView.BackgroundTintList = Pomocnicza.KolorHoveru;
-                (TextView as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorNapisuHoveru);
-                (TextView as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
-                (TextView as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
+                KliknietyTekst.BackgroundTintList = Pomocnicza.KolorHoveru;
+                KliknietyTekst.SetTextColor(Pomocnicza.KolorNapisuHoveru);
+                KliknietyTekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
+                KliknietyTekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
             }
-            fKonfiguracja Fragment = null;
+            fKonfiguracja FragmentMenu = null;
             try
             {
-                Fragment = FragmentManagerAktywnosci.FindFragmentByTag("MENU") as fKonfiguracja;
+                FragmentMenu = FragmentManagerAktywnosci.FindFragmentByTag("MENU") as fKonfiguracja;
             }
             catch (Exception)
             { }
             try
             {
-                switch (TextView.Tag.ToString())
+                switch (KliknietyTekst.Tag.ToString())
                 {
                     case "Nagłówek":
                         {
@@ -323,14 +323,14 @@ namespace KDS_Android.Fragmenty
                             if (UsunDwa != null)
                             {
                                 FragmentManagerAktywnosci.BeginTransaction().Remove(UsunDwa).Commit();
-                                TextView.BackgroundTintList = Pomocnicza.KolorMenu;
-                                (TextView as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                                (TextView as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
-                                (TextView as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText;
+                                KliknietyTekst.BackgroundTintList = Pomocnicza.KolorMenu;
+                                KliknietyTekst.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                                KliknietyTekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
+                                KliknietyTekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText;
                                 p_RelativeOdRecyclera.Visibility = ViewStates.Invisible;
-                                if (Fragment != null)
+                                if (FragmentMenu != null)
                                 {
-                                    (Fragment.p_TekstUstawien as Android.Widget.TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
+                                    FragmentMenu.p_TekstUstawien.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
                                 }
                                 break;
                             }
@@ -338,10 +338,10 @@ namespace KDS_Android.Fragmenty
                             {
                                 FragmentManagerAktywnosci.BeginTransaction().Add(Resource.Id.LLayoutFragmentZawartościRachunku, new fRachunek(), "RACHUNEKEDYCJA").Commit();
 
-                                TextView.BackgroundTintList = Pomocnicza.KolorHoveru;
-                                (TextView as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorNapisuHoveru);
-                                (TextView as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
-                                (TextView as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
+                                KliknietyTekst.BackgroundTintList = Pomocnicza.KolorHoveru;
+                                KliknietyTekst.SetTextColor(Pomocnicza.KolorNapisuHoveru);
+                                KliknietyTekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
+                                KliknietyTekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
 
                                 if (DoWyslania.Count > 0)
                                 {
@@ -352,9 +352,9 @@ namespace KDS_Android.Fragmenty
                                     p_RelativeOdRecyclera.Visibility = ViewStates.Invisible;
                                 }
 
-                                if (Fragment != null)
+                                if (FragmentMenu != null)
                                 {
-                                    (Fragment.p_TekstUstawien as Android.Widget.TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja - Kliknij \"ZATWIERDŹ\", by zapisać zmiany.");
+                                    FragmentMenu.p_TekstUstawien.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja - Kliknij \"ZATWIERDŹ\", by zapisać zmiany.");
                                 }
                                 break;
                             }
@@ -370,14 +370,14 @@ namespace KDS_Android.Fragmenty
                             if (UsunDwa != null)
                             {
                                 FragmentManagerAktywnosci.BeginTransaction().Remove(UsunDwa).Commit();
-                                TextView.BackgroundTintList = Pomocnicza.KolorMenu;
-                                (TextView as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                                (TextView as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
-                                (TextView as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText;
+                                KliknietyTekst.BackgroundTintList = Pomocnicza.KolorMenu;
+                                KliknietyTekst.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                                KliknietyTekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
+                                KliknietyTekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText;
                                 p_RelativeOdRecyclera.Visibility = ViewStates.Invisible;
-                                if (Fragment != null)
+                                if (FragmentMenu != null)
                                 {
-                                    (Fragment.p_TekstUstawien as Android.Widget.TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
+                                    FragmentMenu.p_TekstUstawien.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
                                 }
                                 break;
                             }
@@ -386,10 +386,10 @@ namespace KDS_Android.Fragmenty
                                 fLinijkiRachunku fLinijkiRachunku = new fLinijkiRachunku();
                                 FragmentManagerAktywnosci.BeginTransaction().Add(Resource.Id.LLayoutFragmentZawartościRachunku, fLinijkiRachunku, "RACHUNEKLISTAEDYCJA").Commit();
 
-                                TextView.BackgroundTintList = Pomocnicza.KolorHoveru;
-                                (TextView as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorNapisuHoveru);
-                                (TextView as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
-                                (TextView as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
+                                KliknietyTekst.BackgroundTintList = Pomocnicza.KolorHoveru;
+                                KliknietyTekst.SetTextColor(Pomocnicza.KolorNapisuHoveru);
+                                KliknietyTekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinneraHover);
+                                KliknietyTekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText | PaintFlags.UnderlineText;
 
                                 if (DoWyslania.Count > 0)
                                 {
@@ -400,9 +400,9 @@ namespace KDS_Android.Fragmenty
                                     p_RelativeOdRecyclera.Visibility = ViewStates.Invisible;
                                 }
 
-                                if (Fragment != null)
+                                if (FragmentMenu != null)
                                 {
-                                    (Fragment.p_TekstUstawien as Android.Widget.TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja - Kliknij \"ZATWIERDŹ\", by zapisać zmiany.");
+                                    FragmentMenu.p_TekstUstawien.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja - Kliknij \"ZATWIERDŹ\", by zapisać zmiany.");
                                 }
                                 break;
                             }
@@ -412,39 +412,39 @@ namespace KDS_Android.Fragmenty
                             AndroidX.AppCompat.App.AlertDialog.Builder dialogBuilder = new AndroidX.AppCompat.App.AlertDialog.Builder(Activity);
                             var inflater = (Android.Views.LayoutInflater)Context.GetSystemService(Android.Content.Context.LayoutInflaterService);
                             Android.Views.View view = inflater.Inflate(Resource.Layout.LayoutSortujPoWczesniejLubPozniej, null);
-                            LinearLayoutCompat Melduj = view.FindViewById<LinearLayoutCompat>(Resource.Id.LinearLayoutSortujPoWczesniejLubPozniej);
-                            AppCompatTextView ststAppCompatTextViewulista = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoCzasie);
-                            AppCompatTextView ststAppCompatTextViewuliasta = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoWczesniejszy);
-                            AppCompatTextView ststAppCompatTextViewulita = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoPozniejszy);
-                            AppCompatTextView ststAppCompatTextViewuta = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoNumerzeRachunku);
-                            AppCompatTextView ststAppCompatTextViewuliassteta = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoNumerzeStolika);
+                            LinearLayoutCompat LinearWyboruCzcionki = view.FindViewById<LinearLayoutCompat>(Resource.Id.LinearLayoutSortujPoWczesniejLubPozniej);
+                            AppCompatTextView TVCzcionka1 = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoCzasie);
+                            AppCompatTextView TVCzcionka2 = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoWczesniejszy);
+                            AppCompatTextView TVCzcionka3 = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoPozniejszy);
+                            AppCompatTextView TVCzcionka4 = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoNumerzeRachunku);
+                            AppCompatTextView TVCzcionka5 = view.FindViewById<AppCompatTextView>(Resource.Id.textViewSortujPoNumerzeStolika);
 
 
-                            Melduj.BackgroundTintList = Pomocnicza.KolorTlaCalosciCST;
+                            LinearWyboruCzcionki.BackgroundTintList = Pomocnicza.KolorTlaCalosciCST;
 
 
                             // Ustaw kolory TextView
-                            ststAppCompatTextViewulista.BackgroundTintList = Pomocnicza.KolorMenu;
-                            ststAppCompatTextViewuliasta.BackgroundTintList = Pomocnicza.KolorMenu;
-                            ststAppCompatTextViewulita.BackgroundTintList = Pomocnicza.KolorMenu;
-                            ststAppCompatTextViewuta.BackgroundTintList = Pomocnicza.KolorMenu;
-                            ststAppCompatTextViewuliassteta.BackgroundTintList = Pomocnicza.KolorMenu;
+                            TVCzcionka1.BackgroundTintList = Pomocnicza.KolorMenu;
+                            TVCzcionka2.BackgroundTintList = Pomocnicza.KolorMenu;
+                            TVCzcionka3.BackgroundTintList = Pomocnicza.KolorMenu;
+                            TVCzcionka4.BackgroundTintList = Pomocnicza.KolorMenu;
+                            TVCzcionka5.BackgroundTintList = Pomocnicza.KolorMenu;
 
                             // To samo dla kolorów tekstu
-                            ststAppCompatTextViewulista.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                            ststAppCompatTextViewuliasta.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                            ststAppCompatTextViewulita.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                            ststAppCompatTextViewuta.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                            ststAppCompatTextViewuliassteta.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                            TVCzcionka1.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                            TVCzcionka2.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                            TVCzcionka3.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                            TVCzcionka4.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                            TVCzcionka5.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
 
                             // Zbierz wszystkie TextView do listy dla łatwiejszego zarządzania
                             List<AppCompatTextView> textViewList = new List<AppCompatTextView>
                             {
-                                ststAppCompatTextViewulista,
-                                ststAppCompatTextViewuliasta,
-                                ststAppCompatTextViewulita,
-                                ststAppCompatTextViewuta,
-                                ststAppCompatTextViewuliassteta,
+                                TVCzcionka1,
+                                TVCzcionka2,
+                                TVCzcionka3,
+                                TVCzcionka4,
+                                TVCzcionka5,
                             };
 
 
@@ -477,20 +477,20 @@ namespace KDS_Android.Fragmenty
             }
             catch (Exception)
             { }
-            if (TextView.Tag.ToString() != "Wybierz czcionkę")
+            if (KliknietyTekst.Tag.ToString() != "Wybierz czcionkę")
             {
                 foreach (AppCompatTextView Tekst in ListaTextView)
                 {
-                    if ((Tekst.Tag != TextView.Tag))
+                    if ((Tekst.Tag != KliknietyTekst.Tag))
                     {
                         Tekst.BackgroundTintList = Pomocnicza.KolorMenu;
-                        (Tekst as Android.Widget.TextView).SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
-                        (Tekst as Android.Widget.TextView).CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
-                        (Tekst as Android.Widget.TextView).PaintFlags = Pomocnicza.PaintFlagsToChangingText;
+                        Tekst.SetTextColor(Pomocnicza.KolorFontuMenuDolnego);
+                        Tekst.CompoundDrawableTintList = (Pomocnicza.KolorIkonySpinnera);
+                        Tekst.PaintFlags = Pomocnicza.PaintFlagsToChangingText;
                     }
                 }
             }
-            TextView.Click += TextView_Click;
+            KliknietyTekst.Click += TextView_Click;
         }
         public void KonfiguracjaSkladnikow()
         {
@@ -567,8 +567,8 @@ namespace KDS_Android.Fragmenty
             }
 
             TextUStawWielkoscCzcionki.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WIELKOŚĆ");
-            (WielkoscCzcionkiSkladnikow as TextView).Text = Biezace.WielkoscCzcionkiSkladnikow.ToString();
-            (WielkoscCzcionkiSkladnikow as TextView).Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wybierz czcionkę");
+            WielkoscCzcionkiSkladnikow.Text = Biezace.WielkoscCzcionkiSkladnikow.ToString();
+            WielkoscCzcionkiSkladnikow.Hint = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Wybierz czcionkę");
             dialogBuilder.SetView(view);
             Dialog = dialogBuilder.Create();
             Dialog.SetOnCancelListener(this);
@@ -667,7 +667,7 @@ namespace KDS_Android.Fragmenty
         {
             if (sender != null && sender is AppCompatTextView)
             {
-                (TVWybierzCzcionke as TextView).Text = (sender as AppCompatTextView).Text;
+                TVWybierzCzcionke.Text = (sender as AppCompatTextView).Text;
             }
             if (Dialog != null)
             {
@@ -694,10 +694,10 @@ namespace KDS_Android.Fragmenty
             { }
             try
             {
-                fKonfiguracja Fragment = FragmentManagerAktywnosci.FindFragmentByTag("MENU") as fKonfiguracja;
-                if (Fragment != null)
+                fKonfiguracja FragmentMenu = FragmentManagerAktywnosci.FindFragmentByTag("MENU") as fKonfiguracja;
+                if (FragmentMenu != null)
                 {
-                    (Fragment.p_TekstUstawien as TextView).Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
+                    FragmentMenu.p_TekstUstawien.Text = NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Konfiguracja");
                 }
             }
             catch (Exception)

@@ -412,11 +412,11 @@ namespace KDS_Android.Fragmenty
                 }
 
                 FragmentTransaction transaction = FragmentManager.BeginTransaction();
-                var postID = FragmentManager.FindFragmentByTag("FontConfigDialog");
+                var PoprzedniDialog = FragmentManager.FindFragmentByTag("FontConfigDialog");
 
-                if (postID != null)
+                if (PoprzedniDialog != null)
                 {
-                    transaction.Remove(postID);
+                    transaction.Remove(PoprzedniDialog);
                 }
 
                 transaction.AddToBackStack(null);
