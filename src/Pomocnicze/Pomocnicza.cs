@@ -20,8 +20,8 @@ namespace KDS_Android.Pomocnicze
     {
         public static Activity MainActivity = null;
         public static FrameLayout FrameToast = null;
-        public static AppCompatTextView TV = null;
-        public static LinearLayoutCompat LLC = null;
+        public static AppCompatTextView TekstToastu = null;
+        public static LinearLayoutCompat LayoutToastu = null;
 
 
 
@@ -181,27 +181,27 @@ namespace KDS_Android.Pomocnicze
         }
 
 
-        public static void DisplayToast(string Przyszlo, Activity A = null)
+        public static void DisplayToast(string Przyszlo, Activity Aktywnosc = null)
         {
-            if (MainActivity == null && A == null)
+            if (MainActivity == null && Aktywnosc == null)
                 return;
 
-            if (A == null)
-                A = MainActivity;
+            if (Aktywnosc == null)
+                Aktywnosc = MainActivity;
 
             if (m_Toast != null)
                 m_Toast.Cancel();
 
-            m_Toast = new Toast(A)
+            m_Toast = new Toast(Aktywnosc)
             {
                 Duration = ToastLength.Long
             };
 
-            View view = (A.GetSystemService(Context.LayoutInflaterService) as LayoutInflater).Inflate(Resource.Layout.View_Toast, null);
+            View view = (Aktywnosc.GetSystemService(Context.LayoutInflaterService) as LayoutInflater).Inflate(Resource.Layout.View_Toast, null);
 
             FrameToast = view.FindViewById<FrameLayout>(Resource.Id.FLT);
-            TV = view.FindViewById<AppCompatTextView>(Resource.Id.ATVB);
-            LLC = view.FindViewById<LinearLayoutCompat>(Resource.Id.LLCTB);
+            TekstToastu = view.FindViewById<AppCompatTextView>(Resource.Id.ATVB);
+            LayoutToastu = view.FindViewById<LinearLayoutCompat>(Resource.Id.LLCTB);
 
 
             if (Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast)
@@ -213,10 +213,10 @@ namespace KDS_Android.Pomocnicze
                 FrameToast.BackgroundTintList = ColorStateList.ValueOf(Color.Transparent);
             }
 
-            TV.SetTextColor(KolorNapisuHoveru);
+            TekstToastu.SetTextColor(KolorNapisuHoveru);
 
-            LLC.BackgroundTintList = KolorHoveru;
-            TV.Text = Przyszlo;
+            LayoutToastu.BackgroundTintList = KolorHoveru;
+            TekstToastu.Text = Przyszlo;
 
             m_Toast.View = view;
             m_Toast.Show();
@@ -227,9 +227,7 @@ namespace KDS_Android.Pomocnicze
             Typeface typeface;
             try
             {
-                EnumCzcionki CzcionkaC = Biezace.BiezacaCzcionka;
-
-                switch (CzcionkaC)
+                switch (Biezace.BiezacaCzcionka)
                 {
                     case EnumCzcionki.Arial:
                         typeface = Typeface.CreateFromAsset(assets, "Arial.ttf");

@@ -53,7 +53,7 @@ namespace KDS_Android.PomocniczeKlasy
         public Color UstawKolorRachunku(Rachunek Obiekt)
         {
             var color = Pomocnicza.DomyslnyKolorRachunkuC;
-            if (Biezace.CzyWykonane || Biezace.JakZmieniamyRachunki == 0)
+            if (Biezace.CzyWykonane || Biezace.JakZmieniamyRachunki == EnumPoCzymZmieniamyRachunki.StalyKolorRachunkow)
             {
                 return color;
             }
@@ -99,7 +99,7 @@ namespace KDS_Android.PomocniczeKlasy
         public Color UstawKolorRachunkuHighKontrast(Rachunek Obiekt)
         {
             var color = Pomocnicza.DomyslnyKolorRachunkuC;
-            if (Biezace.CzyWykonane || Biezace.JakZmieniamyRachunki == 0)
+            if (Biezace.CzyWykonane || Biezace.JakZmieniamyRachunki == EnumPoCzymZmieniamyRachunki.StalyKolorRachunkow)
             {
                 return color;
             }

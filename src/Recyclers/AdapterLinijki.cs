@@ -57,8 +57,8 @@ namespace KDS_Android.Recyclers
             decimal WartoscPoZmianie = 0;
             var Kopia = KopiaLinijkek;
             NowaWartosc = 0;
-            var ZZ = Kopia.Where(y => y.DSL_ID == DSLID).ToList();
-            ZZ.ForEach(x => {
+            var ZnalezioneLinijki = Kopia.Where(y => y.DSL_ID == DSLID).ToList();
+            ZnalezioneLinijki.ForEach(x => {
                 x.DSL_Ilosc = NowaWaga;
                 WartoscPoZmianie = x.Wartosc;
             });

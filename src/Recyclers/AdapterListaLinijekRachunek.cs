@@ -222,7 +222,7 @@ namespace KDS_Android.Recyclers
 
 					if(Temp.WielkoscCzcionki >= 8 && Temp.WielkoscCzcionki <= 32)
 					{
-						Holder.TekstItemuPrzyklad.SetTextSize(Android.Util.ComplexUnitType.Sp, (float)Temp.WielkoscCzcionki);
+						Holder.TekstItemuPrzyklad.SetTextSize(Android.Util.ComplexUnitType.Sp, Temp.WielkoscCzcionki);
 					}
 					else
 					{

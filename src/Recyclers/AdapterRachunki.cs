@@ -132,7 +132,7 @@ namespace KDS_Android.Recyclers
 				return true;
 			}
 
-			bool CzyRozniaSieIloscia = !(ListaZmieniona.Count == ListaObiektow.Count);
+			bool CzyRozniaSieIloscia = ListaZmieniona.Count != ListaObiektow.Count;
 
 			RachunekDiffCallback Preparowanie = new RachunekDiffCallback(ListaObiektow, ListaZmieniona);
 			Preparowanie.IloscZmienionych = 0;

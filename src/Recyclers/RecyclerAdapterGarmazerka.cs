@@ -66,7 +66,7 @@ namespace KDS_Android.Recyclers
                 if (ET_IloscWybrany != null)
                 {
                     ET_IloscWybrany.Hint = value.Ilosc.ToString();
-                    ET_IloscWybrany.Tag = value.ArtykułNazwa?.ToString();
+                    ET_IloscWybrany.Tag = value.ArtykułNazwa;
                 }
             }
         }

@@ -134,12 +134,12 @@ namespace KDS_Android.ViewHolders
                 return;
             }
 
-            if (sender is AppCompatTextView XXX==false)
+            if (sender is AppCompatTextView PoleTypuLinijki==false)
             {
                 return;
             }
 
-            ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = XXX.Tag as ViewHolderLinijkiRachunku;
+            ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = PoleTypuLinijki.Tag as ViewHolderLinijkiRachunku;
 
             if (viewHolderLinijkiRachunku == null)
             {
@@ -165,17 +165,17 @@ namespace KDS_Android.ViewHolders
                 return;
             }
 
-            if (sender is AppCompatTextView XXX == false)
+            if (sender is AppCompatTextView PoleKolejnosci == false)
             {
                 return;
             }
             
 
-            if ((string.IsNullOrEmpty(XXX.Text)))
+            if (string.IsNullOrEmpty(PoleKolejnosci.Text))
             {
                 return;
             }
-            ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = XXX.Tag as ViewHolderLinijkiRachunku;
+            ViewHolderLinijkiRachunku viewHolderLinijkiRachunku = PoleKolejnosci.Tag as ViewHolderLinijkiRachunku;
 
             if (viewHolderLinijkiRachunku == null)
             {
@@ -188,18 +188,18 @@ namespace KDS_Android.ViewHolders
                 return;
             }
 
-            var XXXL = Rach.Linijki.Where(X => X.DSL_KolejnoscPodawania.ToString() == XXX.Text);
-            if(XXXL == null)
+            var LinijkiTejKolejnosci = Rach.Linijki.Where(X => X.DSL_KolejnoscPodawania.ToString() == PoleKolejnosci.Text);
+            if(LinijkiTejKolejnosci == null)
             {
                 return;
             }
 
-            if (XXXL.Count() == 0)
+            if (LinijkiTejKolejnosci.Count() == 0)
             {
                 return;
             }
 
-            var ListaIDLinijkiDoZrobienia = XXXL.Select(X => X.DSL_ID).ToList();
+            var ListaIDLinijkiDoZrobienia = LinijkiTejKolejnosci.Select(X => X.DSL_ID).ToList();
 
             try
             {
@@ -222,16 +222,14 @@ namespace KDS_Android.ViewHolders
 
         public void UstawZaznaczenie()
         {
-            var XXX = this.ConstraintStylu;
-
             this.DaneLinijki.CzyZaznaczony = !this.DaneLinijki.CzyZaznaczony;
             if(Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast)
             {
-                ObiektPomocyStylu.NadajStylLinijceHK(XXX, this.DaneLinijki.DSL_ID, this.NumerStylu);
+                ObiektPomocyStylu.NadajStylLinijceHK(this.ConstraintStylu, this.DaneLinijki.DSL_ID, this.NumerStylu);
             }
             else
             {
-                ObiektPomocyStylu.NadajStylLinijce(XXX, this.DaneLinijki.DSL_ID, this.NumerStylu);
+                ObiektPomocyStylu.NadajStylLinijce(this.ConstraintStylu, this.DaneLinijki.DSL_ID, this.NumerStylu);
             }
             
             Biezace.ZmienCzasOstatnieKlikniecie();

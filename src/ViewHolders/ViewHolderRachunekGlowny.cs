@@ -49,13 +49,13 @@ namespace KDS_Android.ViewHolders
 
         public void WpiszDane(Rachunek Obiekt)
         {
-            KoloryRachunkow k = new KoloryRachunkow();
+            KoloryRachunkow ObiektKolorow = new KoloryRachunkow();
             Color KolorDoPola = Color.White;
             if (Biezace.AktualnyMotyw == EnumMotywyAplikacji.HighContrast)//ustawia kolor wypełnienia dla rachunków na bazie obiektu
             {
                 try
                 {
-                    KolorDoPola = k.UstawKolorRachunkuHighKontrast(Obiekt);
+                    KolorDoPola = ObiektKolorow.UstawKolorRachunkuHighKontrast(Obiekt);
                 }
                 catch (Exception ex)
                 {
@@ -67,7 +67,7 @@ namespace KDS_Android.ViewHolders
             {
                 try
                 {
-                    KolorDoPola = k.UstawKolorRachunku(Obiekt);
+                    KolorDoPola = ObiektKolorow.UstawKolorRachunku(Obiekt);
                 }
                 catch (Exception ex)
                 {
@@ -170,8 +170,7 @@ namespace KDS_Android.ViewHolders
             EnumPozycjeRachunku pozycjaDefinicji = EnumPozycjeRachunku.Brak;
             if (ACTV.Tag != null)
             {
-                Byte defPozycjiByte;
-                if (Byte.TryParse(ACTV.Tag.ToString(), out defPozycjiByte))
+                if (Byte.TryParse(ACTV.Tag.ToString(), out Byte defPozycjiByte))
                 {
                     pozycjaDefinicji = (EnumPozycjeRachunku)defPozycjiByte;
                     ACTV.Text = R.PobierzNazwePoPozycjiZamowienia(pozycjaDefinicji);
@@ -402,10 +401,9 @@ namespace KDS_Android.ViewHolders
             Biezace.ZmienCzasOstatnieKlikniecie();
             if (sender is ConstraintLayout CL)
             {
-                long v;
-                if (long.TryParse(CL.Tag.ToString(), out v))
+                if (long.TryParse(CL.Tag.ToString(), out long KliknietyDSRID))
                 {
-                    Biezace.ObsluzLinijkiKliknietegoRachunku(v);
+                    Biezace.ObsluzLinijkiKliknietegoRachunku(KliknietyDSRID);
                 }
                 else
                 {
@@ -416,10 +414,9 @@ namespace KDS_Android.ViewHolders
 
             if (sender is LinearLayoutCompat LL)
             {
-                long v;
-                if (long.TryParse(LL.Tag.ToString(), out v))
+                if (long.TryParse(LL.Tag.ToString(), out long KliknietyDSRID))
                 {
-                    Biezace.ObsluzLinijkiKliknietegoRachunku(v);
+                    Biezace.ObsluzLinijkiKliknietegoRachunku(KliknietyDSRID);
                 }
                 else
                 {
