@@ -1,10 +1,7 @@
-global using EnumLinijkaRachunku = KDS_Android.EnumPozycjeLinijekRachunku;
-
 namespace KDS_Android
 {
     /// <summary>
     /// Dane linijki rachunku pokazywane w polach linijki (zapisywane jako bajt w schemacie linijek rachunku).
-    /// EnumLinijkaRachunku to dawna nazwa tego samego typu.
     /// </summary>
     public enum EnumPozycjeLinijekRachunku : byte
     {

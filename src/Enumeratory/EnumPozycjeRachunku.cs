@@ -1,10 +1,7 @@
-global using EnumNaglowekRachunku = KDS_Android.EnumPozycjeRachunku;
-
 namespace KDS_Android
 {
     /// <summary>
     /// Dane rachunku pokazywane w polach nagłówka rachunku (zapisywane jako bajt w schemacie rachunku).
-    /// EnumNaglowekRachunku to dawna nazwa tego samego typu.
     /// </summary>
     public enum EnumPozycjeRachunku : byte
     {

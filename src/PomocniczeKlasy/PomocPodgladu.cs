@@ -91,7 +91,7 @@ namespace KDS_Android.PomocniczeKlasy
         /// <param name="activity">Aktywność do pobrania Assetów</param>
         private static void EdytujLinijkeRachunkuPodglad(KonfiguracjaLinijkiRachunku KRL, AppCompatTextView button, Activity activity)
         {
-            if (KRL.DefinicjaLinijki != EnumLinijkaRachunku.Brak)
+            if (KRL.DefinicjaLinijki != EnumPozycjeLinijekRachunku.Brak)
             {
                 button.Tag = ((int)KRL.DefinicjaLinijki).ToString();
                 button.Text = KRL.TekstWyswietlany;
@@ -143,7 +143,7 @@ namespace KDS_Android.PomocniczeKlasy
         /// <param name="activity">Aktywność do pobrania Assetów</param>
         private static void EdytujLinijkePodglad(KonfiguracjaRachunku KRL, AppCompatTextView button, Activity activity)
         {
-            if (KRL.DefinicjaRachunku != EnumNaglowekRachunku.Brak)
+            if (KRL.DefinicjaRachunku != EnumPozycjeRachunku.Brak)
             {
                 button.Tag = ((int)KRL.DefinicjaRachunku).ToString();
                 button.Text = KRL.TekstWyswietlany;
