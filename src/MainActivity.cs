@@ -466,11 +466,7 @@ namespace KDS_Android
                     }
 
                     Biezace.ResetujCzasOstatnieKlikniecie();
-                    new Thread(() =>
-                    {
-                        OperacjeKDS.CofnijOperacje();
-                        ZaktualizujListeRachunkow();
-                    }).Start();
+                    new Thread(CofnijOperacjeIZaktualizujListe).Start();
                     return;
 
                 case "RECEPTURA":
