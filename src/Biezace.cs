@@ -153,7 +153,7 @@ namespace KDS_Android
         {
             lock (ListaZaznaczonychIDLinijek)
             {
-                lock (Rachunki)
+                lock (LockRachunkow)
                 {
                     try
                     {
@@ -208,6 +208,9 @@ namespace KDS_Android
         #region "LISTY RACHUNKOW"
         public static List<Rachunek> Rachunki = new List<Rachunek>();
         public static List<Rachunek> RachunkiWykonane = new List<Rachunek>();
+        // Listy rachunków są podmieniane w całości, więc blokuje się stałe obiekty, nie same listy
+        public static readonly object LockRachunkow = new object();
+        public static readonly object LockRachunkowWykonanych = new object();
 
         public static List<Rachunek> ListaNaglowkowRachunkow()
         {
@@ -216,14 +219,14 @@ namespace KDS_Android
             {
                 if (RachunkiWykonane == null)
                     return new List<Rachunek>();
-                lock (RachunkiWykonane)
+                lock (LockRachunkowWykonanych)
                     return RachunkiWykonane.OrderByDescending(X => X.DSR_DataOtwarcia).ToList();
             }
             else
             {
                 if (Rachunki == null)
                     return new List<Rachunek>();
-                lock (Rachunki)
+                lock (LockRachunkow)
                 {
                     if (Rachunki.Count == 0)
                         return Rachunki;
@@ -541,6 +544,7 @@ namespace KDS_Android
         public static byte SekundyDoOdswierzeniaRachunkow = 0;
 
         public static List<Wyjatek> Wyjatki = new List<Wyjatek>();
+        public static readonly object LockWyjatkow = new object();
 
         public static Dictionary<int, long> ListaZmienionychMiejscRachunkowNaLiscie = new Dictionary<int, long>();
 
@@ -614,7 +618,7 @@ namespace KDS_Android
         {
             if (Rachunki == null || (CzyWykonane == true && (RachunkiWykonane == null || !RachunkiWykonane.Any()) || (CzyWykonane == false && !Rachunki.Any())))
                 return new List<SumaPomocnicza>();
-            lock (Rachunki)
+            lock (LockRachunkow)
             {
                 List<long>? DSLIDLista = null;
                 List<SumaPomocnicza> SumaPomocnicza = new List<SumaPomocnicza>();
@@ -653,7 +657,9 @@ namespace KDS_Android
 
         public static List<Rachunek> RachunkiZLinijkamiDoOddania()
         {
-            return Rachunki.Where(X => X.Linijki.Select(Y => Y.DSL_ID).Intersect(ListaZaznaczonychIDLinijek).Any()).ToList();
+            lock (ListaZaznaczonychIDLinijek)
+                lock (LockRachunkow)
+                    return Rachunki.Where(X => X.Linijki.Select(Y => Y.DSL_ID).Intersect(ListaZaznaczonychIDLinijek).Any()).ToList();
         }
 
         public static byte[] MozliweTypyLinijek()

@@ -52,6 +52,8 @@ namespace KDS_Android
         // Lock object for thread safety
         private readonly object _preferencesLock = new();
         private readonly object _logLock = new();
+        // Lista konfiguracji jest czyszczona i czytana od nowa, więc blokuje się ten obiekt, nie samą listę
+        public readonly object LockKonfiguracji = new();
 
         // Write a string value to SharedPreferences
         public bool WriteToSharedPreferences(string preferenceName, int id, string value)
@@ -573,7 +575,7 @@ namespace KDS_Android
                 temp.Dane = PrzyszloDoZapisu.ToString();
                 Zapisz_LinijkeKonfiguracji(temp);
 
-                lock (Singleton.ListaKonfiguracjaOgolnej)
+                lock (Singleton.LockKonfiguracji)
                 {
                     Biezace.WyczyscListyKonfiguracji();
                     int DaneZListy = Singleton.PobierzLinijkeKonfiguracji<int>(EnumDefinicjaLinijkiKonfiguracji.MotywAplikacji);
@@ -1043,7 +1045,7 @@ namespace KDS_Android
             CzyIstniejeSchematRachunku();
             CzyIstniejeSchematLinijekRachunku();
 
-            lock (ListaKonfiguracjaOgolnej)
+            lock (LockKonfiguracji)
             {
                 Biezace.WyczyscListyKonfiguracji();
 
@@ -1266,7 +1268,7 @@ namespace KDS_Android
                     }
                 }
 
-                lock (Biezace.Wyjatki)
+                lock (Biezace.LockWyjatkow)
                 {
                     Biezace.Wyjatki = PobierzWyjatki();
                 }

@@ -365,7 +365,7 @@ namespace KDS_Android
                         ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Error in converting datarow to Rachunek " + Blad, SQLObiekty.Aktualnyczas(), EnumTypLog.Exception));
                     }
                 }
-                lock (Biezace.RachunkiWykonane)
+                lock (Biezace.LockRachunkowWykonanych)
                 {
                     Biezace.RachunkiWykonane = ListaRachunkow;
                 }
@@ -514,7 +514,7 @@ namespace KDS_Android
         /// </summary>
         public static void ZaktualizujRachunki(List<Rachunek> listaRachunkowPomocnicza)
         {
-            lock (Biezace.Rachunki)
+            lock (Biezace.LockRachunkow)
             {
                 //Usuwanie rachunków którym nie ustaliliśmy linijek z SQLa
                 listaRachunkowPomocnicza = listaRachunkowPomocnicza.Where(X => X.Linijki.Any()).ToList();
@@ -562,7 +562,7 @@ namespace KDS_Android
             try
             {
                 Linijka linijka = null;
-                lock (Biezace.Rachunki)
+                lock (Biezace.LockRachunkow)
                 {
                     linijka = Biezace.Rachunki.SelectMany(X => X.Linijki).FirstOrDefault(X => X.DSL_ID == DSL_ID);
                 }

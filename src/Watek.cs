@@ -121,10 +121,10 @@ namespace KDS_Android
                 }
                 else
                 {
-                    lock (Biezace.Rachunki)
+                    lock (Biezace.LockRachunkow)
                         Biezace.Rachunki = new List<Rachunek>();
 
-                    lock (Biezace.RachunkiWykonane)
+                    lock (Biezace.LockRachunkowWykonanych)
                         Biezace.RachunkiWykonane = new List<Rachunek>();
 
                     BrakWolnejSesji?.Invoke(null, EventArgs.Empty);

@@ -138,7 +138,7 @@ namespace KDS_Android.Fragmenty
 
             string sKolor = string.Empty;
             Color col = Color.White;
-            lock (ObslugaLiteDB.Singleton.ListaKonfiguracjaOgolnej)
+            lock (ObslugaLiteDB.Singleton.LockKonfiguracji)
             {
 
                 sKolor = ObslugaLiteDB.Singleton.PobierzLinijkeKonfiguracji<string>(EnumDefinicjaLinijkiKonfiguracji.DomyslnyKolorRachunku);

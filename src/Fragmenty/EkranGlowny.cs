@@ -535,14 +535,15 @@ namespace KDS_Android.Fragmenty
                         {
                             Biezace.ListaPrzypietychRachunkow.Remove(DSRIDRachunkuDoPrzypiecia);
 
-                            if (Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Any(X => X.Value == DSRIDRachunkuDoPrzypiecia))
-                                Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Remove(Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Where(X => X.Value == DSRIDRachunkuDoPrzypiecia).FirstOrDefault().Key);
+                            lock (Biezace.LockRachunkow) // słownik miejsc jest podmieniany przy odświeżeniu rachunków pod tą blokadą
+                                if (Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Any(X => X.Value == DSRIDRachunkuDoPrzypiecia))
+                                    Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Remove(Biezace.ListaZmienionychMiejscRachunkowNaLiscie.Where(X => X.Value == DSRIDRachunkuDoPrzypiecia).FirstOrDefault().Key);
                         }
                         else
                             Biezace.ListaPrzypietychRachunkow.Add(DSRIDRachunkuDoPrzypiecia);
 
 
-                    lock (Biezace.ListaZmienionychMiejscRachunkowNaLiscie)
+                    lock (Biezace.LockRachunkow)
                     {
                         try
                         {

@@ -1404,7 +1404,7 @@ namespace KDS_Android.Fragmenty
             }
 
             ObslugaLiteDB.Singleton.ZapiszWyjatek(p_Wyjatek);
-            lock (Biezace.Wyjatki)
+            lock (Biezace.LockWyjatkow)
             { Biezace.Wyjatki = ObslugaLiteDB.Singleton.PobierzWyjatki(); }
             if (DialogWyjatki != null)
             {
