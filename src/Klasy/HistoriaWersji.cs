@@ -19,7 +19,7 @@ namespace KDS_Android.Klasy
         /// Zwraca obiekt jako string
         /// </summary>
         /// <returns><see cref="string"/> informacji o obiekcie</returns>
-        public string ToString()
+        public override string ToString()
         { return Wersja + "|" + Data.ToString("yyyy.MM.dd HH:mm"); }
         /// <summary>
         /// Tworzy nowy obiekt na podstawie przesłanego stringa

@@ -175,7 +175,7 @@ namespace KDS_Android.Pomocnicze
             }
             catch (Exception)
             {
-                KolorPodswietleniaLinijkiC = Color.ParseColor("#ff04fc");
+                KolorPodswietleniaLinijkiC = Color.ParseColor("#04fcfc");
             }
             KolorPodswietleniaLinijki = ColorStateList.ValueOf(KolorPodswietleniaLinijkiC);
         }

@@ -128,7 +128,7 @@ namespace KDS_Android.PomocniczeKlasy
             }
             if (Biezace.CzasDrugiKolorRachunku > 0 && czas >= Biezace.CzasDrugiKolorRachunku)
             {
-                color = Pomocnicza.TrzeciKolorRachunkuC;
+                color = Pomocnicza.DrugiKolorRachunkuC;
                 if (Biezace.CzasTrzeciKolorRachunku > 0 && czas >= Biezace.CzasTrzeciKolorRachunku)
                 {
                     color = Pomocnicza.TrzeciKolorRachunkuC;

@@ -88,7 +88,7 @@ namespace KDS_Android.Recyclers
 				}
 			}
 
-			if(Linijki.Count == 0)
+			if(Linijki.Count == 1)
 			{
 				Holder.ConstraintPodgladSumy.SetBackgroundResource(Resource.Drawable.sumy_pojedyncza_linijka);
 				Holder.linearLayout.SetBackgroundResource(Resource.Drawable.sumy_pojedyncza_linijka);

@@ -71,6 +71,8 @@ namespace KDS_Android.Tests
                 Assert.Equal(Pomocnicza.DrugiKolorRachunkuC, ((ColorDrawable)Biezace.PodajViewHolderRachunku(501, out _).p_ConstraintZawartoscRachunku.Background).Color);
                 Assert.Equal(Pomocnicza.DomyslnyKolorRachunkuC, ((ColorDrawable)Biezace.PodajViewHolderRachunku(500, out _).p_ConstraintZawartoscRachunku.Background).Color);
             });
+            // w motywie wysokiego kontrastu rachunek między drugim a trzecim progiem (10 i 60 minut) ma także drugi kolor
+            Assert.Equal(Pomocnicza.DrugiKolorRachunkuC, new PomocniczeKlasy.KoloryRachunkow().UstawKolorRachunkuHighKontrast(Biezace.Rachunki.Single(r => r.DSR_ID == 501)));
         }
 
         [Fact]

@@ -12,6 +12,7 @@ namespace KDS_Android.Tests
             HistoriaWersji h = new HistoriaWersji();
             Assert.True(h.FromString("1.0.0290|2026.12.01 10:15"));
             Assert.Equal("1.0.0290|2026.12.01 10:15", h.ToString());
+            Assert.Equal("1.0.0290|2026.12.01 10:15", $"{h}");
             Assert.False(new HistoriaWersji().FromString("1.0.0290"));
             Assert.False(new HistoriaWersji().FromString("1.0.0290|nie data"));
         }

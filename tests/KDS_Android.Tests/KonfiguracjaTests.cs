@@ -321,6 +321,11 @@ namespace KDS_Android.Tests
             NastepnyStart();
             Assert.Equal((EnumPoCzymZmieniamyRachunki.PoCzasieOdDodaniaRachunku, 5, 15), (Biezace.JakZmieniamyRachunki, Biezace.CzasDrugiKolorRachunku, Biezace.CzasTrzeciKolorRachunku));
             Assert.Equal(Android.Graphics.Color.ParseColor("#3F51B5"), Pomocnicza.DrugiKolorRachunkuC);
+
+            // zapisany kolor podświetlenia linijki, którego nie da się odczytać: ten sam domyślny, co przy pustym
+            ObslugaLiteDB.Singleton.Zapisz_LinijkeKonfiguracji(new KonfiguracjaLinijka(EnumDefinicjaLinijkiKonfiguracji.KolorPodkresleniaLinijki, "#zly"));
+            NastepnyStart();
+            Assert.Equal(Android.Graphics.Color.ParseColor("#04fcfc"), Pomocnicza.KolorPodswietleniaLinijkiC);
         }
 
         [Fact]
