@@ -151,8 +151,9 @@ public class BluetoothPrinter
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Błąd połączenia z drukarką Bluetooth", DateTime.Now, EnumTypLog.Exception), ex);
         }
     }
 }

@@ -13,7 +13,7 @@ public static class WifiPrinter
         {
             string[] printerNameWithPort = Biezace.PrinterName.Split(':');
 
-            TcpClient client = new TcpClient();
+            using TcpClient client = new TcpClient();
 
             if (!client.ConnectAsync(printerNameWithPort[0], int.Parse(printerNameWithPort[1])).Wait(1500))
             {

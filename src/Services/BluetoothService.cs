@@ -72,7 +72,7 @@ namespace KDS_Android.Services
                 _ = ex.Message;
             }
             
-            return StartCommandResult.Sticky;
+            return StartCommandResult.RedeliverIntent; // wznowiona po zamknięciu procesu usługa dostaje znów intencję z adresem drukarki
         }
     }
 }

@@ -227,11 +227,17 @@ namespace KDS_Android.Views
             string mess = CreateExampleMessage();
             try
             {
-                Pomocnicza.bluetoothPrinter.PrintOnBluetoothPrinter(mess);
+                string result = Pomocnicza.bluetoothPrinter.PrintOnBluetoothPrinter(mess);
+                if (!string.IsNullOrEmpty(result))
+                {
+                    Pomocnicza.DisplayToast(result, ActivityObject);
+                    return;
+                }
             }
             catch (Exception)
             {
                 Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Nie jesteś sparowany z drukarka o takiej nazwie"), ActivityObject);
+                return;
             }
 
             Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("WYKONANE"), ActivityObject);

@@ -259,6 +259,10 @@ namespace KDS_Android.Tests
             Klik(Resource.Id.button_ZapiszPolaczenie);
             Assert.Equal("Nie jesteś sparowany z drukarka o takiej nazwie", OstatniToast());
             Wpisz(Resource.Id.textView_NazwaBluetoothET, "kuchnia");
+            // sparowana, ale aplikacja jeszcze się z nią nie połączyła: test druku mówi o błędzie, nie "WYKONANE"
+            typeof(KDS_Android.Services.BluetoothService).GetField("_bluetoothSocket", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            Klik(Resource.Id.button_TestujPolaczenie);
+            Assert.Equal(new NullReferenceException().Message, OstatniToast());
             Klik(Resource.Id.button_ZapiszPolaczenie);
             Assert.Equal("Zapisano", OstatniToast());
 

@@ -34,6 +34,7 @@ namespace Android.App
 
     public enum StartCommandResult
     {
-        Sticky = 1
+        Sticky = 1,
+        RedeliverIntent = 3
     }
 }
