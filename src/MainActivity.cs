@@ -601,7 +601,9 @@ namespace KDS_Android
 
                             case EnumRodzajWagi.RADWAG:
                                 Pomocnicza.DisplayToast(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Niedostępne na ten moment"), null);
-                                break;
+                                Biezace.WyzerujListeZaznaczonychDSL();
+                                Biezace.CzyBlokadaOdswiezania = false;
+                                return;
 
                             case EnumRodzajWagi.FAWAGWS1:
                                 Wynik = new WagaFAWAG_WS1().ReadScale();

@@ -89,7 +89,7 @@ namespace KDS_Android.Waga
                     Wynik.InfoMessage += "string from scale after substring : " + m_StringFromScale + "\n";
                     try
                     {
-                        decimal.TryParse(m_StringFromScale, out m_wartosc);
+                        m_wartosc = decimal.Parse(m_StringFromScale);
                         Wynik.Result = m_wartosc / 1000;
                         Wynik.InfoMessage += "Returned : " + m_wartosc.ToString("0.000") + "\n";
                         Port.Close();

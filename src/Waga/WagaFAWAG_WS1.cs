@@ -44,7 +44,8 @@ namespace KDS_Android.Waga
             }
 
             Thread.Sleep(1000);
-            try { Port.Read(ReceiveBytes, Timeout400); }
+            int IloscBajtow = 0;
+            try { IloscBajtow = Port.Read(ReceiveBytes, Timeout400); }
             catch (Exception e)
             {
                 Wynik.ErrorMessage += "Could not read from scale = " + e.Message + "\n";
@@ -52,10 +53,11 @@ namespace KDS_Android.Waga
                 return Wynik;
             }
 
-            if (ReceiveBytes.Count() == 0)
+            if (IloscBajtow == 0)
             {
                 Wynik.ErrorMessage += "No data from scale \n";
                 Port.Close();
+                return Wynik;
             }
             try
             {
@@ -79,7 +81,7 @@ namespace KDS_Android.Waga
 
                 Wynik.InfoMessage += "m_StringValue = " + m_StringValue + "\n";
 
-                decimal.TryParse(m_StringValue.Trim(), out result);
+                result = decimal.Parse(m_StringValue.Trim());
                 Wynik.Result = result;
                 Port.Close();
             }

@@ -168,6 +168,14 @@ namespace KDS_Android.Tests
             s.Klik(Resource.Id.ConstraintStylu, "Pierogi");
             s.Klik(Resource.Id.constraint_btn_waga);
             Assert.Equal("Brak wybranej wagi w konfiguracji", Stanowisko.OstatniToast());
+            // RADWAG niedostępny: sam komunikat, bez okienka wagi i zaznaczenia
+            Biezace.RodzajWagi = EnumRodzajWagi.RADWAG;
+            s.Klik(Resource.Id.ConstraintStylu, "Pierogi");
+            s.Klik(Resource.Id.constraint_btn_waga);
+            UiLoop.Invoke(() => { });
+            Assert.Equal("Niedostępne na ten moment", Stanowisko.OstatniToast());
+            Assert.Empty(AppHost.Dialogs);
+            Assert.Empty(Biezace.ListaZaznaczonychIDLinijek);
 
             s.Sql("UPDATE DSR_DokumentySprzedazyRachunki SET DSR_DataZamkniecia = datetime('now', 'localtime') WHERE DSR_ID = 500");
             Stanowisko.Czekaj(() => UiLoop.Invoke(() => Biezace.PodajViewHolderRachunku(500, out _)?.topLine.Visibility == ViewStates.Visible));

@@ -107,6 +107,18 @@ namespace KDS_Android.Tests
             }, p => p[0] == 'S' ? Encoding.ASCII.GetBytes("S            500 g \r\n") : null);
         }
 
+        // Waga, która nie odpowiada albo przysyła zamiast liczby kreski: błąd w wyniku, nie waga zero bez słowa
+        [Fact]
+        public void WagaBezOdpowiedziLubBezLiczby_FAWAGiRADWAG_Blad()
+        {
+            ZWaga(p => null, () => Assert.Equal("No data from scale \n", new WagaFAWAG_WS1().ReadScale().ErrorMessage));
+            ZWaga(p => p.Contains((byte)'W') ? Encoding.ASCII.GetBytes(" ------ kg\r\n") : null, () =>
+                Assert.Contains("Details", new WagaFAWAG_WS1().ReadScale().ErrorMessage));
+            ZWaga(p => p[0] == 'S' ? Encoding.ASCII.GetBytes("S A\r\n") : null, () =>
+                Assert.Equal("Cannot read good data from scale\n", new WagaCOM_RADWAG().ReadScale().ErrorMessage),
+                p => p[0] == 'S' ? Encoding.ASCII.GetBytes("S            --- g \r\n") : null);
+        }
+
         // Urządzenie wagi, które nie otwiera się jako port szeregowy: błąd otwarcia i koniec, bez zapisu i odczytu zamkniętego portu
         [Fact]
         public void WagaNieOtwieraSie_FAWAGiRADWAG_TylkoBladOtwarcia()
