@@ -18,7 +18,7 @@ namespace KDS_Android
             {
                 return false;
             }
-            connectionString = string.Format("Server={0};Database={1};User Id={2};Password={3};Language=English;Application Name=S4HKDS;", myServerName, myDataBase, myUsername, myPassword);
+            connectionString = new SqlConnectionStringBuilder { DataSource = myServerName, InitialCatalog = myDataBase, UserID = myUsername, Password = myPassword, CurrentLanguage = "English", ApplicationName = "S4HKDS" }.ConnectionString;
             return true;
         }
 
@@ -242,8 +242,9 @@ namespace KDS_Android
                     {
                         sqlPolaczenie.Open();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Open connection exception.", DateTime.Now, EnumTypLog.Exception), ex, "WykonajProcedure");
                     }
                     try
                     {
@@ -252,11 +253,13 @@ namespace KDS_Android
                         p_sqlKomenda.ExecuteNonQuery();
                         return ((int)p_sqlKomenda.Parameters["@RETURN_VALUE"].Value);
                     }
-                    catch (SqlException)
+                    catch (SqlException e)
                     {
+                        ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("SQL exception occurred.", DateTime.Now, EnumTypLog.Exception), e, "WykonajProcedure");
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Generic exception occurred.", DateTime.Now, EnumTypLog.Exception), ex, "WykonajProcedure");
                     }
                 }
                 System.Threading.Thread.Sleep(200);
@@ -339,6 +342,7 @@ namespace KDS_Android
                             sqlConnection.Open();
                             using (SqlDataAdapter sqlAdapter = new SqlDataAdapter(p_strKomenda, sqlConnection))
                             {
+                                retDataSet.Reset(); // bez wierszy z nieudanej wcześniejszej próby
                                 sqlAdapter.Fill(retDataSet);
                                 return retDataSet;
                             }

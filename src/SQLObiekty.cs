@@ -183,7 +183,7 @@ namespace KDS_Android
                 }
                 catch (Exception ex)
                 {
-
+                    ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Error in converting datarow to StanowiskaSprzedazy", DateTime.Now, EnumTypLog.Exception), ex);
                 }
             }
             return true;
@@ -372,6 +372,7 @@ namespace KDS_Android
             }
             catch (Exception ex)
             {
+                ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Error getting completed bills", DateTime.Now, EnumTypLog.Exception), ex);
                 if (Biezace.RachunkiWykonane == null)
                     Biezace.RachunkiWykonane = new List<Rachunek>();
 
@@ -628,6 +629,7 @@ namespace KDS_Android
             }
             catch (Exception)
             {
+                OstatniaKontrola = DateTime.MinValue;
                 return Lokalnie;
             }
 

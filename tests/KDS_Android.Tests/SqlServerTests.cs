@@ -101,6 +101,20 @@ INSERT INTO DSL_DokumentySprzedazyLinijki (DSL_ID, DSL_DSRID, DSL_DSLIDPowiazana
             SQLDostep.CreateConnectionString("127.0.0.1," + serwer.Port, "KDS", "kds", "zle");
             Assert.False(SQLDostep.TestPolaczniaZBazaWatek(out string blad));
             Assert.Equal(NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Użytkownik") + ", " + NazwyZTlumaczeniem.NazwaPoTlumaczeniu("Hasło"), blad);
+
+            // a password with a semicolon is the password, not the end of its field
+            using Serwer zHaslemZeSrednikiem = Serwer.Start(0, plik, haslo: "kd;s");
+            SQLDostep.CreateConnectionString("127.0.0.1," + zHaslemZeSrednikiem.Port, "KDS", "kds", "kd;s");
+            Assert.True(SQLDostep.TestPolaczniaZBazaWatek(out blad));
+        }
+
+        [Fact]
+        public void Procedura_BazaNiedostepna_PrzyczynaWLogu()
+        {
+            SQLDostep.connectionString = "Server=127.0.0.1,1;Database=KDS;User Id=kds;Password=kds;Connect Timeout=1";
+            ObslugaLiteDB.Singleton.Usun_LOGI();
+            Assert.Equal(-99999999, SQLObiekty.DSL_ZmienWage(9001, 12, 3, 0.5m));
+            Assert.Contains(ObslugaLiteDB.Singleton.Lista_LOG(), l => l.Contains("MEMBER - WykonajProcedure"));
         }
 
         public void Dispose()
