@@ -33,11 +33,11 @@ namespace KDS_Android
             Activity activity = Biezace.GlownaAktywnosc;
             activity.RunOnUiThread(() =>
             {
+                MediaPlayer mediaPlayer = null;
+                Android.Content.Res.AssetFileDescriptor fileDescriptor = null;
                 try
                 {
-                    MediaPlayer mediaPlayer = new MediaPlayer();
-
-                    Android.Content.Res.AssetFileDescriptor fileDescriptor = null;
+                    mediaPlayer = new MediaPlayer();
 
                     switch(Biezace.WybranyDzwiek)
                     {
@@ -84,6 +84,9 @@ namespace KDS_Android
                 catch (Exception e)
                 {
                     ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("NoweRachunki error", DateTime.Now, EnumTypLog.Exception), e, "Dzwiek.Singleton");
+                    fileDescriptor?.Close();
+                    mediaPlayer?.Release();
+                    activePlayers.Remove(mediaPlayer);
                 }
             });
         }

@@ -462,6 +462,7 @@ namespace KDS_Android.Fragmenty
 
         public override void OnDestroyView()
         {
+            (Activity as MainActivity).ZmienNaWykonane -= ZmienNaWykonane;
             (Activity as MainActivity).KliknietoButtonPrawo -= KliknietoButtonPrawo;
             (Activity as MainActivity).KliknietoButtonLewo -= KliknietoButtonLewo;
             Watek.Singleton.NazwiazanoPolaczenieZBaza -= Watek_NazwiazanoPolaczenieZBaza;

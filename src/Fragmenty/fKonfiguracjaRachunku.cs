@@ -265,6 +265,7 @@ namespace KDS_Android.Fragmenty
             {
                 FrameKonfiguracjaRachunku.BackgroundTintList = ColorStateList.ValueOf(Color.Transparent);
             }
+            ListaTextView.Clear(); // widok może powstać znów dla tego samego fragmentu
             ListaTextView.Add(textView_KonfiguracjaRachunek);
             ListaTextView.Add(textView_KonfiguracjaLinijka);
             ListaTextView.Add(textView_KonfiguracjaSkladnikow);

@@ -1672,7 +1672,9 @@ namespace KDS_Android.Fragmenty
                 }
                 catch (Exception)
                 {
-
+                    afd?.Close();
+                    player.Release();
+                    activePlayers.Remove(player);
                 }
             }
         }

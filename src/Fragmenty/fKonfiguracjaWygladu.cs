@@ -80,6 +80,7 @@ namespace KDS_Android.Fragmenty
                     break;
             }
 
+            ListaSwitchy.Clear(); // widok może powstać znów dla tego samego fragmentu
             ListaSwitchy.Add(ImageView_Switch1);
             ListaSwitchy.Add(ImageView_Switch2);
             ListaSwitchy.Add(ImageView_Switch3);

@@ -21,8 +21,8 @@ namespace KDS_Android.Recyclers
 
         public FragmentEkranGlowny ThisActivity;
 
-        public static AppCompatTextView TV_NazwaWybrany;
-        public static AppCompatEditText ET_IloscWybrany;
+        public AppCompatTextView TV_NazwaWybrany;
+        public AppCompatEditText ET_IloscWybrany;
 
         #endregion Pola
 
@@ -163,6 +163,7 @@ namespace KDS_Android.Recyclers
                 vieHolderUzupelnianie.TV_IloscItem.Text = "-";
 
             vieHolderUzupelnianie.GarmazerkaLinearDoItemowRecyclera.Tag = position.ToString();
+            vieHolderUzupelnianie.GarmazerkaLinearDoItemowRecyclera.Click -= GarmazerkaLinearDoItemowRecyclera_Click;
             vieHolderUzupelnianie.GarmazerkaLinearDoItemowRecyclera.Click += GarmazerkaLinearDoItemowRecyclera_Click;
         }
 

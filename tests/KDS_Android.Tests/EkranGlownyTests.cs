@@ -314,6 +314,8 @@ namespace KDS_Android.Tests
             s.Klik(Resource.Id.TVSortilość);
             s.Klik(Resource.Id.TVSortilość);
             Assert.Equal("Zupa,3,Pierogi,5,Bigos,8", Lista());
+            // wiersz związany na nowo po sortowaniu ma jedną obsługę kliknięcia
+            Assert.Single(((Delegate)typeof(View).GetField("Click", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Widok<View>(Resource.Id.GarmazerkaLinearDoItemowRecyclera))).GetInvocationList());
             s.Host.Execute($"type {s.Nr(Resource.Id.ETSzukaj)} Pie");
             s.Klik(Resource.Id.IMGSzukaj);
             Assert.StartsWith("Pierogi,5", Lista());
