@@ -843,7 +843,9 @@ namespace KDS_Android
 
             }
             catch (Exception e)
-            { }
+            {
+                ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Błąd odczytu statusów linijek", DateTime.Now, EnumTypLog.Exception), e);
+            }
 
             for (byte i = 0; i < ListaDanych.Count; i++)
             {

@@ -476,8 +476,10 @@ namespace KDS_Android.Fragmenty
                         }
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Błąd menu konfiguracji rachunku", DateTime.Now, EnumTypLog.Exception), ex);
+            }
             if (KliknietyTekst.Tag.ToString() != "Wybierz czcionkę")
             {
                 foreach (AppCompatTextView Tekst in ListaTextView)

@@ -216,7 +216,7 @@ namespace KDS_Android.ViewHolders
             }
             catch (Exception ex)
             {
-
+                ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Błąd zaznaczania linijek kolejności", DateTime.Now, EnumTypLog.Exception), ex);
             }
         }
 

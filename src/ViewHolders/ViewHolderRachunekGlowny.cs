@@ -270,9 +270,9 @@ namespace KDS_Android.ViewHolders
                     
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("Błąd przeliczenia wartości rachunku", DateTime.Now, EnumTypLog.Exception), ex);
             }
         }
 
