@@ -163,13 +163,6 @@ namespace KDS_Android.Fragmenty
             return widok;
         }
 
-        public override void OnDestroy()
-        {
-            (Activity as MainActivity).ZmienNaWykonane -= ZmienNaWykonane;
-
-            base.OnDestroy();
-        }
-
         private void ZmienNaWykonane(object sender, System.EventArgs e)
         {
             //poniewaz pod kilknieciu pozycji menu powinienem zmienic ikone i kolory xd
