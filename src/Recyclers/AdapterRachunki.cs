@@ -184,8 +184,11 @@ namespace KDS_Android.Recyclers
 			ListaObiektow[fromPosition] = ListaObiektow[toPosition];
 			ListaObiektow[toPosition] = Temp;
 
-			UpdateChangedListPosition(fromPosition);
-			UpdateChangedListPosition(toPosition);
+			lock(Biezace.LockRachunkow) // słownik miejsc jest podmieniany przy odświeżeniu rachunków pod tą blokadą
+			{
+				UpdateChangedListPosition(fromPosition);
+				UpdateChangedListPosition(toPosition);
+			}
 
 			NotifyItemMoved(fromPosition, toPosition);
 			return true;
