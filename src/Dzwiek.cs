@@ -85,8 +85,8 @@ namespace KDS_Android
                 {
                     ObslugaLiteDB.Singleton.Zapisz_LOG(new LOG("NoweRachunki error", DateTime.Now, EnumTypLog.Exception), e, "Dzwiek.Singleton");
                     fileDescriptor?.Close();
-                    mediaPlayer?.Release();
-                    activePlayers.Remove(mediaPlayer);
+                    if (mediaPlayer != null)
+                        OnCompletion(mediaPlayer); // zwalnia odtwarzacz i zdejmuje go z listy
                 }
             });
         }

@@ -1673,8 +1673,7 @@ namespace KDS_Android.Fragmenty
                 catch (Exception)
                 {
                     afd?.Close();
-                    player.Release();
-                    activePlayers.Remove(player);
+                    OnCompletion(player); // zwalnia odtwarzacz i zdejmuje go z listy
                 }
             }
         }
